@@ -1,0 +1,561 @@
+using System;
+using System.Collections;
+using System.Text;
+using QuaneniaSoftware.SyntaxEditor;
+using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
+using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
+
+namespace App.DotNetParsing
+{
+	internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParser
+	{
+		#region Member Variables
+
+		private const bool EnabledFlag = true;
+		private const bool DisabledFlag = false;
+		private Stack scopeStack;
+		private CompilationUnit compilationUnit;
+		private int nestingDepth;
+		private static bool[,] expectationTable;
+		private StringBuilder textBuffer = new StringBuilder();
+
+		#endregion
+
+		#region Constructor
+
+		public VisualBasicSemanticParser(IRecursiveDescentLexicalParser parser) : base(parser)
+		{
+		}
+
+		#endregion
+
+		#region SkipTrivia
+
+		private void SkipTrivia()
+		{
+			while (!IsAtEnd && TokenIs(LookAheadToken, 5))
+				AdvanceToNext();
+		}
+
+		#endregion
+
+		#region AdvanceToNext
+
+		protected override IToken AdvanceToNext()
+		{
+			IToken result = base.AdvanceToNext();
+
+			// Track the nesting depth unless this is a language transition
+			if (!TokenIsLanguageChange(result))
+			{
+				switch (result.ID)
+				{
+					case 85:
+						this.nestingDepth--;
+						break;
+					case 190:
+						this.nestingDepth++;
+						break;
+				}
+			}
+
+			return result;
+		}
+
+		#endregion
+
+		#region ConsumeIfMatches
+
+		private bool ConsumeIfMatches(int primaryExpectedToken)
+		{
+			while (!IsAtEnd)
+			{
+				if (MatchesAfterType(primaryExpectedToken))
+					break;
+				else
+					AdvanceToNext();
+			}
+
+			if (IsAtEnd)
+				return false;
+
+			AdvanceToNext();
+			AdvanceToNext();
+			return true;
+		}
+
+		#endregion
+
+		#region SkipStatementEnd
+
+		private void SkipStatementEnd()
+		{
+			SkipStatementEndOptional(true);
+		}
+
+		private void SkipStatementEndOptional(bool advance)
+		{
+			while (!IsAtEnd)
+			{
+				if (TokenIs(LookAheadToken, 5) || TokenIs(LookAheadToken, 207))
+				{
+					if (advance)
+					{
+						AdvanceToNext();
+						SkipTrivia();
+					}
+					return;
+				}
+				else
+					AdvanceToNext();
+			}
+		}
+
+		#endregion
+
+		#region IsTokenPairAhead
+
+		private bool IsTokenPairAhead(int first, int second)
+		{
+			if (TokenIs(LookAheadToken, first))
+			{
+				return TokenIs(GetLookAheadToken(2), second);
+			}
+
+			return false;
+		}
+
+		#endregion
+
+		#region IsTokenAfterModifier
+
+		private bool IsTokenAfterModifier(int second)
+		{
+			if (IsModifierToken(LookAheadToken))
+			{
+				return TokenIs(GetLookAheadToken(2), second);
+			}
+
+			return false;
+		}
+
+		#endregion
+
+		#region AddNodeToTree
+
+		private void AddNodeToTree(AstNode newNode)
+		{
+			int nodeStackCount = scopeStack.Count;
+			AstNode owner = (nodeStackCount > 0 ? ((ParseFrame)scopeStack.Peek()).Node : null);
+
+			// Type declarations are always registered with the compilation unit
+			if (newNode is TypeDeclaration)
+				compilationUnit.Types.Add(newNode);
+
+			if (owner == null)
+			{
+				if ((newNode is NamespaceDeclaration) || (newNode is TypeDeclaration))
+				{
+					compilationUnit.NamespaceMembers.Add(newNode);
+					return;
+				}
+			}
+			else
+			{
+				NamespaceDeclaration namespaceDeclaration = owner as NamespaceDeclaration;
+				if (namespaceDeclaration != null)
+				{
+					if ((newNode is NamespaceDeclaration) || (newNode is TypeDeclaration))
+					{
+						// Add to the namespace members collection
+						((NamespaceDeclaration)owner).NamespaceMembers.Add(newNode);
+						return;
+					}
+				}
+				else
+				{
+					TypeDeclaration typeDeclaration = owner as TypeDeclaration;
+					if ((typeDeclaration != null) && (newNode is TypeMemberDeclaration))
+					{
+						((TypeDeclaration)owner).Members.Add((TypeMemberDeclaration)newNode);
+						return;
+					}
+				}
+			}
+
+			throw new NotSupportedException();
+		}
+
+		#endregion
+
+		#region PushNode
+
+		private void PushNode(int endIdentifier, AstNode newNode)
+		{
+			ParseFrame stackNode = new ParseFrame(endIdentifier, newNode);
+			AddNodeToTree(newNode);
+			scopeStack.Push(stackNode);
+		}
+
+		#endregion
+
+		#region PopNode
+
+		private void PopNode()
+		{
+			scopeStack.Pop();
+		}
+
+		#endregion
+
+		#region Properties
+
+		public CompilationUnit CompilationUnit
+		{
+			get { return compilationUnit; }
+		}
+
+		#endregion
+
+		#region ExpressionToTypeReference
+
+		private TypeReference ExpressionToTypeReference(Expression tokenStartExpression, bool suppressError)
+		{
+			if (tokenStartExpression == null)
+			{
+				ReportSyntaxError(Token.TextRange, DotNetResources.ExpressionMissingType);
+				return null;
+			}
+
+			TypeReference typeReference = GetTypeFromExpression(tokenStartExpression);
+			if (typeReference != null)
+				typeReference = typeReference.Clone();
+
+			// An expression that cannot evaluate to a type is being used as a type
+			if ((!suppressError) && (typeReference == null))
+				ReportSyntaxError(Token.TextRange, StringDecoder.ep("\u001Cżȵ̯еԴٷܢࠬतਸ਼୲సണ\u0E6F༠ဢᄸቫጺᐬᔺᘪᜯᠱᤰᨦᬦᱡᴡṌ\u1F1E⁉⅔≞⌚\u2450╖♞❂⡜⥕⩟⭛ⱋⵕ⹝⼎かㅃ㉙㌊㑈㕆㘇㝏㡈㥔㩏㭋㱂㵉㹫㽲䁤䄼䉯䍣䑩䕽䙳䜶䡣䥵䩡䭻䱰䵲乣佫倭全剮卩呥啩噵坧塱奭婬孬尯"));
+
+			return typeReference;
+		}
+
+		#endregion
+
+		#region GetTypeFromExpression
+
+		private TypeReference GetTypeFromExpression(Expression testExpression)
+		{
+			// Determine the expression type
+			if (testExpression is LiteralExpression)
+			{
+				LiteralExpression literalExpression = (LiteralExpression)testExpression;
+				switch (literalExpression.LiteralType)
+				{
+					case LiteralType.True:
+					case LiteralType.False:
+						return new TypeReference(DotNetResources.Boolean, testExpression.TextRange);
+					case LiteralType.DecimalInteger:
+					case LiteralType.HexadecimalInteger:
+					case LiteralType.OctalInteger:
+						return new TypeReference(DotNetResources.Integer, testExpression.TextRange);
+					case LiteralType.Real:
+						return new TypeReference(DotNetResources.Real, testExpression.TextRange);
+					case LiteralType.Character:
+						return new TypeReference(DotNetResources.Character, testExpression.TextRange);
+					case LiteralType.String:
+					case LiteralType.VerbatimString:
+						return new TypeReference(DotNetResources.String, testExpression.TextRange);
+					case LiteralType.Date:
+						return new TypeReference(DotNetResources.DateTime, testExpression.TextRange);
+					case LiteralType.Null:
+						return null;
+					case LiteralType.Xml:
+					default:
+						return new TypeReference(DotNetResources.Unknown, testExpression.TextRange);
+				}
+			}
+
+			if (testExpression is CastExpression)
+				return ((CastExpression)testExpression).ReturnType;
+
+			if (testExpression is DefaultValueExpression)
+				return ((DefaultValueExpression)testExpression).ReturnType;
+
+			if (testExpression is ObjectCreationExpression)
+				return ((ObjectCreationExpression)testExpression).ObjectType;
+
+			if (testExpression is ParenthesizedExpression)
+				return GetTypeFromExpression(((ParenthesizedExpression)testExpression).Expression);
+
+			if (testExpression is SizeOfExpression)
+				return new TypeReference("System.Int32", testExpression.TextRange);
+
+			if (testExpression is TryCastExpression)
+				return ((TryCastExpression)testExpression).ReturnType;
+
+			if (testExpression is TypeOfExpression)
+				return new TypeReference(DotNetResources.Type, testExpression.TextRange);
+
+			if (testExpression is TypeReferenceExpression)
+				return ((TypeReferenceExpression)testExpression).TypeReference;
+
+			return new TypeReference(DotNetResources.Unknown, testExpression.TextRange);
+		}
+
+		#endregion
+
+		#region IsGenericArgumentsAhead
+
+		private bool IsGenericArgumentsAhead()
+		{
+			if (!TokenIs(LookAheadToken, 199))
+				return false;
+
+			int parenCount = 0;
+			int primaryExpectedToken = 1;
+			StartPeek();
+			try
+			{
+				Peek();
+
+				while (!IsAtEnd)
+				{
+					if (TokenIsLanguageChange(PeekToken))
+						return false;
+
+					switch (PeekToken.ID)
+					{
+						case 5:
+							return false;
+						case 201:
+							parenCount++;
+							break;
+						case 202:
+							parenCount--;
+							break;
+						case 199:
+							primaryExpectedToken++;
+							break;
+						case 200:
+							int pCount = primaryExpectedToken - 1;
+							primaryExpectedToken = pCount;
+							if (pCount < 1)
+							{
+								// Advance over the right parenthesis
+								Peek();
+								return TokenIs(PeekToken, 201);
+							}
+							break;
+						default:
+							break;
+					}
+
+					Peek();
+				}
+
+				return false;
+			}
+			finally
+			{
+				StopPeek();
+			}
+		}
+
+		#endregion
+
+		#region IsGenericCallAhead
+
+		private bool IsGenericCallAhead()
+		{
+			if (!TokenIs(LookAheadToken, 199))
+				return false;
+
+			if (TokenIs(GetLookAheadToken(2), 200))
+				return true;
+
+			return TokenIs(GetLookAheadToken(2), 205);
+		}
+
+		#endregion
+
+		#region IsDeclarationStart
+
+		private bool IsDeclarationStart()
+		{
+			switch (LookAheadToken.ID)
+			{
+				case 49:
+				case 50:
+				case 83:
+				case 84:
+				case 93:
+				case 120:
+				case 132:
+					return TokenIs(LookAheadToken, LookAheadToken.ID);
+				case 85:
+					return TokenIs(LookAheadToken, LookAheadToken.ID) && !IsNamedArgumentAhead();
+				default:
+					return false;
+			}
+		}
+
+		#endregion
+
+		#region IsCastAhead
+
+		private bool IsCastAhead()
+		{
+			if (!IsTokenPairAhead(104, 199))
+				return false;
+
+			int parenCount = 0;
+			int primaryExpectedToken = 1;
+			StartPeek();
+			try
+			{
+				Peek();
+				Peek();
+
+				while (!IsAtEnd)
+				{
+					if (TokenIsLanguageChange(PeekToken))
+						return false;
+
+					switch (PeekToken.ID)
+					{
+						case 5:
+							return false;
+						case 201:
+							parenCount++;
+							break;
+						case 202:
+							parenCount--;
+							break;
+						case 199:
+							primaryExpectedToken++;
+							break;
+						case 200:
+							int pCount = primaryExpectedToken - 1;
+							primaryExpectedToken = pCount;
+							if (pCount < 1)
+								return false;
+							break;
+						case 205:
+							if (primaryExpectedToken == 1)
+								return true;
+							break;
+						case 203:
+						case 204:
+							break;
+						default:
+							break;
+					}
+
+					Peek();
+				}
+
+				return false;
+			}
+			finally
+			{
+				StopPeek();
+			}
+		}
+
+		#endregion
+
+		#region IsPrimaryExpressionStart
+
+		private bool IsPrimaryExpressionStart(IToken token)
+		{
+			return ((token.ID > 21) && (token.ID < 36) && TokenIs(token, token.ID));
+		}
+
+		#endregion
+
+		#region IsLocalDeclarationAhead
+
+		private bool IsLocalDeclarationAhead(bool allowGenerics)
+		{
+			if (!TokenIs(LookAheadToken, 206))
+				return false;
+
+			IToken nextToken = GetLookAheadToken(2);
+			if (IsModifierToken(nextToken) || IsSimpleTokenAheadAt(nextToken))
+				return true;
+
+			if (!allowGenerics)
+				return false;
+
+			if (TokenIs(nextToken, 18))
+				return true;
+
+			return TokenIs(nextToken, 19);
+		}
+
+		#endregion
+
+		#region MatchesAfterType
+
+		private bool MatchesAfterType(int second)
+		{
+			if (TokenIs(LookAheadToken, 85))
+			{
+				return TokenIs(GetLookAheadToken(2), second);
+			}
+
+			return false;
+		}
+
+		#endregion
+
+		#region IsNamedArgumentAhead
+
+		private bool IsNamedArgumentAhead()
+		{
+			if (!TokenIs(LookAheadToken, 85))
+				return false;
+
+			if (TokenIs(GetLookAheadToken(2), 5))
+				return true;
+
+			return TokenIs(GetLookAheadToken(2), 207);
+		}
+
+		#endregion
+
+		#region IsModifierToken
+
+		private bool IsModifierToken(IToken token)
+		{
+			if (TokenIs(token, 20))
+				return true;
+
+			return IsPrimaryExpressionStart(token);
+		}
+
+		#endregion
+
+		#region IsSimpleTokenAhead
+
+		private bool IsSimpleTokenAhead()
+		{
+			return IsSimpleTokenAheadAt(LookAheadToken);
+		}
+
+		private bool IsSimpleTokenAheadAt(IToken token)
+		{
+			return ((token.ID > 37) && (token.ID < 196) && TokenIs(token, token.ID));
+		}
+
+		#endregion
+
+		#region IsAdjacentToken
+
+		private bool IsAdjacentToken()
+		{
+			return (Token.EndOffset == LookAheadToken.StartOffset);
+		}
+
+		#endregion
+	}
+}

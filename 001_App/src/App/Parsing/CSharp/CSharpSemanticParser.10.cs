@@ -1,0 +1,195 @@
+namespace App.Parsing.CSharp
+{
+    using QuaneniaSoftware.SyntaxEditor;
+    using QuaneniaSoftware.SyntaxEditor.Addons.DotNet;
+    using Ast = QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
+    using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
+
+    internal partial class CSharpSemanticParser : RecursiveDescentSemanticParser
+    {
+		/// <summary>
+		/// Matches a struct declaration.
+		/// </summary>
+		/// <param name="startOffset">The offset of the start of the item being matched.</param>
+		/// <param name="attributeSections">Any attribute sections for the item being matched.</param>
+		/// <param name="modifiers">Any modifiers for the item being matched.</param>
+		/// <returns><see langword="true"/> if the match is successful; otherwise, <see langword="false"/>.</returns>
+		protected virtual bool MatchStructDeclaration(int startOffset, AstNodeList attributeSections, Ast.Modifiers modifiers)
+		{
+			Ast.QualifiedIdentifier name;
+			Ast.TypeReference baseType;
+			bool hasErrorBeenReported;
+
+			// 'struct'
+			if (!Match(TokenID.Struct))
+				return false;
+
+			// identifier
+			if (!MatchIdentifier(out name))
+				return false;
+
+			modifiers |= (Ast.AstNode.go(modifiers) ? 0 : Ast.Modifiers.Private);
+			Ast.StructureDeclaration __lainCurrentNode = new Ast.StructureDeclaration(modifiers, name);
+
+			// Documentation comments always go on the next AST node	
+			__lainCurrentNode.Documentation = GetDocumentationComments();
+
+			__lainCurrentNode.StartOffset = startOffset;
+
+			// Initialize AST node members
+			__lainCurrentNode.AttributeSections.AddRange(attributeSections.ToArray());
+
+			// ( type-parameter-list )?
+			AstNodeList typeParameters = null;
+			if (TokenIs(LookAheadToken, TokenID.LeftAngleBracket))
+			{
+				if (!MatchTypeParameterList(out typeParameters))
+					return false;
+			}
+
+			// Continue initializing AST node members
+			if (typeParameters != null)
+				__lainCurrentNode.GenericTypeArguments.AddRange(typeParameters.ToArray());
+
+			// ( ':' class-type ( ',' class-type )* )?
+			if (TokenIs(LookAheadToken, TokenID.Colon))
+			{
+				Match(TokenID.Colon);
+
+				if (MatchClassType(false, out baseType))
+				{
+					// Continue initializing AST node members
+					__lainCurrentNode.BaseTypes.Add(baseType);
+				}
+				else
+				{
+					AdvanceToNext(TokenID.LeftBrace);
+				}
+
+				while (TokenIs(LookAheadToken, TokenID.Comma))
+				{
+					if (!Match(TokenID.Comma))
+						AdvanceToNext(TokenID.LeftBrace);
+
+					if (MatchClassType(false, out baseType))
+					{
+						// Continue initializing AST node members
+						__lainCurrentNode.BaseTypes.Add(baseType);
+					}
+					else
+					{
+						AdvanceToNext(TokenID.LeftBrace);
+					}
+				}
+			}
+
+			// ( type-parameter-constraints-clauses )?
+			if (IsInMultiMatchSet(17, LookAheadToken))
+			{
+				if (!MatchTypeParameterConstraintsClauses(typeParameters))
+					return false;
+			}
+
+			AddToCurrentScope(__lainCurrentNode);
+
+			__lainCurrentNode.BlockStartOffset = this.LookAheadToken.StartOffset;
+			int tokenIndexBeforeBlock = tokenIndex;
+
+			// '{'
+			if (!Match(TokenID.LeftBrace))
+				return false;
+
+			PushScope(__lainCurrentNode);
+			hasErrorBeenReported = false;
+	
+			// ( struct-member-declaration | attributes | modifiers | type | ';' )*
+			Ast.AttributeSection attributeSection;
+			Ast.Modifiers modifiers2;
+			while (!this.IsAtEnd)
+			{
+				// Stop at the closing brace of this block
+				if (TokenIs(LookAheadToken, TokenID.RightBrace) && (tokenIndex == tokenIndexBeforeBlock + 1))
+					break;
+
+				if (!(TokenIs(LookAheadToken, TokenID.LeftBracket) || IsInMultiMatchSet(22, LookAheadToken) || IsInMultiMatchSet(24, LookAheadToken)))
+				{
+					// Report once per contiguous area of garbage
+					if (!hasErrorBeenReported)
+					{
+						ReportSyntaxError("Invalid 'struct' declaration");
+						hasErrorBeenReported = true;
+					}
+
+					// Skip invalid input
+					AdvanceToNext();
+					continue;
+				}
+
+				hasErrorBeenReported = false;
+				attributeSections = new AstNodeList(null);
+				modifiers = Ast.Modifiers.None;
+
+				// Aggregated attribute sections
+				while (TokenIs(LookAheadToken, TokenID.LeftBracket))
+				{
+					if (!MatchAttributeSection(out attributeSection))
+						continue; // May have sections o' nothin'
+					attributeSections.Add(attributeSection);
+				}
+
+				startOffset = this.LookAheadToken.StartOffset;
+
+				// Modifiers
+				while (IsInMultiMatchSet(21, LookAheadToken))
+				{
+					if (MatchModifier(out modifiers2))
+						modifiers |= modifiers2;
+				}
+				
+				// Block item type
+				if (TokenIs(this.LookAheadToken, TokenID.Fixed))
+				{
+					// Fixed-size buffer declaration
+					if (MatchFixedSizeBufferDeclaration(startOffset, attributeSections, modifiers))
+						continue;
+				}
+				else if (IsInMultiMatchSet(24, LookAheadToken))
+				{
+					// Struct member declaration
+					if (MatchStructMemberDeclaration(__lainCurrentNode, startOffset, attributeSections, modifiers))
+						continue;
+				}
+				else
+				{
+					// Unknown input
+					return false;
+				}
+
+				// Skip invalid input
+				if (!TokenIs(LookAheadToken, TokenID.RightBrace))
+					AdvanceToNext();
+			}
+
+			// Discard any pending documentation comments
+			GetDocumentationComments();
+
+			// '}'
+			Match(TokenID.RightBrace);
+			
+			// Continue initializing AST node members
+			__lainCurrentNode.BlockEndOffset = this.Token.EndOffset;
+
+			PopScope();
+		
+			// ';'?
+			if (TokenIs(LookAheadToken, TokenID.Semicolon))
+				Match(TokenID.Semicolon);			
+			__lainCurrentNode.EndOffset = this.Token.EndOffset;
+
+			// Attach any recent block comments
+			AttachComments(__lainCurrentNode.Comments, false);
+            
+			return true;
+		}
+    }
+}
