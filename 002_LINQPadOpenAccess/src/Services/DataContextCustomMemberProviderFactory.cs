@@ -8,6 +8,7 @@ using Telerik.OpenAccess.ComponentModel;
 using Telerik.OpenAccess.SPI;
 using Telerik.OpenAccess.SPI.dataobjects;
 
+using LINQPad.Extensibility.DataContext;
 using LINQPad.OpenAccess.Services.Internal;
 using LINQPad.OpenAccess.Helpers;
 using System.Diagnostics;

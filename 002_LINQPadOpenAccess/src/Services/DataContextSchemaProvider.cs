@@ -67,7 +67,7 @@ namespace LINQPad.OpenAccess.Services
                                           member.Multiplicity == Multiplicity.Many ? ExplorerItemKind.CollectionLink : ExplorerItemKind.ReferenceLink,
                                           GetExplorerIconForNavigationMember(member))
                              {
-                                 ToolTipText = DataContextDriver.FormatTypeName(Type.GetType(member.MemberType.FullName), true),
+                                 ToolTipText = DataContextDriver.FormatTypeName(ResolveMemberType(context, member), true),
                                  Tag = member
                              };
 
@@ -112,7 +112,7 @@ namespace LINQPad.OpenAccess.Services
             {
                 // Display text is the property name with its formatted type, e.g. "Id (Int32)";
                 // identity members get the key icon.
-                result = new ExplorerItem(String.Format("{0} ({1})", member.PropertyName, DataContextDriver.FormatTypeName(Type.GetType(member.MemberType.FullName), false)), ExplorerItemKind.Property, member.IsIdentity ? ExplorerIcon.Key : ExplorerIcon.Column)
+                result = new ExplorerItem(String.Format("{0} ({1})", member.PropertyName, DataContextDriver.FormatTypeName(ResolveMemberType(context, member), false)), ExplorerItemKind.Property, member.IsIdentity ? ExplorerIcon.Key : ExplorerIcon.Column)
                              {
                                  Tag = member
                              };
@@ -120,6 +120,14 @@ namespace LINQPad.OpenAccess.Services
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Type.GetType finds a bare type name only in mscorlib and this assembly, so the model's own types are looked up in the context's assembly.
+        /// </summary>
+        protected virtual Type ResolveMemberType(SchemaBuildContext context, MetaMember member)
+        {
+            return Type.GetType(member.MemberType.FullName) ?? context.ContextType.Assembly.GetType(member.MemberType.FullName);
         }
 
         protected SchemaBuildContext CreateSchemaBuildContext(Type contextType, MetadataContainer contextMetadata)

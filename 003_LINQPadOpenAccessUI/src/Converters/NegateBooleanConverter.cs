@@ -9,7 +9,7 @@ namespace LINQPad.OpenAccess.UI.Converters
 	/// Allow to negate boolean value.
 	/// </summary>
 	[ValueConversion(typeof(bool), typeof(bool))]
-	public class NegateBooleanConverter : IValueConverter
+	internal class NegateBooleanConverter : IValueConverter
 	{
 		/// <summary>
 		/// Convert bool value.

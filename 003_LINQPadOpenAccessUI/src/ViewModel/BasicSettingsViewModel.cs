@@ -117,9 +117,9 @@ namespace LINQPad.OpenAccess.UI.ViewModel
 
             var cmp = MetadataSourceInfoEqualityComparer.Default;
             SelectedMetadataSource =
-                _metadataSources.FirstOrDefault(t => cmp.Equals(t, metadataSourceInfo));
+                _metadataSources?.FirstOrDefault(t => cmp.Equals(t, metadataSourceInfo));
 
-            UseDefaultMetadataSource = SelectedMetadataSource is null && CanUseDefaultMetadataSource;
+            UseDefaultMetadataSource = _selectedMetadataSource is null && CanUseDefaultMetadataSource;
         }
 
         /// <summary>

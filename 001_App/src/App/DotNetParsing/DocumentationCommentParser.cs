@@ -146,11 +146,11 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 							{
 								string tag = this.TextBufferReader.GetSubstring(token.StartOffset, token.Length);
 
-								if(tag.ToLowerInvariant().StartsWith(StringDecoder.ep("·²²¤¬±")))
+								if(token.ID == VBTokenID.RegionPreProcessorDirective)
 								{
 									this.regionStack.Push(token.StartOffset);
 								}
-								else if(tag.ToLowerInvariant().StartsWith(StringDecoder.ep("·¬¦¾«±")))
+								else if(token.ID == VBTokenID.EndRegionPreProcessorDirective)
 								{
 									if(this.regionStack.Count > 0)
 									{

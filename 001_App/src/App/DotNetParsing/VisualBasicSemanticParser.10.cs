@@ -1127,7 +1127,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 					}
 					onErrorType = UnstructuredErrorOnErrorStatementType.ResetExceptionHandlerLocation;
 				}
-				else if (IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207))
+				else if (IsModifierToken(LookAheadToken))
 				{
 					if (!MatchLabelName(out handlerLabel))
 					{
@@ -1175,6 +1175,9 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				{
 					return false;
 				}
+			}
+			else if (IsModifierToken(LookAheadToken) || TokenIs(LookAheadToken, 11))
+			{
 				if (!MatchLabelName(out resumeLabel))
 				{
 					return false;

@@ -109,7 +109,7 @@ namespace App.DotNetParsing
 				else
 					return false;
 			}
-			else if (TokenIs(LookAheadToken, 29))
+			else if (TokenIs(LookAheadToken, 29) && !IsTokenPairAhead(29, 31))
 			{
 				if (MatchGroupByQueryOperator(out queryOperator))
 					return true;

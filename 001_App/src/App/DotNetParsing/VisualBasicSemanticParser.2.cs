@@ -256,10 +256,10 @@ namespace App.DotNetParsing
     {
       tokenText = null;
       
-      // Simple tokens are taken from the current token and skipped with AdvanceToNext instead of
+      // Simple tokens are taken from the lookahead token and skipped with AdvanceToNext instead of
       // being matched by ID.
       if (IsSimpleTokenAhead()) {
-        tokenText = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
+        tokenText = new QualifiedIdentifier(this.LookAheadTokenText, this.LookAheadToken.TextRange);
         this.AdvanceToNext();
         return true;
       }
@@ -509,7 +509,7 @@ namespace App.DotNetParsing
     {
       // Avoid duplicate error messages at the same offset
 	  for (int index = this.compilationUnit.SyntaxErrors.Count; index > 0; --index)
-	    if (((SyntaxError)this.compilationUnit.SyntaxErrors[this.compilationUnit.SyntaxErrors.Count - 1]).TextRange.StartOffset == textRange.StartOffset)
+	    if (((SyntaxError)this.compilationUnit.SyntaxErrors[index - 1]).TextRange.StartOffset == textRange.StartOffset)
 		    return;
 		    
       this.compilationUnit.SyntaxErrors.Add(new SyntaxError(textRange, message));

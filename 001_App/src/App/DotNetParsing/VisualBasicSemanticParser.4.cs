@@ -25,7 +25,7 @@ namespace App.DotNetParsing
                 if (s == "explicit")
                 {
                     string lookAhead = LookAheadTokenText.ToLowerInvariant();
-                    if (lookAhead == StringDecoder.ep("mů"))
+                    if (TokenIs(LookAheadToken, 139))
                     {
                         compilationUnit.OptionExplicit = StringDecoder.ep("Mů");
                         AdvanceToNext();
@@ -65,7 +65,7 @@ namespace App.DotNetParsing
                 else if (s == "strict")
                 {
                     string lookAhead = LookAheadTokenText.ToLowerInvariant();
-                    if (lookAhead == StringDecoder.ep("mů"))
+                    if (TokenIs(LookAheadToken, 139))
                     {
                         compilationUnit.OptionStrict = StringDecoder.ep("Mů");
                         AdvanceToNext();
@@ -85,7 +85,7 @@ namespace App.DotNetParsing
                 else if (s == StringDecoder.ep("lŪɥͧѳ"))
                 {
                     string lookAhead = LookAheadTokenText.ToLowerInvariant();
-                    if (lookAhead == StringDecoder.ep("mů"))
+                    if (TokenIs(LookAheadToken, 139))
                     {
                         compilationUnit.OptionInfer = StringDecoder.ep("Mů");
                         AdvanceToNext();
@@ -357,9 +357,10 @@ namespace App.DotNetParsing
                         {
                             if (!matchPointerSuffix)
                                 return false;
-                            if (!TokenIs(LookAheadToken, 199) && !TokenIs(LookAheadToken, 205))
+                            if (!TokenIs(LookAheadToken, 200) && !TokenIs(LookAheadToken, 205))
                                 return false;
                             typeArguments = new AstNodeList(null);
+                            typeArguments.Add(new TypeReference((string)null, TextRange.Deleted));
                             while (TokenIs(LookAheadToken, 205))
                             {
                                 if (Match(205))

@@ -15,8 +15,8 @@ namespace App.DotNetParsing
             if ( this.MatchNonArrayTypeName(out interfaceType, false)) {
                 if ( modifierAhead ) {
                     if ( interfaceType.GenericTypeArguments.Count == 0 ) {
-                        if ( interfaceType.Name.IndexOf('.') != -1  ) {
-                            int dotIndex = interfaceType.Name.LastIndexOf('.');
+                        if ( interfaceType.Name.IndexOf(StringDecoder.ep("/"), StringComparison.Ordinal) != -1  ) {
+                            int dotIndex = interfaceType.Name.LastIndexOf(StringDecoder.ep("/"), StringComparison.Ordinal);
                             QualifiedIdentifier identifier = new QualifiedIdentifier(interfaceType.Name.Substring(dotIndex + 1));
                             
                             interfaceType.Name = interfaceType.Name.Substring(0, dotIndex);
@@ -277,9 +277,9 @@ namespace App.DotNetParsing
                 if ( !(this.MatchQualifiedIdentifier(out eventObjectOrInterface)) ) {
                     return false;
                 }
-                int dot = eventObjectOrInterface.Text.LastIndexOf('.');
+                int dot = eventObjectOrInterface.Text.LastIndexOf(StringDecoder.ep("/"), StringComparison.Ordinal);
                 if ( dot != -1 ) {
-                    int stringLength = eventObjectOrInterface.Text.Length - dot;
+                    int stringLength = eventObjectOrInterface.Text.Length - dot - 1;
                     eventName = new QualifiedIdentifier(eventObjectOrInterface.Text.Substring(dot + 1), new TextRange(eventObjectOrInterface.EndOffset - stringLength, eventObjectOrInterface.EndOffset));
                     eventObjectOrInterface.Text = eventObjectOrInterface.Text.Substring(0, dot);
                     eventObjectOrInterface.EndOffset -= stringLength;

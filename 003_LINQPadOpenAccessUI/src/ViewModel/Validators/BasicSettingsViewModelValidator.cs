@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using FluentValidation;
 using LINQPad.OpenAccess.Metadata;
 using Telerik.OpenAccess;
@@ -62,7 +63,7 @@ namespace LINQPad.OpenAccess.UI.ViewModel.Validators
             DefaultValidatorOptions.When<BasicSettingsViewModel, IContextTypeInfo>(
             DefaultValidatorOptions.WithMessage<BasicSettingsViewModel, IContextTypeInfo>(RuleFor(b => b.SelectedContextType).Must(
                        ProvideAtLeastOneUsableConstructor), 
-                       GetCtorMissingErrorFormat(), GetCtoMissingErrorFormatArgs())
+                       b => string.Format(GetCtorMissingErrorFormat(), GetCtoMissingErrorFormatArgs().Select(f => f(b)).ToArray()))
             , p => p.SelectedContextType != null);
             
             

@@ -39,7 +39,7 @@ namespace App.Parsing.CSharp {
                     && !this.IsCastStart()
                     && !this.IsKeywordThenIdentifier()) {
                     if (!_skipError) {
-                        this.ReportSyntaxError(NameHelper.ep(""));
+                        this.ReportSyntaxError(StringDecoder.ep(""));
                         _skipError = true;
                     }
                     this.AdvanceToNext();
@@ -415,13 +415,13 @@ namespace App.Parsing.CSharp {
             bool _skipError = false;
             while (!base.IsAtEnd) {
                 if (base.TokenIs(base.LookAheadToken, 60)) {
-                    this.ReportSyntaxError(base.LookAheadToken.TextRange, NameHelper.ep(""));
+                    this.ReportSyntaxError(base.LookAheadToken.TextRange, StringDecoder.ep(""));
                     base.AdvanceToNext(132);
                     AdvanceToNext();
                     continue;
                 }
                 if (base.TokenIs(base.LookAheadToken, 114)) {
-                    this.ReportSyntaxError(base.LookAheadToken.TextRange, NameHelper.ep(""));
+                    this.ReportSyntaxError(base.LookAheadToken.TextRange, StringDecoder.ep(""));
                     base.AdvanceToNext(132);
                     AdvanceToNext();
                     continue;
@@ -436,7 +436,7 @@ namespace App.Parsing.CSharp {
                     continue;
                 }
                 if (!_skipError) {
-                    this.ReportSyntaxError(NameHelper.ep(""));
+                    this.ReportSyntaxError(StringDecoder.ep(""));
                     _skipError = true;
                 }
                 this.AdvanceToNext();

@@ -124,7 +124,8 @@ namespace App.Parsing.CSharp {
 			System.Int32 startOffset = this.LookAheadToken.StartOffset;
 			
 			// Try to match the first identifer in the sequence...this is required
-			this.MatchSimpleIdentifier();
+			if (!this.MatchSimpleIdentifier())
+				return false;
 
 			// nameBuilder is a shared buffer, so it must be emptied on every call or earlier names
 			// would leak into this one.
@@ -196,6 +197,8 @@ namespace App.Parsing.CSharp {
 				this.Match((int)TokenType.RemoveKeyword);
 			else if (this.TokenIs(this.LookAheadToken, (int)TokenType.Identifier))
 				this.Match((int)TokenType.Identifier);
+			else if (this.IsContextualKeyword(this.LookAheadToken))
+				this.Match(this.LookAheadToken.ID);
 			else
 				return false;
 			
@@ -246,6 +249,8 @@ namespace App.Parsing.CSharp {
                 this.Match((int)TokenType.RemoveKeyword);
             else if (this.TokenIs(this.LookAheadToken, (int)TokenType.Identifier))
                 this.Match((int)TokenType.Identifier);
+            else if (this.IsContextualKeyword(this.LookAheadToken))
+                this.Match(this.LookAheadToken.ID);
             else
                 return false;
 

@@ -17,7 +17,7 @@ protected virtual bool MatchTypeParameterConstraintsClauses(AstNodeList typePara
 		// 'where'
 		if (!MatchSimpleIdentifier()) return false;
 
-		if (TokenText != "")
+		if (!TokenIs(Token, 33))
 		{
 		ReportSyntaxError("");
 		return false;}

@@ -274,7 +274,7 @@ namespace App.Parsing.CSharp {
 			int startOffset = LookAheadToken.StartOffset;			if (!MatchEqualityExpression(out result)) return false;
 			// Binary "&" is reached only after a complete operand. A leading "&" is consumed by
 			// the unary rule as address-of.
-			while (Match(DotNetTokenType.Ampersand)) {
+			while (TokenIs(LookAheadToken, DotNetTokenType.Ampersand) && Match(DotNetTokenType.Ampersand)) {
 				Expression node;				if (!this.MatchAndExpression(out node)) return false;
 				result = new BinaryExpression(OperatorType.BitwiseAnd, result, node, new TextRange(startOffset, Token.EndOffset));			}
 			// An Ampersand still ahead here means the recursive right operand stopped short of it,
@@ -286,7 +286,7 @@ namespace App.Parsing.CSharp {
 		
 		protected virtual bool MatchExclusiveOrExpression(out Expression result) {
 			int startOffset = LookAheadToken.StartOffset;			if (!MatchAndExpression(out result)) return false;
-			while (Match(DotNetTokenType.Caret)) {
+			while (TokenIs(LookAheadToken, DotNetTokenType.Caret) && Match(DotNetTokenType.Caret)) {
 				Expression node;				if (!MatchExclusiveOrExpression(out node)) return false;
 				result = new BinaryExpression(OperatorType.ExclusiveOr, result, node, new TextRange(startOffset, Token.EndOffset));			}
 			
@@ -297,7 +297,7 @@ namespace App.Parsing.CSharp {
 		
 		protected virtual bool MatchInclusiveOrExpression(out Expression result) {
 			int startOffset = LookAheadToken.StartOffset;			if (!MatchExclusiveOrExpression(out result)) return false;
-			while (Match(DotNetTokenType.OrSymbol)) {
+			while (TokenIs(LookAheadToken, DotNetTokenType.OrSymbol) && Match(DotNetTokenType.OrSymbol)) {
 				Expression node;				if (!MatchInclusiveOrExpression(out node)) return false;
 				result = new BinaryExpression(OperatorType.BitwiseOr, result, node, new TextRange(startOffset, Token.EndOffset));			}
 			
@@ -310,7 +310,7 @@ namespace App.Parsing.CSharp {
 			int startOffset = LookAheadToken.StartOffset;			if (!MatchInclusiveOrExpression(out result)) return false;
 			// DotNetTokenType.And is the "&&" token here. The single "&" is Ampersand, handled by
 			// the bitwise-and rule.
-			while (Match(DotNetTokenType.And)) {
+			while (TokenIs(LookAheadToken, DotNetTokenType.And) && Match(DotNetTokenType.And)) {
 				Expression node;				if (!MatchConditionalAndExpression(out node)) return false;
 				result = new BinaryExpression(OperatorType.ConditionalAnd, result, node, new TextRange(startOffset, Token.EndOffset));			}
 			if (TokenIs(LookAheadToken, DotNetTokenType.And)) return false; // Rule is not greedy enough

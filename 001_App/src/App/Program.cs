@@ -1,0 +1,338 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Text;
+using App.DotNetParsing;
+using App.Parsing.CSharp;
+using QuaneniaSoftware.SyntaxEditor;
+using QuaneniaSoftware.SyntaxEditor.Addons.CSharp;
+using QuaneniaSoftware.SyntaxEditor.Addons.VB;
+using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
+
+namespace App
+{
+	/// <summary>
+	/// Starts the language services from the command line: <c>App.exe COMMAND ...</c>.
+	/// </summary>
+	internal static class Program
+	{
+		/// <summary>
+		/// The entry point.
+		/// </summary>
+		/// <param name="args">The command and its arguments.</param>
+		/// <returns>0 on success; 1 on wrong arguments; 2 when the file can't be read.</returns>
+		private static int Main(string[] args)
+		{
+			return Run(args, Console.Out, Console.Error);
+		}
+
+		/// <summary>
+		/// Runs a command and writes its result to <paramref name="output"/>.
+		/// </summary>
+		/// <param name="args">The command and its arguments.</param>
+		/// <param name="output">Where the result goes.</param>
+		/// <param name="error">Where usage text and error messages go.</param>
+		/// <returns>The exit code.</returns>
+		internal static int Run(string[] args, TextWriter output, TextWriter error)
+		{
+			if ((args == null) || (args.Length == 0))
+				return Usage(error);
+
+			switch (args[0])
+			{
+				case "parse":
+					if (args.Length != 2)
+						return Usage(error);
+					string text;
+					if (!ReadFile(args[1], error, out text))
+						return 2;
+					CompilationUnit compilationUnit;
+					switch (Path.GetExtension(args[1]).ToLowerInvariant())
+					{
+						case ".cs":
+							compilationUnit = ParseCSharp(text);
+							break;
+						case ".vb":
+							compilationUnit = ParseVisualBasic(text);
+							break;
+						default:
+							error.WriteLine("Unknown language of '{0}': expected a .cs or .vb file.", args[1]);
+							return 1;
+					}
+					WriteOutline(compilationUnit, text, output);
+					return 0;
+
+				default:
+					return Usage(error);
+			}
+		}
+
+		/// <summary>
+		/// Writes the usage text.
+		/// </summary>
+		private static int Usage(TextWriter error)
+		{
+			error.WriteLine("Usage: App.exe COMMAND ...");
+			error.WriteLine("Commands:");
+			error.WriteLine("  parse FILE    parses FILE (C# .cs or VB .vb) and prints its outline and syntax errors");
+			return 1;
+		}
+
+		/// <summary>
+		/// Reads the text of a file, or reports why it can't be read.
+		/// </summary>
+		private static bool ReadFile(string path, TextWriter error, out string text)
+		{
+			text = null;
+			if (!File.Exists(path))
+			{
+				error.WriteLine("File not found: {0}", path);
+				return false;
+			}
+			try
+			{
+				text = File.ReadAllText(path);
+				return true;
+			}
+			catch (IOException ex)
+			{
+				error.WriteLine("Can't read {0}: {1}", path, ex.Message);
+			}
+			catch (UnauthorizedAccessException ex)
+			{
+				error.WriteLine("Can't read {0}: {1}", path, ex.Message);
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Parses C# source text into a compilation unit.
+		/// </summary>
+		/// <param name="text">The source text.</param>
+		/// <returns>The compilation unit (with its syntax errors).</returns>
+		internal static CompilationUnit ParseCSharp(string text)
+		{
+			CSharpSyntaxLanguage language = new CSharpSyntaxLanguage();
+			ITextBufferReader reader = new StringTextBufferReader(text, 0, 0);
+			MergableLexicalParserManager manager = new MergableLexicalParserManager(reader, language, null);
+			CSharpLexicalParser lexicalParser = new CSharpLexicalParser(language, manager);
+			lexicalParser.InitializeTokens();
+			CSharpSemanticParser semanticParser = new CSharpSemanticParser(lexicalParser);
+			semanticParser.Parse();
+			return semanticParser.CompilationUnit;
+		}
+
+		/// <summary>
+		/// Parses Visual Basic source text into a compilation unit.
+		/// </summary>
+		/// <param name="text">The source text.</param>
+		/// <returns>The compilation unit (with its syntax errors).</returns>
+		internal static CompilationUnit ParseVisualBasic(string text)
+		{
+			VBSyntaxLanguage language = new VBSyntaxLanguage();
+			ITextBufferReader reader = new StringTextBufferReader(text, 0, 0);
+			MergableLexicalParserManager manager = new MergableLexicalParserManager(reader, language, null);
+			DocumentationCommentParser lexicalParser = new DocumentationCommentParser(language, manager);
+			lexicalParser.InitializeTokens();
+			VisualBasicSemanticParser semanticParser = new VisualBasicSemanticParser(lexicalParser);
+			semanticParser.Parse();
+			return semanticParser.CompilationUnit;
+		}
+
+		#region Outline
+
+		/// <summary>
+		/// Writes one line per using directive, namespace, type and member, then one line per syntax error.
+		/// </summary>
+		internal static void WriteOutline(CompilationUnit compilationUnit, string text, TextWriter output)
+		{
+			LineFinder lines = new LineFinder(text);
+			if (compilationUnit.ExternAliasDirectives != null)
+			{
+				foreach (AstNode node in compilationUnit.ExternAliasDirectives.Directives)
+					WriteLine(output, lines, 0, "extern-alias", ((ExternAliasDirective)node).Name, node.StartOffset);
+			}
+			WriteUsings(compilationUnit.UsingDirectives, output, lines, 0);
+			WriteMembers(compilationUnit.NamespaceMembers, output, lines, 0);
+
+			foreach (SyntaxError syntaxError in compilationUnit.SyntaxErrors)
+				output.WriteLine("error (line {0}): {1}", lines.GetLine(syntaxError.TextRange.StartOffset), syntaxError.Message);
+		}
+
+		private static void WriteUsings(UsingDirectiveSection section, TextWriter output, LineFinder lines, int depth)
+		{
+			if (section == null)
+				return;
+			foreach (UsingDirective directive in section.Directives)
+			{
+				string name = (directive.NamespaceName != null) ? DisplayName(directive.NamespaceName.Text) : "";
+				if (directive.Alias != null)
+					name = directive.Alias + " = " + name;
+				WriteLine(output, lines, depth, "using", name, directive.StartOffset);
+			}
+		}
+
+		private static void WriteMembers(IAstNodeList members, TextWriter output, LineFinder lines, int depth)
+		{
+			foreach (IAstNode member in members)
+			{
+				NamespaceDeclaration namespaceDeclaration = member as NamespaceDeclaration;
+				if (namespaceDeclaration != null)
+				{
+					WriteLine(output, lines, depth, "namespace", NameOf(namespaceDeclaration.Name), namespaceDeclaration.StartOffset);
+					WriteUsings(namespaceDeclaration.UsingDirectives, output, lines, depth + 1);
+					WriteMembers(namespaceDeclaration.NamespaceMembers, output, lines, depth + 1);
+					continue;
+				}
+
+				TypeDeclaration typeDeclaration = member as TypeDeclaration;
+				if (typeDeclaration != null)
+				{
+					WriteLine(output, lines, depth, KindOf(typeDeclaration), NameOf(typeDeclaration.Name) + TypeParameters(typeDeclaration.GenericTypeArguments), typeDeclaration.StartOffset);
+					if (!(typeDeclaration is DelegateDeclaration))
+						WriteMembers(typeDeclaration.Members, output, lines, depth + 1);
+					continue;
+				}
+
+				FieldDeclaration fieldDeclaration = member as FieldDeclaration;
+				if (fieldDeclaration != null)
+				{
+					foreach (VariableDeclarator variable in fieldDeclaration.Variables)
+						WriteLine(output, lines, depth, variable.IsConstant ? "const" : "field", NameOf(variable.Name), variable.StartOffset);
+					continue;
+				}
+
+				FixedSizeBufferDeclaration bufferDeclaration = member as FixedSizeBufferDeclaration;
+				if (bufferDeclaration != null)
+				{
+					foreach (VariableDeclarator variable in bufferDeclaration.Variables)
+						WriteLine(output, lines, depth, "fixed-buffer", NameOf(variable.Name), variable.StartOffset);
+					continue;
+				}
+
+				AstNode node = member as AstNode;
+				if ((node == null) || (member is Comment))
+					continue;
+				string name;
+				string kind = KindOf(node, out name);
+				WriteLine(output, lines, depth, kind, name, node.StartOffset);
+			}
+		}
+
+		private static string KindOf(TypeDeclaration typeDeclaration)
+		{
+			if (typeDeclaration is ClassDeclaration)
+				return "class";
+			if (typeDeclaration is StructureDeclaration)
+				return "struct";
+			if (typeDeclaration is InterfaceDeclaration)
+				return "interface";
+			if (typeDeclaration is EnumerationDeclaration)
+				return "enum";
+			if (typeDeclaration is DelegateDeclaration)
+				return "delegate";
+			if (typeDeclaration is StandardModuleDeclaration)
+				return "module";
+			return "type";
+		}
+
+		private static string KindOf(AstNode node, out string name)
+		{
+			TypeMemberDeclaration member = node as TypeMemberDeclaration;
+			name = (member != null) ? NameOf(member.Name) : "";
+
+			if (node is MethodDeclaration)
+			{
+				name += TypeParameters(((MethodDeclaration)node).GenericTypeArguments);
+				return "method";
+			}
+			if (node is InterfaceMethodDeclaration)
+			{
+				name += TypeParameters(((InterfaceMethodDeclaration)node).GenericTypeArguments);
+				return "method";
+			}
+			if (node is ConstructorDeclaration)
+				return "constructor";
+			if (node is DestructorDeclaration)
+				return "destructor";
+			if ((node is PropertyDeclaration) || (node is InterfacePropertyDeclaration))
+			{
+				if ((member == null) || (member.Name == null))
+				{
+					name = "this[]";
+					return "indexer";
+				}
+				return "property";
+			}
+			if ((node is EventDeclaration) || (node is InterfaceEventDeclaration))
+				return "event";
+			if (node is OperatorDeclaration)
+			{
+				name = ((OperatorDeclaration)node).OperatorType.ToString();
+				return "operator";
+			}
+			if (node is EnumerationMemberDeclaration)
+				return "enum-member";
+			return node.GetType().Name;
+		}
+
+		private static string NameOf(QualifiedIdentifier identifier)
+		{
+			return (identifier != null) ? DisplayName(identifier.Text) : "";
+		}
+
+		/// <summary>
+		/// Qualified names keep their parts apart with '/'; they are shown with '.'.
+		/// </summary>
+		private static string DisplayName(string name)
+		{
+			return (name != null) ? name.Replace('/', '.') : "";
+		}
+
+		private static string TypeParameters(IAstNodeList typeParameters)
+		{
+			if ((typeParameters == null) || (typeParameters.Count == 0))
+				return "";
+			StringBuilder builder = new StringBuilder("<");
+			for (int index = 0; index < typeParameters.Count; index++)
+			{
+				if (index > 0)
+					builder.Append(", ");
+				TypeReference typeParameter = typeParameters[index] as TypeReference;
+				builder.Append((typeParameter != null) ? DisplayName(typeParameter.Name) : "?");
+			}
+			return builder.Append(">").ToString();
+		}
+
+		private static void WriteLine(TextWriter output, LineFinder lines, int depth, string kind, string name, int offset)
+		{
+			output.WriteLine("{0}{1} {2} (line {3})", new string(' ', depth * 2), kind, name, lines.GetLine(offset));
+		}
+
+		/// <summary>
+		/// Finds the 1-based line number of an offset in a text.
+		/// </summary>
+		private sealed class LineFinder
+		{
+			private readonly ArrayList lineStarts = new ArrayList();
+
+			public LineFinder(string text)
+			{
+				lineStarts.Add(0);
+				for (int index = 0; index < text.Length; index++)
+				{
+					if (text[index] == '\n')
+						lineStarts.Add(index + 1);
+				}
+			}
+
+			public int GetLine(int offset)
+			{
+				int index = lineStarts.BinarySearch(offset);
+				return (index >= 0) ? index + 1 : ~index;
+			}
+		}
+
+		#endregion
+	}
+}
