@@ -19,28 +19,47 @@ namespace Dialog.Tests
         private static readonly string ModelPath = typeof(ShopContext).Assembly.Location;
 
         private readonly DialogHarness _dialog = new DialogHarness();
+        private readonly string _appConfig = Path.GetTempFileName();
+
+        public DialogTests()
+        {
+            File.WriteAllText(_appConfig, "<configuration><connectionStrings><add name=\"Shop\" providerName=\"System.Data.SqlClient\" connectionString=\"Data Source=shop\" /></connectionStrings></configuration>");
+        }
 
         public void Dispose()
         {
             _dialog.Dispose();
+            File.Delete(_appConfig);
         }
 
         /// <summary>A connection as the dialog saves it, with an explicit backend and metadata source.</summary>
-        private static ConnectionInfo SavedConnection(out DriverSettings settings, string assemblyPath = null)
+        private ConnectionInfo SavedConnection(out DriverSettings settings, string connectionKind = "custom", string assemblyPath = null)
         {
             var cx = new ConnectionInfo();
             cx.CustomTypeInfo.CustomAssemblyPath = assemblyPath ?? ModelPath;
             cx.CustomTypeInfo.CustomTypeName = typeof(ShopContext).FullName;
+            cx.AppConfigPath = _appConfig;
             cx.DatabaseInfo.Provider = "System.Data.SqlClient";
-            cx.DatabaseInfo.CustomCxString = "Data Source=shop";
             settings = new DriverSettings
             {
                 AssemblyQualifiedContextTypeName = typeof(ShopContext).FullName + ", Dialog.Tests",
-                MetadataSource = new MetadataSourceSettings { Name = nameof(ArchiveMapping), Path = typeof(ArchiveMapping).Namespace, MappingType = MappingDefinitionType.Fluent },
-                Connection = new ConnectionSettings()
+                MetadataSource = new MetadataSourceSettings { Name = nameof(ArchiveMapping), Path = typeof(ArchiveMapping).Namespace, MappingType = MappingDefinitionType.Fluent }
             };
             settings.Backend.Backend = Backend.MSSQL;
             settings.Backend.IsDefault = false;
+            switch (connectionKind)
+            {
+                case "custom":
+                    cx.DatabaseInfo.CustomCxString = "Data Source=shop";
+                    settings.Connection = new ConnectionSettings();
+                    break;
+                case "predefined":
+                    settings.Connection = new PredefinedConnectionSettings { ConnectionName = "Shop" };
+                    break;
+                default:
+                    settings.Initialization.UseDefaultConstructor = true;
+                    break;
+            }
             return cx;
         }
 
@@ -62,10 +81,13 @@ namespace Dialog.Tests
             vm.BasicSettings.SelectedContextType = vm.BasicSettings.ContextTypes.Single(t => t.ContextType.FullName == contextType.FullName);
         }
 
-        [Fact]
-        public void SavedSettingsAreLoadedAndWrittenBackUnchanged()
+        [Theory]
+        [InlineData("custom")]
+        [InlineData("predefined")]
+        [InlineData("default constructor")]
+        public void SavedSettingsAreLoadedAndWrittenBackUnchanged(string connectionKind)
         {
-            var cx = SavedConnection(out var settings);
+            var cx = SavedConnection(out var settings, connectionKind);
             var before = Snapshot(cx, settings);
             MetadataSourceSettings shown = null;
 
@@ -73,7 +95,15 @@ namespace Dialog.Tests
             {
                 shown = new MetadataSourceSettings(vm.BasicSettings.SelectedMetadataSource);
                 Assert.Equal(Backend.MSSQL, vm.BackendSettings.Backend);
-                Assert.Equal("Data Source=shop", ((CustomConnectionSettingsViewModel)vm.ConnectionSettingsHost.ConnectionSettings).ConnectionString);
+                var connection = vm.ConnectionSettingsHost.ConnectionSettings;
+                if (connectionKind == "predefined")
+                {
+                    Assert.Equal(new[] { "Shop" }, ((PredefinedConnectionSettingsViewModel)connection).PredefinedConnections.Select(c => c.Name));
+                }
+                else if (connectionKind == "custom")
+                {
+                    Assert.Equal("Data Source=shop", ((CustomConnectionSettingsViewModel)connection).ConnectionString);
+                }
                 Assert.True(vm.IsValid, string.Join("; ", vm.ValidationErrors));
                 return true;
             });
@@ -200,7 +230,7 @@ namespace Dialog.Tests
             var settings = new DriverSettings();
             if (input == "missing assembly")
             {
-                cx = SavedConnection(out settings, Path.Combine(Path.GetTempPath(), "missing", "Shop.dll"));
+                cx = SavedConnection(out settings, assemblyPath: Path.Combine(Path.GetTempPath(), "missing", "Shop.dll"));
             }
 
             string[] errors = null;

@@ -47,6 +47,9 @@ namespace LINQPad.OpenAccess.UI.ViewModel
                 {
                     _connectionSettings = value;
                     OnPropertyChanged(() => ConnectionSettings);
+                    // The chosen connection settings start from fresh data, e.g. the config file's
+                    // connection strings.
+                    value?.Refresh();
                     Invalidate();
                 }
             }

@@ -66,7 +66,25 @@ namespace LINQPad.OpenAccess.UI.ViewModel
             }
         }
 
+        /// <summary>
+        /// The owner validates after every change, which may also change whether refreshing is
+        /// possible.
+        /// </summary>
+        public override bool Validate()
+        {
+            __refreshCommand?.RaiseCanExecuteChanged();
+            return base.Validate();
+        }
+
         protected virtual bool CanRefresh()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Tells whether the settings hold a connection of this kind.
+        /// </summary>
+        protected virtual bool CanLoadSettingsFrom(DriverSettings driverSettings)
         {
             return true;
         }
@@ -84,7 +102,7 @@ namespace LINQPad.OpenAccess.UI.ViewModel
 
         public bool TryLoadSettingsFrom(IConnectionInfo connectionInfo, DriverSettings source)
         {
-            if (connectionInfo is null || source is null)
+            if (connectionInfo is null || source is null || !CanLoadSettingsFrom(source))
             {
                 return false;
             }

@@ -71,7 +71,7 @@ namespace LINQPad.OpenAccess.UI.ViewModel
         /// <summary>
         /// Runs the validator and keeps its messages in <see cref="ValidationErrors"/>.
         /// </summary>
-        public bool Validate()
+        public virtual bool Validate()
         {
             _validationErrors = _validator.Validate((T)this).Errors.Select(e => e.ErrorMessage).ToArray();
             OnPropertyChanged(() => ValidationErrors);

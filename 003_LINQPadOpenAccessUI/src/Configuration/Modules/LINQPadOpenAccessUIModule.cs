@@ -25,6 +25,10 @@ namespace LINQPad.OpenAccess.UI.Configuration.Modules
             Bind<IValidator<ConnectionSettingsHostViewModel>>().To<ConnectionSettingsHostViewModelValidator>();
             Bind<IValidator<CustomConnectionSettingsViewModel>>().To<CustomConnectionSettingsViewModelValidator>();
 
+            Bind<IValidator<PredefinedConnectionSettingsViewModel>>().To<PredefinedConnectionSettingsViewModelValidator>();
+
+            // The first that can load a connection's settings is chosen, so the predefined one comes first.
+            Bind<IConnectionSettingsViewModel>().To<PredefinedConnectionSettingsViewModel>();
             Bind<IConnectionSettingsViewModel>().To<CustomConnectionSettingsViewModel>();
             Bind<DriverSettingsViewModel>().ToSelf();
             Bind<BasicSettingsViewModel>().ToSelf();

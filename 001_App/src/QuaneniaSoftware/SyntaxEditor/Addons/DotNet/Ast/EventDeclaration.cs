@@ -146,7 +146,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast
 		/// <value>The index of the image in an associated list of images that should be displayed for the node.</value>
 		public override int ImageIndex {
 			get {
-				return ReflectionImageIndexProvider.GetReflectionImageIndex(DomMemberType.Event, this.AccessModifiers, this.IsExtension);
+				return ImageIndexResolver.GetReflectionImageIndex(DomMemberType.Event, this.AccessModifiers, this.IsExtension);
 			}
 		}
 		
@@ -190,7 +190,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast
 		/// </summary>
 		/// <value>An <see cref="IAstNodeList" /> containing the list of node parameters.</value>
 		public IAstNodeList Parameters {
-			get { return new AstNodeListWrapper(this, 7); }
+			get { return new AstNodeListWrapper(this, ParameterContextID); }
 		}
 
 		/// <summary>

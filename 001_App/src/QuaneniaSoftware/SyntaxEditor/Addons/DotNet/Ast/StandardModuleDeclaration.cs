@@ -1,6 +1,5 @@
 using QuaneniaSoftware.SyntaxEditor;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet;
-using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom;
 
 namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 	/// <summary>
@@ -25,17 +24,6 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 			}
 
 			visitor.OnVisited(this);
-		}
-
-		/// <summary>
-		/// Gets the index of the image associated with the node type.
-		/// </summary>
-		/// <value>
-		/// An image index (stored in the language service's <c>ImageList</c>) associated with
-		/// a particular node type.  Returns -1 if no image is associated.
-		/// </value>
-		public override int ImageIndex {
-			get { return global::Code.Resolution.ImageIndexResolver.GetReflectionImageIndex(DomTypeType.StandardModule, this.AccessModifiers); }
 		}
 
 		/// <summary>

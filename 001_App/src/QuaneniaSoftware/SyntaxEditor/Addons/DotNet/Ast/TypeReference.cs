@@ -104,7 +104,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		/// Gets the full name: the name, with a <c>`</c> and the number of type arguments for generic types, and the array and pointer suffixes.
 		/// </summary>
 		public string FullName {
-			get { return this.RawFullName + this.Suffix; }
+			get { return (name != null ? this.NameWithArity + this.Suffix : null); }
 		}
 
 		/// <summary>
@@ -237,9 +237,14 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		}
 
 		/// <summary>
-		/// Gets the name, with a <c>`</c> and the number of type arguments for generic types.
+		/// Gets the name as written (without type arguments, array or pointer suffixes).
 		/// </summary>
 		public string RawFullName {
+			get { return name; }
+		}
+
+		// Returns the name with a ` and the number of type arguments for generic types
+		private string NameWithArity {
 			get {
 				if (name == null)
 					return null;
@@ -258,7 +263,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		public IDomType Resolve(DotNetProjectResolver projectResolver) {
 			if ((projectResolver == null) || (name == null) || isGenericParameter)
 				return null;
-			string typeName = this.RawFullName;
+			string typeName = this.NameWithArity;
 			string[] importedNamespaces = null;
 			CompilationUnit compilationUnit = this.RootNode as CompilationUnit;
 			if (compilationUnit != null) {

@@ -133,7 +133,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 			if ((type == null) && (projectResolver != null))
 				type = projectResolver.GetType((IDomType)null, null, GetCoreFullName(definition), DomBindingFlags.Default);
 			if ((type != null) && (arrayRanks != null))
-				type = new Code.Resolution.ArrayDomType(type, arrayRanks, projectResolver);
+				type = new Code.Resolution.ArrayDomType(type, arrayRanks);
 			return type;
 		}
 
