@@ -14,7 +14,7 @@ namespace App
 	/// <summary>
 	/// Starts the language services from the command line: <c>App.exe COMMAND ...</c>.
 	/// </summary>
-	internal static class Program
+	internal static partial class Program
 	{
 		/// <summary>
 		/// The entry point.
@@ -62,6 +62,38 @@ namespace App
 					WriteOutline(compilationUnit, text, output);
 					return 0;
 
+				case "indent":
+					int offset;
+					if ((args.Length != 3) || !int.TryParse(args[2], out offset) || (offset < 0))
+						return Usage(error);
+					if (!ReadFile(args[1], error, out text))
+						return 2;
+					if (offset > text.Length)
+					{
+						error.WriteLine("Offset {0} is past the end of {1} ({2} characters).", offset, args[1], text.Length);
+						return 1;
+					}
+					output.WriteLine(IndentVisualBasic(text, offset));
+					return 0;
+
+				case "stats":
+					if (args.Length != 2)
+						return Usage(error);
+					if (!ReadFile(args[1], error, out text))
+						return 2;
+					VBTextStatistics statistics = new VBTextStatistics(text);
+					output.WriteLine("CommentLines: {0}", statistics.CommentLines);
+					output.WriteLine("PureCommentLines: {0}", statistics.PureCommentLines);
+					return 0;
+
+				case "complete":
+				case "info":
+					if ((args.Length != 3) || !int.TryParse(args[2], out offset) || (offset < 0))
+						return Usage(error);
+					if (!ReadFile(args[1], error, out text))
+						return 2;
+					return Complete(args[0] == "info", args[1], text, offset, output, error);
+
 				default:
 					return Usage(error);
 			}
@@ -75,6 +107,10 @@ namespace App
 			error.WriteLine("Usage: App.exe COMMAND ...");
 			error.WriteLine("Commands:");
 			error.WriteLine("  parse FILE    parses FILE (C# .cs or VB .vb) and prints its outline and syntax errors");
+			error.WriteLine("  indent FILE OFFSET  indents the VB lines of FILE up to the one at OFFSET as the editor does and prints its tab-stop level");
+			error.WriteLine("  stats FILE    prints the comment line counts of the VB text FILE");
+			error.WriteLine("  complete FILE OFFSET  prints the code-completion context before OFFSET in FILE (.cs or .vb) and its member list");
+			error.WriteLine("  info FILE OFFSET  prints the quick info of the expression at OFFSET in FILE (.cs or .vb)");
 			return 1;
 		}
 
@@ -139,6 +175,29 @@ namespace App
 			return semanticParser.CompilationUnit;
 		}
 
+		/// <summary>
+		/// Indents the lines of Visual Basic source text top down, as the editor does when each line is typed,
+		/// up to the line at an offset.
+		/// </summary>
+		/// <param name="text">The source text.</param>
+		/// <param name="offset">An offset in the line whose level is wanted.</param>
+		/// <returns>The tab-stop level of that line.</returns>
+		internal static int IndentVisualBasic(string text, int offset)
+		{
+			Document document = new Document(text, new VBSyntaxLanguage());
+			int lineIndex = document.Lines.IndexOf(offset);
+			for (int index = 0; index <= lineIndex; index++)
+			{
+				// The caret stands where the text of the line starts (each adjustment replaces the indentation, so lines are read again)
+				DocumentLine line = document.Lines[index];
+				int start = line.StartOffset;
+				while ((start < line.EndOffset) && ((document[start] == ' ') || (document[start] == '\t')))
+					start++;
+				TabStopHelper.AdjustTabStopLevel(document, start, String.Empty);
+			}
+			return document.Lines[lineIndex].TabStopLevel;
+		}
+
 		#region Outline
 
 		/// <summary>
@@ -156,7 +215,11 @@ namespace App
 			WriteMembers(compilationUnit.NamespaceMembers, output, lines, 0);
 
 			foreach (SyntaxError syntaxError in compilationUnit.SyntaxErrors)
-				output.WriteLine("error (line {0}): {1}", lines.GetLine(syntaxError.TextRange.StartOffset), syntaxError.Message);
+			{
+				TextRange range = syntaxError.TextRange;
+				string at = ((range.StartOffset >= 0) && (range.EndOffset > range.StartOffset) && (range.EndOffset <= text.Length)) ? text.Substring(range.StartOffset, range.EndOffset - range.StartOffset) : "";
+				output.WriteLine("error (line {0}): {1} [at \"{2}\"]", lines.GetLine(range.StartOffset), syntaxError.Message, at);
+			}
 		}
 
 		private static void WriteUsings(UsingDirectiveSection section, TextWriter output, LineFinder lines, int depth)

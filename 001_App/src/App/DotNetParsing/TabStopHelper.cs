@@ -69,6 +69,7 @@ namespace App.DotNetParsing
 				case 173:
 				case 174:
 				case 179:
+				case 186:
 				case 190:
 				case 192:
 					return true;
@@ -125,14 +126,16 @@ namespace App.DotNetParsing
 				stream.GoToCurrentTokenStart();
 
 			int tabLevel = document.Lines[currentBackIndex - 1].TabStopLevel;
-			bool closesBlock = stream.Token.ID == 85;
+			bool closesBlock = IsRightTab(stream.Token.ID);
 
 			// Look backward until we find a valid command start
+			int lastToken = stream.Offset;
 			while(stream.Offset > 0)
 			{
-				int lastToken = stream.Offset;
-				if(!stream.GoToPreviousTokenWithID(new int[] { 5, 205 }))
-					break;
+				if(!stream.GoToPreviousTokenWithID(new int[] { 5, 207 }))
+					stream.Offset = 0;
+				else if(stream.PeekTokenReverse().ID == 198)
+					continue; // the line is continued: its command starts on a line before
 
 				int previousStop = stream.Offset;
 				int commandOffset;
@@ -140,13 +143,13 @@ namespace App.DotNetParsing
 				if(GetXTabLevel(stream, lastToken, out commandOffset, out rightHit, out leftHit))
 				{
 					int lineLevel = document.Lines[document.Lines.IndexOf(commandOffset)].TabStopLevel;
-					int prevBlockAdj = rightHit?-1:0;
 					int trailAdj = leftHit?1:0;
-					tabLevel = lineLevel + prevBlockAdj + trailAdj;
+					tabLevel = lineLevel + trailAdj;
 					break;
 				}
 
 				stream.Offset = previousStop;
+				lastToken = previousStop;
 			}
 			return Math.Max(0, tabLevel - (closesBlock?1:0));
 		}
@@ -173,7 +176,7 @@ namespace App.DotNetParsing
 			{
 				int currID = stream.Token.ID;
 
-				if(currID == 4 || currID == 198)
+				if(currID == 4 || currID == 198 || currID == 5)
 				{
 					stream.ReadToken();
 					continue;

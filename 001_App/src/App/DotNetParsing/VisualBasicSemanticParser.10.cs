@@ -1364,7 +1364,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 
 			if (TokenIs(LookAheadToken, 20))
 			{
-				if (LookAheadTokenText.ToLowerInvariant() == StringDecoder.ep(""))
+				if (TokenIs(GetLookAheadToken(2), 20))
 				{
 					if (!MatchSimpleIdentifier())
 					{

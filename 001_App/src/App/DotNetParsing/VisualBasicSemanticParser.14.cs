@@ -29,11 +29,6 @@ namespace App.DotNetParsing
 			else
 				return false;
 		
-			if (MatchQueryOperator(out queryOperator))
-				((QueryExpression)queryExpression).QueryOperators.Add(queryOperator);
-			else
-				return false;
-		
 			while (IsInMultiMatchSet(33, LookAheadToken) || IsTokenPairAhead(29, 31))
 			{
 				if (MatchQueryOperator(out queryOperator))

@@ -216,7 +216,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 		}
 		AttachComments(compilationUnit.Comments, false);
 		// Attribute statements
-		while (TokenIs(LookAheadToken, 220) || TokenIs(LookAheadToken, 207) || TokenIs(LookAheadToken, 5)) {
+		while ((TokenIs(LookAheadToken, 220) && TokenIs(GetLookAheadToken(3), 207)) || TokenIs(LookAheadToken, 207) || TokenIs(LookAheadToken, 5)) {
 			if (!MatchAttributesStatement()) return false; // Back-up and return false
 		}
 		// Namespace members

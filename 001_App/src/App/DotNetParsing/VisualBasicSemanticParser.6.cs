@@ -370,6 +370,7 @@ namespace App.DotNetParsing
                     {
                         return false;
                     }
+                    SkipTrivia();
                 }
 
                 ConsumeIfMatches(90);

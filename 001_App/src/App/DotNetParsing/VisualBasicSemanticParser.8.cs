@@ -279,8 +279,8 @@ namespace App.DotNetParsing
                 }
                 int dot = eventObjectOrInterface.Text.LastIndexOf(StringDecoder.ep("/"), StringComparison.Ordinal);
                 if ( dot != -1 ) {
-                    int stringLength = eventObjectOrInterface.Text.Length - dot - 1;
-                    eventName = new QualifiedIdentifier(eventObjectOrInterface.Text.Substring(dot + 1), new TextRange(eventObjectOrInterface.EndOffset - stringLength, eventObjectOrInterface.EndOffset));
+                    int stringLength = eventObjectOrInterface.Text.Length - dot;
+                    eventName = new QualifiedIdentifier(eventObjectOrInterface.Text.Substring(dot + 1), new TextRange(eventObjectOrInterface.EndOffset - stringLength + 1, eventObjectOrInterface.EndOffset));
                     eventObjectOrInterface.Text = eventObjectOrInterface.Text.Substring(0, dot);
                     eventObjectOrInterface.EndOffset -= stringLength;
                 }
@@ -439,7 +439,7 @@ namespace App.DotNetParsing
                     bool isImplicitlyTyped = false;
                     if ((initializer != null) && ((type == null) || (!type.HasStartOffset && (type.Name == "")))) {
                         isImplicitlyTyped = true;
-                        TypeReference inferredType = this.ExpressionToTypeReference(initializer, false);
+                        TypeReference inferredType = this.ExpressionToTypeReference(initializer, true);
                         if (inferredType != null) {
                             type = inferredType;
                         }

@@ -70,14 +70,18 @@ namespace App.DotNetParsing
 		{
 			while (!IsAtEnd)
 			{
-				if (MatchesAfterType(primaryExpectedToken))
+				if (MatchesAfterType(primaryExpectedToken) || TokenIs(LookAheadToken, 85))
 					break;
 				else
 					AdvanceToNext();
 			}
 
-			if (IsAtEnd)
+			// Another block's End (or the document end) stands where this block's End was expected
+			if (!MatchesAfterType(primaryExpectedToken))
+			{
+				ReportSyntaxError(LookAheadToken.TextRange, "'End " + QuaneniaSoftware.SyntaxEditor.Addons.VB.VBTokenID.GetTokenKey(primaryExpectedToken) + "' expected.");
 				return false;
+			}
 
 			AdvanceToNext();
 			AdvanceToNext();

@@ -137,11 +137,11 @@ namespace Code.Resolution
 										else if ((leftTypeName == SR.GetString(SRID.AcceptedTypeDoubleName)) || (rightTypeName == SR.GetString(SRID.AcceptedTypeDoubleName))) {
 											return new TypeReference(SR.GetString(SRID.AcceptedTypeDoubleName), expressionNode.TextRange);
 										}
-										else if ((leftTypeName == SR.GetString(SRID.AcceptedTypeInt64Name)) || (rightTypeName == SR.GetString(SRID.AcceptedTypeInt64Name))) {
-											return new TypeReference(SR.GetString(SRID.AcceptedTypeInt64Name), expressionNode.TextRange);
-										}
 										else if ((leftTypeName == SR.GetString(SRID.AcceptedTypeSingleName)) || (rightTypeName == SR.GetString(SRID.AcceptedTypeSingleName))) {
 											return new TypeReference(SR.GetString(SRID.AcceptedTypeSingleName), expressionNode.TextRange);
+										}
+										else if ((leftTypeName == SR.GetString(SRID.AcceptedTypeInt64Name)) || (rightTypeName == SR.GetString(SRID.AcceptedTypeInt64Name))) {
+											return new TypeReference(SR.GetString(SRID.AcceptedTypeInt64Name), expressionNode.TextRange);
 										}
 										else if ((leftTypeName == SR.GetString(SRID.AcceptedTypeULong64Name)) || (rightTypeName == SR.GetString(SRID.AcceptedTypeULong64Name))) {
 											return new TypeReference(SR.GetString(SRID.AcceptedTypeULong64Name), expressionNode.TextRange);
@@ -166,6 +166,9 @@ namespace Code.Resolution
 										}
 										break;
 									case OperatorType.Ternary:
+									case OperatorType.Exponent:
+									case OperatorType.NullCoalescing:
+										return new TypeReference(SR.GetString(SRID.AcceptedTypeDoubleName), expressionNode.TextRange);
 									case OperatorType.ConditionalAnd:
 									case OperatorType.ConditionalOr:
 									case OperatorType.LogicalAnd:
@@ -177,12 +180,10 @@ namespace Code.Resolution
 									case OperatorType.GreaterThanOrEqual:
 									case OperatorType.Is:
 									case OperatorType.IsNot:
-									case OperatorType.Exponent:
-									case OperatorType.NullCoalescing:
-										return new TypeReference(SR.GetString(SRID.AcceptedTypeDoubleName), expressionNode.TextRange);
 									case OperatorType.Like:
 										return new TypeReference(SR.GetString(SRID.AcceptedTypeBooleanName), expressionNode.TextRange);
 									case OperatorType.Concatenate:
+										return new TypeReference(SR.GetString(SRID.AcceptedTypeStringName), expressionNode.TextRange);
 									case OperatorType.Equality:
 										return new TypeReference(SR.GetString(SRID.AcceptedTypeBooleanName), expressionNode.TextRange);
 								}
@@ -204,7 +205,7 @@ namespace Code.Resolution
 								case LiteralType.Character:
 									return new TypeReference(SR.GetString(SRID.AcceptedTypeCharName), TextRange.Deleted);
 								case LiteralType.Date:
-									return new TypeReference(SR.GetString(SRID.AcceptedTypeDoubleName), expressionNode.TextRange);
+									return new TypeReference(SR.GetString(SRID.AcceptedTypeDateTimeName), expressionNode.TextRange);
 								case LiteralType.DecimalInteger:
 								case LiteralType.HexadecimalInteger:
 								case LiteralType.OctalInteger:
@@ -431,7 +432,17 @@ namespace Code.Resolution
 										if (compilationUnit != null) {
 											DotNetProjectResolver projectResolver = context.ProjectResolver;
 											if (projectResolver != null) {
-												return null;
+												// 5. Resolve the called method and the type it is called on, then its delegate parameter
+												DotNetContext copyContext = ExpressionResolver.CopyContext(context);
+												copyContext.Type = DotNetContextType.NamespaceTypeOrMember;
+												ExpressionResolver.Init(copyContext, null, memberAccess);
+												copyContext.ResolveForCode(null, compilationUnit, projectResolver);
+												IDomMember member = (copyContext.TargetItem != null ? copyContext.TargetItem.ResolvedInfo as IDomMember : null);
+												if (member != null) {
+													int targetIndex = copyContext.Items.Length - 2;
+													IDomType targetType = (targetIndex >= 0 ? (copyContext.Items[targetIndex].ResolvedInfo as IDomType ?? projectResolver.ResolveItemType(copyContext, targetIndex)) : null);
+													return projectResolver.GetDelegateParameterType(member, targetType, modifiedOffset, lambdaExpression.Parameters.IndexOf(argumentParameterDeclaration), context.TypeDeclarationNode);
+												}
 											}
 										}
 									}

@@ -44,7 +44,7 @@ namespace App.Parsing.CSharp
 			if (!this.MatchIdentifier(out identifier))
 				return false;
 			if (!AstNode.go(modifiers))
-				modifiers |= Modifiers.Partial;
+				modifiers |= Modifiers.Assembly;
 			InterfaceDeclaration interfaceDeclaration = new InterfaceDeclaration(modifiers, identifier);
 			interfaceDeclaration.Documentation = this.GetDocumentationComments();
 			interfaceDeclaration.StartOffset = startOffset;

@@ -17,7 +17,7 @@ namespace App.Parsing.CSharp {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier name;
 				if (MatchIdentifier(out name)) { // if 2
 					if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers)) { // if 3
-						modifiers = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers)((int)modifiers | (int)QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers.New);
+						modifiers = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers)((int)modifiers | (int)QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers.Assembly);
 					}
 					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.EnumerationDeclaration enumDeclaration = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.EnumerationDeclaration(modifiers, name);
 					enumDeclaration.Documentation = this.GetDocumentationComments();
@@ -139,7 +139,7 @@ namespace App.Parsing.CSharp {
 					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier name;
 					if (MatchIdentifier(out name)) { // if 3
 						if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers)) { // if 4
-							modifiers = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers)((int)modifiers | (int)QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers.New);
+							modifiers = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers)((int)modifiers | (int)QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers.Assembly);
 						}
 						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.DelegateDeclaration delegateDeclaration = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.DelegateDeclaration(modifiers, name);
 						delegateDeclaration.Documentation = this.GetDocumentationComments();

@@ -347,7 +347,7 @@ namespace App.Parsing.CSharp
 				return false;
 			}
 
-			return IsNonEmpty(base.GetTokenText(token));
+			return IsNonEmpty(base.GetTokenText(token)) || base.TokenIs(base.GetLookAheadToken(3), 130);
 		}
 
 		private bool IsIdentifierLike(IToken token)

@@ -4,15 +4,11 @@ using System.Drawing.Design;
 using System.Resources;
 using System.Text;
 using QuaneniaSoftware.ComponentModel;
-using QuaneniaSoftware.Drawing;
 using QuaneniaSoftware.SyntaxEditor;
 using QuaneniaSoftware.SyntaxEditor.Addons.CSharp;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom;
-using QuaneniaSoftware.Win32;
-using a.b.c;
-using a.b.c.f.j;
 
 namespace App.Parsing.CSharp
 {
@@ -100,6 +96,7 @@ namespace App.Parsing.CSharp
       switch (this.Context.Type)
       {
         case DotNetContextType.BaseMemberAccess:
+        case DotNetContextType.IsType:
         case DotNetContextType.IsTypeOfType:
         case DotNetContextType.NamespaceTypeOrMember:
         case DotNetContextType.NewObjectDeclaration:
@@ -140,7 +137,7 @@ namespace App.Parsing.CSharp
     /// </summary>
     private bool ResolveDeclarationNodes()
     {
-      if (this.Context.Type == DotNetContextType.IsTypeOfType)
+      if (this.Context.Type == DotNetContextType.DocumentationCommentTag)
       {
         AstNodeLocator locator = new AstNodeLocator();
         CompilationUnit compilationUnit = this.Context.CompilationUnit;
@@ -342,7 +339,7 @@ namespace App.Parsing.CSharp
         {
           if (this.Items[0].IndexerParameterCounts != null)
           {
-            this.Items[0].ResolvedInfo = this.Context.oa(this.ProjectResolver, resolved, 0, false);
+            this.Items[0].ResolvedInfo = this.Context.ResolveArrayTarget(this.ProjectResolver, resolved, 0, false);
             if (this.Items[0].ResolvedInfo != null)
             {
               this.Items[0].Type = DotNetContextItemType.Member;
@@ -367,7 +364,7 @@ namespace App.Parsing.CSharp
       DotNetProjectResolver resolver = this.ProjectResolver;
       if (resolver != null)
       {
-        resolved = this.ProjectResolver.GetNativeType("" + this.Items[1].Text);
+        resolved = this.ProjectResolver.GetNativeType(this.Items[0].Text + "." + this.Items[1].Text);
       }
       if (resolved == null)
       {
@@ -389,7 +386,7 @@ namespace App.Parsing.CSharp
       }
       else if (this.Items[0].IndexerParameterCounts != null)
       {
-        this.Items[0].ResolvedInfo = this.Context.oa(this.ProjectResolver, this.ProjectResolver.GetNativeType(""), 0, false);
+        this.Items[0].ResolvedInfo = this.Context.ResolveArrayTarget(this.ProjectResolver, this.ProjectResolver.GetNativeType(""), 0, false);
         if (this.Items[0].ResolvedInfo != null)
         {
           this.Items[0].Type = DotNetContextItemType.Member;
@@ -420,7 +417,7 @@ namespace App.Parsing.CSharp
         }
         else
         {
-          this.Items[0].ResolvedInfo = this.Context.oa(this.ProjectResolver, this.TypeDeclarationNode, 0, false);
+          this.Items[0].ResolvedInfo = this.Context.ResolveArrayTarget(this.ProjectResolver, this.TypeDeclarationNode, 0, false);
           if (this.Items[0].ResolvedInfo != null)
           {
             DotNetContextItem[] items = this.Items;

@@ -120,10 +120,10 @@ namespace App.Parsing.CSharp {
 			// Check the context type
 			this.isTypeToString = (this.Context.Type == DotNetContextType.IsType) || (this.Context.Type == DotNetContextType.TypeDeclaration) || (this.Context.Type == DotNetContextType.TypeOfType);
 
-			if ((this.Context.Type == DotNetContextType.BaseAccess) && !this.ResolveBaseTypeReference())
+			if ((this.Context.Type == DotNetContextType.BaseMemberAccess) && !this.ResolveBaseTypeReference())
 				return;
 
-			if ((this.Context.Type == DotNetContextType.ThisAccess) && !this.ResolveThisTypeReference())
+			if ((this.Context.Type == DotNetContextType.ThisMemberAccess) && !this.ResolveThisTypeReference())
 				return;
 			
 			// Perform full (or additional) resolve
@@ -280,10 +280,10 @@ namespace App.Parsing.CSharp {
 		/// </summary>
 		private ResolveResult ResolveLocalVariable() {
 			ArrayList localVariables = new ArrayList();
-			DotNetContext.GetLocalVariableList(this.Context, localVariables);
+			DotNetContext.RecursivelyAddAllLocalVariablesAndParameters(this.Context, localVariables);
 			lastResolvedType = null;
 			foreach (AstNode astNode in localVariables) {
-				if (DotNetContext.GetLocalVariableName(astNode) != sb.ToString())
+				if (DotNetContext.GetNodeName(astNode) != sb.ToString())
 					continue;
 
 				VariableDeclarator variable = astNode as VariableDeclarator;

@@ -9,19 +9,25 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 	/// "&gt;&gt;" and "&gt;&gt;=" come as "&gt;" "&gt;" and "&gt;" "&gt;=", which the parser joins again.
 	/// </summary>
 	/// <remarks>
-	/// The lexer keeps where it is in a line (line start, documentation comment, pre-processor line), so one
-	/// instance reads one text from its start to its end.
+	/// The rest of a documentation comment line and of a pre-processor line is read in a state of its own
+	/// (<see cref="DocumentationCommentStateID"/>, <see cref="PreProcessorDirectiveStateID"/>); a line terminator
+	/// returns to the default state.
 	/// </remarks>
-	public class CSharpLexer
+	public static class CSharpLexer
 	{
+		/// <summary>The state ID of the default state.</summary>
+		public const int DefaultStateID = 0;
+
+		/// <summary>The state ID of the text after "///" in a line.</summary>
+		public const int DocumentationCommentStateID = 1;
+
+		/// <summary>The state ID of the text after a pre-processor directive name in a line.</summary>
+		public const int PreProcessorDirectiveStateID = 2;
+
 		#region Private Fields
 
 		private static readonly Dictionary<string, int> keywords = CreateKeywords();
 		private static readonly Dictionary<string, int> directives = CreateDirectives();
-
-		private bool atLineStart = true;
-		private bool inDocumentationComment;
-		private bool inDirective;
 
 		#endregion
 
@@ -75,11 +81,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 		}
 
 		/// <summary>
-		/// Reads the next token from the reader.
+		/// Reads the next token from the reader. It reads only the token's characters.
 		/// </summary>
 		/// <param name="reader">The reader, positioned at the token's first character; it is left after the token.</param>
+		/// <param name="stateID">On entry the state to read in; on return the state of the next token.</param>
 		/// <returns>The token ID, or <see cref="CSharpTokenID.DocumentEnd"/> at the end of the text.</returns>
-		public int ReadToken(ITextBufferReader reader)
+		public static int ReadToken(ITextBufferReader reader, ref int stateID)
 		{
 			if (reader.IsAtEnd)
 				return CSharpTokenID.DocumentEnd;
@@ -90,9 +97,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 				reader.Read();
 				if ((ch == '\r') && (reader.Peek() == '\n'))
 					reader.Read();
-				atLineStart = true;
-				inDocumentationComment = false;
-				inDirective = false;
+				stateID = DefaultStateID;
 				return CSharpTokenID.LineTerminator;
 			}
 			if (IsWhitespace(ch))
@@ -102,17 +107,15 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 				return CSharpTokenID.Whitespace;
 			}
 
-			bool lineStart = atLineStart;
-			atLineStart = false;
-			if (inDocumentationComment)
+			if (stateID == DocumentationCommentStateID)
 				return ReadDocumentationCommentToken(reader);
-			if (inDirective)
+			if (stateID == PreProcessorDirectiveStateID)
 			{
 				ReadToLineEnd(reader);
 				return CSharpTokenID.PreProcessorDirectiveText;
 			}
-			if ((ch == '#') && lineStart)
-				return ReadDirective(reader);
+			if ((ch == '#') && IsAtLineStart(reader))
+				return ReadDirective(reader, ref stateID);
 			if (IsIdentifierStart(ch) || ((ch == '@') && IsIdentifierStart(reader.Peek(1))))
 				return ReadWord(reader);
 			if (IsDigit(ch) || ((ch == '.') && IsDigit(reader.Peek(1))))
@@ -134,7 +137,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 						if ((reader.Peek(2) == '/') && (reader.Peek(3) != '/'))
 						{
 							Read(reader, 3);
-							inDocumentationComment = true;
+							stateID = DocumentationCommentStateID;
 							return CSharpTokenID.DocumentationCommentDelimiter;
 						}
 						ReadToLineEnd(reader);
@@ -149,7 +152,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 
 		#region Token Readers
 
-		private int ReadWord(ITextBufferReader reader)
+		private static int ReadWord(ITextBufferReader reader)
 		{
 			bool verbatim = (reader.Peek() == '@');
 			if (verbatim)
@@ -162,7 +165,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 			return GetWordTokenID(reader.GetSubstring(start, reader.Offset - start));
 		}
 
-		private int ReadNumber(ITextBufferReader reader)
+		private static int ReadNumber(ITextBufferReader reader)
 		{
 			if ((reader.Peek() == '0') && ((reader.Peek(1) == 'x') || (reader.Peek(1) == 'X')))
 			{
@@ -309,7 +312,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 		/// <summary>
 		/// Reads '#' and the directive name; the rest of the line becomes a directive text token.
 		/// </summary>
-		private int ReadDirective(ITextBufferReader reader)
+		private static int ReadDirective(ITextBufferReader reader, ref int stateID)
 		{
 			reader.Read();
 			while (!reader.IsAtEnd && IsWhitespace(reader.Peek()))
@@ -323,7 +326,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 				ReadToLineEnd(reader);
 				return CSharpTokenID.PreProcessorDirectiveText;
 			}
-			inDirective = true;
+			stateID = PreProcessorDirectiveStateID;
 			return id;
 		}
 
@@ -451,6 +454,22 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 		{
 			while (!reader.IsAtEnd && !IsLineEnd(reader.Peek()))
 				reader.Read();
+		}
+
+		/// <summary>
+		/// Returns whether only whitespace stands between the line start and the reader's offset.
+		/// </summary>
+		private static bool IsAtLineStart(ITextBufferReader reader)
+		{
+			for (int offset = reader.Offset - 1; offset >= 0; offset--)
+			{
+				char ch = reader.GetSubstring(offset, 1)[0];
+				if (IsLineEnd(ch))
+					return true;
+				if (!IsWhitespace(ch))
+					return false;
+			}
+			return true;
 		}
 
 		private static bool IsLineEnd(char ch)

@@ -10,7 +10,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 	/// <remarks>
 	/// Whitespace (4), line terminators (5) and comments (6 for <c>'</c>, 7 for <c>REM</c>) come as tokens of their own.
 	/// A documentation comment comes as its <c>'''</c> delimiter (8) in the default state; the rest of its line is lexed
-	/// in the documentation comment state (ID 1) as tags (10) and text (9), unless the caller has read it from the reader.
+	/// in the documentation comment state (ID 1) as tags (10) and text (9), unless the caller has read it from the reader,
+	/// and its line end (5) comes in that state too, so that the lines of one comment join.
 	/// A pre-processor line comes as one token (239-248), an XML literal as one token (18).
 	/// </remarks>
 	public class VBSyntaxLanguage : DotNetSyntaxLanguage
@@ -63,11 +64,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 
 			if ((ch == '\r') || (ch == '\n'))
 			{
+				// The line end of a documentation comment line stays in its state, so the comment lines join
+				ILexicalState tokenState = ((lexicalState != null) && (lexicalState.ID == DocumentationCommentLexicalStateID)) ? lexicalState : this.DefaultLexicalState;
 				reader.Read();
 				if ((ch == '\r') && (reader.Peek() == '\n'))
 					reader.Read();
 				lexicalState = this.DefaultLexicalState;
-				return new LexicalToken(startOffset, reader.Offset, VBTokenID.LineTerminator, this.DefaultLexicalState) { IsWhitespace = true };
+				return new LexicalToken(startOffset, reader.Offset, VBTokenID.LineTerminator, tokenState) { IsWhitespace = true };
 			}
 
 			if ((lexicalState != null) && (lexicalState.ID == DocumentationCommentLexicalStateID))
@@ -127,7 +130,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 			switch (ch)
 			{
 				case '\'':
-					if ((next == '\'') && (reader.Peek(1) == '\'') && (reader.Peek(2) != '\''))
+					if ((next == '\'') && (reader.Peek(1) == '\'') && (reader.Peek(2) != '\'') && IsAtLineStart(reader))
 					{
 						reader.Read();
 						reader.Read();
@@ -305,20 +308,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 		/// </summary>
 		private static int LexNumberSign(ITextBufferReader reader)
 		{
-			bool atLineStart = true;
-			for (int distance = -2; ; distance--)
-			{
-				char previous = reader.Peek(distance);
-				if ((previous == '\0') || IsLineEnd(previous))
-					break;
-				if (!IsWhitespace(previous))
-				{
-					atLineStart = false;
-					break;
-				}
-			}
-
-			if (atLineStart && Char.IsLetter(reader.Peek()))
+			if (IsAtLineStart(reader) && Char.IsLetter(reader.Peek()))
 			{
 				int wordStart = reader.Offset;
 				ReadToLineEnd(reader);
@@ -665,6 +655,21 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 				distance++;
 			}
 			return -1;
+		}
+
+		/// <summary>
+		/// Tells whether only whitespace stands on the line before the character that was read last.
+		/// </summary>
+		private static bool IsAtLineStart(ITextBufferReader reader)
+		{
+			for (int distance = -2; ; distance--)
+			{
+				char previous = reader.Peek(distance);
+				if ((previous == '\0') || IsLineEnd(previous))
+					return true;
+				if (!IsWhitespace(previous))
+					return false;
+			}
 		}
 
 		private static void ReadToLineEnd(ITextBufferReader reader)

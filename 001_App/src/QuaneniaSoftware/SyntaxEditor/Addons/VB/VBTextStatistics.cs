@@ -28,8 +28,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB {
 		public override void CalculateStatistics(string sourceText) {
 			base.CalculateStatistics(sourceText);
 
-			// Match Doc Comments
-			this.docLines += Regex.Matches(sourceText, "^\\s*('''.*)$", RegexOptions.Multiline).Count;
+			// Match Comments
+			this.docLines += Regex.Matches(sourceText, "^\\s*(('|REM\\b).*)$", RegexOptions.Multiline | RegexOptions.IgnoreCase).Count;
 			
 			// Match Doc Comments
 			this.pureDocLines += Regex.Matches(sourceText, "^\\s*('''.*)$", RegexOptions.Multiline).Count;

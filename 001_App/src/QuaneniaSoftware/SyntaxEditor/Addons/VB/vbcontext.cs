@@ -8,7 +8,6 @@ using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using App.DotNetParsing;
 using Code.Resolution;
-using a.b.c.f.j;
 
 namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 {
@@ -199,6 +198,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 
 					// Split the native type into its namespace and type name
 					string[] typeNameParts = DotNetProjectResolver.TranslateKeyword(DotNetLanguage.VB, item.Text).Split('.');
+					if (typeNameParts.Length < 2)
+						return new VBContext(null, document.Language, initialExpressionStartOffset);
 					items.Add(new DotNetContextItem(DotNetContextItemType.Namespace, new TextRange(textStream.Token.StartOffset, textStream.Token.StartOffset + typeNameParts[0].Length), typeNameParts[0]));
 					item.Type = DotNetContextItemType.Type;
 					item.TextRange = new TextRange(textStream.Token.EndOffset - typeNameParts[0].Length, textStream.Token.EndOffset);
@@ -526,7 +527,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 			ICollection standardModules = projectResolver.GetStandardModules(TypeDeclarationNode, namespaceName, DomBindingFlags.Default);
 			foreach (IDomType standardModule in standardModules)
 			{
-				IDomMember member = projectResolver.GetMember(TypeDeclarationNode, standardModule, Items[0].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | ns(0) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
+				IDomMember member = projectResolver.GetMember(TypeDeclarationNode, standardModule, Items[0].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | IndexerParameterCountFlags(0) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
 				if (member != null)
 					return member;
 			}
@@ -678,7 +679,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						{
 							VBContext withContext = GetContextAtOffset(document, withStatement.Expression.EndOffset - 1, compilationUnit, projectResolver);
 							if ((withContext.Type != DotNetContextType.None) && (withContext.Items != null) && (withContext.Items.Length > 0))
-								nx(0, withContext.Items);
+								InsertItems(0, withContext.Items);
 						}
 					}
 
@@ -756,7 +757,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						break;
 					if (Items[0].IndexerParameterCounts != null)
 					{
-						Items[0].ResolvedInfo = oa(projectResolver, baseType, 0, false);
+						Items[0].ResolvedInfo = ResolveArrayTarget(projectResolver, baseType, 0, false);
 						if (Items[0].ResolvedInfo != null)
 						{
 							Items[0].Type = DotNetContextItemType.Member;
@@ -771,7 +772,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 				{
 					IDomType nativeType = null;
 					if (projectResolver != null)
-						nativeType = projectResolver.GetNativeType(StringDecoder.ep("") + Items[1].Text);
+						nativeType = projectResolver.GetNativeType(Items[0].Text + "." + Items[1].Text);
 					if (nativeType == null)
 						break;
 					Items[0].ResolvedInfo = Items[0].Text;
@@ -786,7 +787,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					}
 					if (Items[0].IndexerParameterCounts != null)
 					{
-						Items[0].ResolvedInfo = oa(projectResolver, projectResolver.GetNativeType(StringDecoder.ep("")), 0, false);
+						Items[0].ResolvedInfo = ResolveArrayTarget(projectResolver, projectResolver.GetNativeType(StringDecoder.ep("")), 0, false);
 						if (Items[0].ResolvedInfo != null)
 						{
 							Items[0].Type = DotNetContextItemType.Member;
@@ -801,7 +802,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						break;
 					if (Items[0].IndexerParameterCounts != null)
 					{
-						Items[0].ResolvedInfo = oa(projectResolver, TypeDeclarationNode, 0, false);
+						Items[0].ResolvedInfo = ResolveArrayTarget(projectResolver, TypeDeclarationNode, 0, false);
 						if (Items[0].ResolvedInfo != null)
 						{
 							Items[0].Type = DotNetContextItemType.Member;
@@ -915,7 +916,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					IDomType baseType = baseTypeReference.Resolve(projectResolver);
 					if ((baseType != null) && (Items[index].IndexerParameterCounts != null))
 					{
-						Items[index].ResolvedInfo = oa(projectResolver, baseType, index, false);
+						Items[index].ResolvedInfo = ResolveArrayTarget(projectResolver, baseType, index, false);
 						IDomMember indexer = Items[index].ResolvedInfo as IDomMember;
 						if ((indexer != null) && (indexer.ReturnType != null))
 						{
@@ -943,7 +944,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 				{
 					if ((TypeDeclarationNode != null) && (Items[index].IndexerParameterCounts != null))
 					{
-						Items[index].ResolvedInfo = oa(projectResolver, TypeDeclarationNode, index, false);
+						Items[index].ResolvedInfo = ResolveArrayTarget(projectResolver, TypeDeclarationNode, index, false);
 						IDomMember indexer = Items[index].ResolvedInfo as IDomMember;
 						if ((indexer != null) && (indexer.ReturnType != null))
 						{
@@ -987,16 +988,16 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						{
 							DotNetContextItem invokeItem = new DotNetContextItem(DotNetContextItemType.Member, new TextRange(Items[index].TextRange.StartOffset), StringDecoder.ep(""));
 							invokeItem.ResolvedInfo = invokeMethod;
-							nx(index, new DotNetContextItem[] { invokeItem });
+							InsertItems(index, new DotNetContextItem[] { invokeItem });
 							currentType = projectResolver.ResolveConstructedReturnType(this, index, currentType);
 							continue;
 						}
 					}
 
-					IDomMember member = projectResolver.GetMember(TypeDeclarationNode, currentType, Items[index].Text,
-						DomBindingFlags.ExcludeIndexers | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | ns(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
+					IDomMember member = projectResolver.GetBestMember(TypeDeclarationNode, currentType, Items[index].Text,
+						DomBindingFlags.ExcludeIndexers | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this, index);
 					if ((member == null) && (!isStaticAccess))
-						member = projectResolver.FindExtensionMember(TypeDeclarationNode, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | ns(index) | DomBindingFlags.AllAccessTypes);
+						member = projectResolver.FindExtensionMember(TypeDeclarationNode, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes);
 
 					if (member != null)
 					{
@@ -1008,7 +1009,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						if (member.ReturnType != null)
 						{
 							currentType = projectResolver.ResolveConstructedReturnType(this, index, currentType);
-							if ((currentType != null) && (Items[index].IndexerParameterCounts != null))
+							if ((currentType != null) && (Items[index].IndexerParameterCounts != null) && ((member.MemberType != DomMemberType.Method) || (Items[index].IndexerParameterCounts.Length > 1)))
 								currentType = ResolveIndexer(projectResolver, currentType, ref index, member);
 						}
 						else
@@ -1064,10 +1065,10 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 
 					// Members of the containing type
 					currentType = TypeDeclarationNode;
-					IDomMember member = projectResolver.GetMember(currentType, currentType, Items[index].Text,
-						DomBindingFlags.ExcludeIndexers | DomBindingFlags.Static | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | ns(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
+					IDomMember member = projectResolver.GetBestMember(currentType, currentType, Items[index].Text,
+						DomBindingFlags.ExcludeIndexers | DomBindingFlags.Static | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this, index);
 					if ((member == null) && (!isStaticAccess))
-						member = projectResolver.FindExtensionMember(currentType, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | ns(index) | DomBindingFlags.AllAccessTypes);
+						member = projectResolver.FindExtensionMember(currentType, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes);
 
 					if ((member != null) && ((Type == DotNetContextType.NewObjectDeclaration) == (member.MemberType == DomMemberType.Constructor)))
 					{
@@ -1075,11 +1076,11 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						Items[index].Type = DotNetContextItemType.Member;
 						Items[index].ResolvedInfo = member;
 						isStaticAccess = false;
-						nz(index++, currentType);
+						AddTypeLevel(index++, currentType);
 						if (member.ReturnType != null)
 						{
 							currentType = projectResolver.ResolveConstructedReturnType(this, index, currentType);
-							if ((currentType != null) && (Items[index].IndexerParameterCounts != null))
+							if ((currentType != null) && (Items[index].IndexerParameterCounts != null) && ((member.MemberType != DomMemberType.Method) || (Items[index].IndexerParameterCounts.Length > 1)))
 								currentType = ResolveIndexer(projectResolver, currentType, ref index, member);
 						}
 						else
@@ -1091,7 +1092,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					IDomType declaringType = TypeDeclarationNode.DeclaringType as IDomType;
 					while (declaringType != null)
 					{
-						member = projectResolver.GetMember(currentType, declaringType, Items[index].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | ns(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
+						member = projectResolver.GetMember(currentType, declaringType, Items[index].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
 						if (member != null)
 						{
 							isResolved = true;
@@ -1203,17 +1204,17 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 		private IDomType FindLocalDeclarationType(DotNetProjectResolver projectResolver, string name, int index)
 		{
 			ArrayList declarations = new ArrayList();
-			nw(this, declarations);
+			RecursivelyAddAllLocalVariablesAndParameters(this, declarations);
 			IDomType declarationType = null;
 			foreach (AstNode declaration in declarations)
 			{
-				if (string.Compare(nv(declaration), name, true) != 0)
+				if (string.Compare(GetNodeName(declaration), name, true) != 0)
 					continue;
 
 				if (declaration is VariableDeclarator)
 				{
 					VariableDeclarator variableDeclarator = (VariableDeclarator)declaration;
-					declarationType = projectResolver.ResolveType(nu(variableDeclarator, TypeDeclarationNode));
+					declarationType = projectResolver.ResolveType(GetVariableTypeReference(variableDeclarator, TypeDeclarationNode));
 					if (declarationType != null)
 						Items[index].Type = (variableDeclarator.IsConstant ? DotNetContextItemType.Constant : DotNetContextItemType.Variable);
 				}
@@ -1239,7 +1240,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 		/// </summary>
 		private IDomType ResolveIndexer(DotNetProjectResolver projectResolver, IDomType type, ref int index, object unresolvedInfo)
 		{
-			Items[index].ResolvedInfo = oa(projectResolver, type, index, true);
+			Items[index].ResolvedInfo = ResolveArrayTarget(projectResolver, type, index, true);
 
 			IDomType arrayItemType = Items[index].ResolvedInfo as IDomType;
 			if (arrayItemType != null)
@@ -1252,7 +1253,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 			if ((indexer != null) && (indexer.ReturnType != null))
 			{
 				Items[index].Type = DotNetContextItemType.Member;
-				nz(index++, type);
+				AddTypeLevel(index++, type);
 				return projectResolver.ResolveConstructedReturnType(this, index, type);
 			}
 
@@ -1433,7 +1434,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						{
 							DotNetContextItem invokeItem = new DotNetContextItem(DotNetContextItemType.Member, new TextRange(context.TargetItem.TextRange.EndOffset), StringDecoder.ep(""));
 							invokeItem.ResolvedInfo = invokeMethod;
-							context.nx(context.Items.Length, new DotNetContextItem[] { invokeItem });
+							context.InsertItems(context.Items.Length, new DotNetContextItem[] { invokeItem });
 						}
 					}
 				}

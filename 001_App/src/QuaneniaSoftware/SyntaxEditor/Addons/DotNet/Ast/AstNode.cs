@@ -243,13 +243,5 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 				endOffset = value.EndOffset;
 			}
 		}
-
-		/// <summary>
-		/// Returns a string that describes the node.
-		/// </summary>
-		/// <returns>A string that describes the node.</returns>
-		public override string ToString() {
-			return this.NodeType.ToString() + " [" + startOffset + "-" + endOffset + "]";
-		}
 	}
 }

@@ -104,7 +104,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 
 		/// <summary>
 		/// Returns the namespaces and namespace aliases that are imported at the place of the node: the enclosing
-		/// namespaces (innermost first, each with its parent namespaces), then the using directives of the enclosing
+		/// namespaces (innermost first, each followed by its parent namespaces), then the using directives of the enclosing
 		/// namespace declarations and of the compilation unit.
 		/// </summary>
 		/// <param name="node">The node, or <c>null</c> for the compilation unit level.</param>
@@ -121,7 +121,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 					while (!string.IsNullOrEmpty(prefix)) {
 						if (!namespaces.Contains(prefix))
 							namespaces.Add(prefix);
-						int index = prefix.LastIndexOf('.');
+						int index = prefix.LastIndexOfAny(new char[] { '.', '/' });
 						prefix = (index > 0 ? prefix.Substring(0, index) : null);
 					}
 					if (namespaceDeclaration.UsingDirectives != null)

@@ -6,7 +6,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 	/// Represents an AST namespace declaration node.
 	/// </summary>
 	/// <remarks>
-	/// Child context IDs: 5 name, 6 namespace members, 7 using directive section, 8 extern alias directive section.
+	/// Child context IDs: 5 name, 6 namespace members, 7 using directive section.
 	/// </remarks>
 	public class NamespaceDeclaration : AstNode, IBlockAstNode, ICollapsibleNode, IOutliningNodeParseData {
 
@@ -24,11 +24,6 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		/// A context ID representing the <c>UsingDirectiveSection</c> child node.
 		/// </summary>
 		public const byte UsingDirectiveSectionContextID = 7;
-
-		/// <summary>
-		/// A context ID representing the <c>ExternAliasDirectiveSection</c> child node.
-		/// </summary>
-		public const byte ExternAliasDirectiveSectionContextID = 8;
 
 		private int blockEndOffset		= -1;
 		private int blockStartOffset	= -1;
@@ -79,14 +74,6 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		public int BlockStartOffset {
 			get { return blockStartOffset; }
 			set { blockStartOffset = value; }
-		}
-
-		/// <summary>
-		/// Gets or sets the extern alias directive section.
-		/// </summary>
-		public ExternAliasDirectiveSection ExternAliasDirectives {
-			get { return this.GetChildNode(ExternAliasDirectiveSectionContextID) as ExternAliasDirectiveSection; }
-			set { this.ChildNodes.Replace(value, ExternAliasDirectiveSectionContextID); }
 		}
 
 		/// <summary>

@@ -321,6 +321,30 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		}
 
 		/// <summary>
+		/// Returns the type name with its type parameters.
+		/// </summary>
+		/// <param name="language">The <see cref="DotNetLanguage"/> in which to display.</param>
+		/// <param name="detailLevel">The <see cref="DisplayTextDetailLevel"/>.</param>
+		/// <returns>The text that represents the type.</returns>
+		public override string GetDisplayText(DotNetLanguage language, DisplayTextDetailLevel detailLevel) {
+			string text = base.GetDisplayText(language, detailLevel);
+			if (this.GenericTypeArguments.Count == 0)
+				return text;
+			System.Text.StringBuilder builder = new System.Text.StringBuilder(text);
+			builder.Append(language == DotNetLanguage.VB ? "(Of " : "<");
+			int index = 0;
+			foreach (IAstNode node in this.GenericTypeArguments) {
+				TypeReference typeParameter = node as TypeReference;
+				if (index++ > 0)
+					builder.Append(", ");
+				if (typeParameter != null)
+					builder.Append(typeParameter.Name);
+			}
+			builder.Append(language == DotNetLanguage.VB ? ")" : ">");
+			return builder.ToString();
+		}
+
+		/// <summary>
 		/// Gets the index of the image that represents the type.
 		/// </summary>
 		public override int ImageIndex {

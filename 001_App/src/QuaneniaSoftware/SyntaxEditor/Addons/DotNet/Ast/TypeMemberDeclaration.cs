@@ -76,11 +76,11 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		}
 
 		/// <summary>
-		/// Returns whether the declaration has an attribute whose type name matches the specified name
+		/// Returns the first attribute of the declaration whose type name matches the specified name
 		/// (with or without the <c>Attribute</c> suffix and namespace).
 		/// </summary>
 		/// <param name="name">The attribute name without suffix.</param>
-		/// <returns><c>true</c> if such an attribute is present; otherwise, <c>false</c>.</returns>
+		/// <returns>The attribute, or <c>null</c> if there is none.</returns>
 		internal Attribute FindAttribute(string name) {
 			foreach (IAstNode sectionNode in this.AttributeSections) {
 				AttributeSection section = sectionNode as AttributeSection;

@@ -261,26 +261,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		/// <param name="projectResolver">The <see cref="DotNetProjectResolver"/> to search.</param>
 		/// <returns>The type, or <c>null</c> if it is not found (type parameters are not resolved).</returns>
 		public IDomType Resolve(DotNetProjectResolver projectResolver) {
-			if ((projectResolver == null) || (name == null) || isGenericParameter)
-				return null;
-			string typeName = this.NameWithArity;
-			string[] importedNamespaces = null;
-			CompilationUnit compilationUnit = this.RootNode as CompilationUnit;
-			if (compilationUnit != null) {
-				Hashtable aliases;
-				compilationUnit.GetImportedNamespaces(this, out importedNamespaces, out aliases);
-				if (aliases != null) {
-					int dotIndex = typeName.IndexOf('.');
-					string firstPart = (dotIndex >= 0 ? typeName.Substring(0, dotIndex) : typeName);
-					string aliasTarget = aliases[firstPart] as string;
-					if (aliasTarget != null)
-						typeName = aliasTarget + (dotIndex >= 0 ? typeName.Substring(dotIndex) : string.Empty);
-				}
-			}
-			IDomType type = projectResolver.GetType(this.ParentTypeDeclaration, importedNamespaces, typeName, DomBindingFlags.Default);
-			if ((type == null) && (compilationUnit != null) && (compilationUnit.SourceLanguage == DotNetLanguage.VB))
-				type = projectResolver.GetType(this.ParentTypeDeclaration, importedNamespaces, typeName, DomBindingFlags.IgnoreCase);
-			return type;
+			return (projectResolver != null ? projectResolver.ResolveTypeReferenceName(this) : null);
 		}
 
 		// Returns the array and pointer suffix of the type

@@ -330,7 +330,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 					stringBuilder.Insert(0, IntelliPrompt.EscapeMarkupText(text.Substring(match.Index + match.Length, oldPos - (match.Index + match.Length))));
 				if (match.Groups["t"].Success)
 				{
-					string name = match.Groups["t"].Value;
+					string name = match.Groups["name"].Value;
 
 					// Determine qualified name supplements
 					if (projectResolver != null)

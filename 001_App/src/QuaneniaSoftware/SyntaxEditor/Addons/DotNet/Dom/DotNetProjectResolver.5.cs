@@ -126,12 +126,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                     {
                         continue;
                     }
-                    string typeName = this.StripGenericArity(type.Name);
+                    string typeName = StripGenericArity(type.Name);
                     string suffix = (!type.IsGenericTypeDefinition
                          ? string.Empty
                          : "<>");
                     string key = typeName + suffix;
-                    items[key] = new IntelliPromptMemberListItem(key, type.ImageIndex, null, this.StripGenericArity(type.Name), null, type);
+                    items[key] = new IntelliPromptMemberListItem(key, type.ImageIndex, null, StripGenericArity(type.Name), null, type);
                     if (!includeModuleMembers)
                     {
                         continue;

@@ -80,6 +80,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 									continue;
 								}
 							}
+							else { substitutedArguments[argumentIndex] = typeArgument; matched = true; break; }
 							substitutedArguments[argumentIndex] = genericArguments[parameterIndex];
 							matched = true;
 						}
@@ -384,8 +385,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 					{
 						if (projectContent.AssemblyLocation.Length > 0)
 						{
-							string directory = Path.GetDirectoryName(projectContent.AssemblyLocation).ToLower();
-							if ((directory.IndexOf("file://") == 0) && Directory.Exists(directory))
+							string directory = Path.GetDirectoryName(projectContent.AssemblyLocation);
+							if (Directory.Exists(directory))
 							{
 								if (!directories.Contains(directory))
 								{

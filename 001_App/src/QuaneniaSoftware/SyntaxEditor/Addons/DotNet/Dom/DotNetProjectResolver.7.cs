@@ -136,41 +136,41 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			switch (language) {
 				case DotNetLanguage.CSharp: {
 					switch (parameterType) {
-						case "System.Boolean": return "bool";
-						case "System.Byte": return "byte";
-						case "System.Char": return "char";
-						case "System.Decimal": return "decimal";
-						case "System.Double": return "double";
-						case "System.Int16": return "short";
-						case "System.Int32": return "int";
-						case "System.Int64": return "long";
-						case "System.Object": return "object";
-						case "System.SByte": return "sbyte";
-						case "System.Single": return "float";
-						case "System.String": return "string";
-						case "System.UInt16": return "ushort";
-						case "System.UInt32": return "uint";
-						case "System.UInt64": return "ulong";
-						case "System.Void": return "void";
+						case "bool": return "System.Boolean";
+						case "byte": return "System.Byte";
+						case "char": return "System.Char";
+						case "decimal": return "System.Decimal";
+						case "double": return "System.Double";
+						case "short": return "System.Int16";
+						case "int": return "System.Int32";
+						case "long": return "System.Int64";
+						case "object": return "System.Object";
+						case "sbyte": return "System.SByte";
+						case "float": return "System.Single";
+						case "string": return "System.String";
+						case "ushort": return "System.UInt16";
+						case "uint": return "System.UInt32";
+						case "ulong": return "System.UInt64";
+						case "void": return "System.Void";
 					}
 					break;
 				}
 
 				case DotNetLanguage.VB: {
 					switch (parameterType.ToLower()) {
-						case "system.boolean": return "boolean";
-						case "system.byte": return "byte";
-						case "system.char": return "char";
-						case "system.date": return "date";
-						case "system.decimal": return "decimal";
-						case "system.double": return "double";
-						case "system.int16": return "short";
-						case "system.int32": return "integer";
-						case "system.int64": return "long";
-						case "system.object": return "object";
-						case "system.single": return "single";
-						case "system.string": return "string";
-						case "system.void": return "void";
+						case "boolean": return "System.Boolean";
+						case "byte": return "System.Byte";
+						case "char": return "System.Char";
+						case "date": return "System.DateTime";
+						case "decimal": return "System.Decimal";
+						case "double": return "System.Double";
+						case "short": return "System.Int16";
+						case "integer": return "System.Int32";
+						case "long": return "System.Int64";
+						case "object": return "System.Object";
+						case "single": return "System.Single";
+						case "string": return "System.String";
+						case "void": return "System.Void";
 					}
 					break;
 				}
@@ -190,12 +190,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			if (idx == -1)
 				return typeName;
 
-			// Keep any type arguments that follow the arity
-			int argsIdx = typeName.IndexOf('<', idx + 1);
-			if (argsIdx == -1)
-				return typeName.Substring(0, idx);
+			// Keep any nested type names and type arguments that follow the arity
+			int argsIdx = idx + 1;
+			while ((argsIdx < typeName.Length) && char.IsDigit(typeName[argsIdx]))
+				argsIdx++;
 
-			return typeName.Substring(0, idx) + typeName.Substring(argsIdx);
+			return StripGenericArity(typeName.Substring(0, idx) + typeName.Substring(argsIdx));
 		}
 
 		/// <summary>Gets the given <see cref="IDomType"/> object followed by the types it inherits.</summary>
@@ -399,13 +399,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 		}
 
 		internal static string StripArraySuffix(string shortBaseName) {
-			if (shortBaseName.EndsWith("\\")) {
+			if (shortBaseName.EndsWith("\\") || shortBaseName.EndsWith("]")) {
 				int idx = shortBaseName.IndexOf('[');
 				if (idx != -1)
 					shortBaseName = shortBaseName.Substring(0, idx);
 			}
 
-			if (shortBaseName.EndsWith("+")) {
+			if (shortBaseName.EndsWith("+") || shortBaseName.EndsWith("*")) {
 				int idx2 = shortBaseName.IndexOf('*');
 				if (idx2 != -1)
 					shortBaseName = shortBaseName.Substring(0, idx2);

@@ -290,13 +290,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                         return AddExternalReference(e);
                 }
                 {
-                    string e    = Path.Combine(@"%SystemRoot%\Microsoft.NET\Framework\v2.0.50727", assemblyName);
+                    string e    = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), assemblyName);
                     bool exists = File.Exists(e);
                     if (exists)
                         return AddExternalReference(e);
                 }
                 {
-                    string e    = Path.Combine(@"%SystemRoot%\Microsoft.NET\Framework\v3.0\Windows Communication Foundation", assemblyName);
+                    string e    = Environment.ExpandEnvironmentVariables(Path.Combine(@"%SystemRoot%\Microsoft.NET\Framework\v3.0\Windows Communication Foundation", assemblyName));
                     bool exists = File.Exists(e);
                     if (exists)
                         return AddExternalReference(e);

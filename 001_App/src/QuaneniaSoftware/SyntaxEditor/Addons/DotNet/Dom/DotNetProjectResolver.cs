@@ -24,11 +24,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 
 		public DotNetProjectResolver()
 		{
-			Assembly assembly = FindLoadedAssembly("QuaneniaSoftware.SyntaxEditor.Addons.DotNet.dll");
+			Assembly assembly = typeof(DotNetProjectResolver).Assembly;
 			this.assemblyDirectory = Path.GetDirectoryName(assembly.Location);
 			try
 			{
 				this.cacheDirectory = Path.Combine(Path.GetTempPath(), "DotNetProjectResolver.ResolvingFolderName");
+				Directory.CreateDirectory(this.cacheDirectory);
 			}
 			catch
 			{
@@ -125,8 +126,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 					typeName = typeName.Substring(0, genericIndex);
 				}
 			}
-			typeName = GetLanguageKeyword(language, typeName);
-			bool isKeyword = false;
+			string keywordName = GetLanguageKeyword(language, typeName);
+			bool isKeyword = (keywordName != typeName);
+			typeName = keywordName;
 			switch (language)
 			{
 			case DotNetLanguage.CSharp:

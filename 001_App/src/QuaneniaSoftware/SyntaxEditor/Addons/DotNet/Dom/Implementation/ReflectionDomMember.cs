@@ -53,12 +53,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 		/// <summary>Gets the access modifiers of the member.</summary>
 		internal Modifiers AccessModifiers {
 			get {
-				FieldInfo field = memberInfo as FieldInfo;
-				if (field != null) {
-					if (field.IsPublic) return Modifiers.Public;
-					if (field.IsFamilyOrAssembly) return Modifiers.Family | Modifiers.Assembly;
-					if (field.IsFamily) return Modifiers.Family;
-					if (field.IsPrivate) return Modifiers.Private;
+				FieldInfo fieldInfo = memberInfo as FieldInfo;
+				if (fieldInfo != null) {
+					if (fieldInfo.IsPublic) return Modifiers.Public;
+					if (fieldInfo.IsFamilyOrAssembly) return Modifiers.Family | Modifiers.Assembly;
+					if (fieldInfo.IsFamily) return Modifiers.Family;
+					if (fieldInfo.IsPrivate) return Modifiers.Private;
 					return Modifiers.Assembly;
 				}
 				MethodBase method = this.AccessMethod;
@@ -226,9 +226,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 		/// <inheritdoc/>
 		public bool IsStatic {
 			get {
-				FieldInfo field = memberInfo as FieldInfo;
-				if (field != null)
-					return field.IsStatic;
+				FieldInfo fieldInfo = memberInfo as FieldInfo;
+				if (fieldInfo != null)
+					return fieldInfo.IsStatic;
 				MethodBase method = this.AccessMethod;
 				return ((method != null) && method.IsStatic);
 			}

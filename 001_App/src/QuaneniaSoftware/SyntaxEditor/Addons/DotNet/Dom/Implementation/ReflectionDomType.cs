@@ -21,6 +21,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 		private IDomTypeReference[] genericTypeArguments;
 		private IDomMember[] members;
 		private DomDocumentationProvider documentationProvider;
+		private DomTypeType? kind;
 
 		/// <summary>Initializes a new instance of the <see cref="ReflectionDomType"/> class.</summary>
 		/// <param name="projectContent">The project content of the assembly.</param>
@@ -120,17 +121,21 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 		/// <inheritdoc/>
 		public override DomTypeType Type {
 			get {
-				if (type.IsEnum)
-					return DomTypeType.Enumeration;
-				if (type.IsInterface)
-					return DomTypeType.Interface;
-				if (typeof(MulticastDelegate).IsAssignableFrom(type) && (type != typeof(MulticastDelegate)))
-					return DomTypeType.Delegate;
-				if (type.IsValueType)
-					return DomTypeType.Structure;
-				if (ReflectionProjectContent.HasAttribute(type, StandardModuleAttributeName))
-					return DomTypeType.StandardModule;
-				return DomTypeType.Class;
+				if (kind == null) {
+					if (type.IsEnum)
+						kind = DomTypeType.Enumeration;
+					else if (type.IsInterface)
+						kind = DomTypeType.Interface;
+					else if (typeof(MulticastDelegate).IsAssignableFrom(type) && (type != typeof(MulticastDelegate)))
+						kind = DomTypeType.Delegate;
+					else if (type.IsValueType)
+						kind = DomTypeType.Structure;
+					else if (ReflectionProjectContent.HasAttribute(type, StandardModuleAttributeName))
+						kind = DomTypeType.StandardModule;
+					else
+						kind = DomTypeType.Class;
+				}
+				return kind.Value;
 			}
 		}
 

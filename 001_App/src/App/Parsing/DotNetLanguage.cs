@@ -1,19 +1,14 @@
 using QuaneniaSoftware.SyntaxEditor.Addons.CSharp;
 
-namespace App.Parsing.CSharp
+namespace App.Parsing
 {
 	/// <summary>
-	/// Hosts the C# token names that CSharpSemanticParser.7.cs reaches through its TokenType alias. Because this
-	/// class stands in the parser's namespace, the parser files that name DotNetLanguage find it first, so it also
-	/// carries the language value they assign.
+	/// Hosts the C# token names that CSharpSemanticParser.7.cs reaches through its TokenType alias. The alias is bound
+	/// from the parser's enclosing namespaces, where this class is found before the DotNetLanguage enumeration; the
+	/// parser files that import the Ast namespace inside their namespace still get the enumeration.
 	/// </summary>
 	internal static class DotNetLanguage
 	{
-		/// <summary>
-		/// The C# language.
-		/// </summary>
-		public const QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.DotNetLanguage CSharp = QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.DotNetLanguage.CSharp;
-
 		internal static class Languages
 		{
 			internal static class CSharp
