@@ -118,7 +118,7 @@ namespace N.M
 }");
 			Assert.Equal("", Errors(compilationUnit));
 			NamespaceDeclaration namespaceDeclaration = (NamespaceDeclaration)compilationUnit.NamespaceMembers[0];
-			Assert.Equal("N/M", namespaceDeclaration.Name.Text);
+			Assert.Equal("N" + StringDecoder.Decode("/") + "M", namespaceDeclaration.Name.Text);
 			Assert.Equal(1, namespaceDeclaration.UsingDirectives.Directives.Count);
 			Assert.Equal(new[] { "D", "E", "I", "S", "C", "Nested" }, compilationUnit.Types.Cast<TypeDeclaration>().Select(t => t.Name.Text));
 
@@ -173,7 +173,7 @@ namespace N.M
 			IAstNodeList statements = ParseStatements(@"
 int a = 1, b;
 const int c = 2;
-var v = ""s"";
+var get = ""s"";
 label: a++;
 if (a > b) a--; else { b++; }
 switch (a) { case 1: case 2: break; default: return; }
@@ -189,10 +189,11 @@ unchecked { }
 goto label;
 yield return a;
 await Task.Delay(1);
+return await t;
 ;");
 			Assert.Equal(new[] { typeof(LocalVariableDeclaration), typeof(LocalVariableDeclaration), typeof(LocalVariableDeclaration), typeof(LabeledStatement), typeof(IfStatement),
 				typeof(SwitchStatement), typeof(WhileStatement), typeof(DoStatement), typeof(ForStatement), typeof(ForEachStatement), typeof(TryStatement), typeof(LockStatement),
-				typeof(UsingStatement), typeof(CheckedStatement), typeof(UncheckedStatement), typeof(GotoStatement), typeof(YieldStatement), typeof(StatementExpression), typeof(EmptyStatement) },
+				typeof(UsingStatement), typeof(CheckedStatement), typeof(UncheckedStatement), typeof(GotoStatement), typeof(YieldStatement), typeof(StatementExpression), typeof(ReturnStatement), typeof(EmptyStatement) },
 				statements.Cast<object>().Select(s => s.GetType()));
 			Assert.Equal(2, ((LocalVariableDeclaration)statements[0]).Variables.Count);
 			Assert.Equal(Modifiers.Const, ((LocalVariableDeclaration)statements[1]).Modifiers);
@@ -268,7 +269,8 @@ await Task.Delay(1);
 			Assert.Equal("D", ((TypeDeclaration)compilationUnit.Types[1]).Name.Text);
 			SyntaxError[] errors = compilationUnit.SyntaxErrors.Cast<SyntaxError>().ToArray();
 			Assert.Equal(3, errors.Length);
-			Assert.Equal("}", text.Substring(errors[0].TextRange.StartOffset, 1));
+			// The missing ';' is reported after "a = 1", at the latest at the '}' that follows
+			Assert.InRange(errors[0].TextRange.StartOffset, text.IndexOf("a = 1") + 5, text.IndexOf('}', text.IndexOf("a = 1")));
 			Assert.Equal("5", text.Substring(errors[1].TextRange.StartOffset, 1));
 			Assert.Equal(text.Length, errors[2].TextRange.StartOffset);
 

@@ -60,9 +60,41 @@ namespace App.Tests
 			Assert.Equal("System.Collections.Generic.Dictionary.KeyCollection", DotNetProjectResolver.StripGenericArity(keyCollection.FullName));
 			Assert.Contains(keyCollection, resolver.GetNestedTypes(null, dictionaryType.FullName, DomBindingFlags.Default).Cast<IDomType>());
 
+			// Source type references: native keywords of both languages, array ranks
+			Assert.Same(GetType("System.Int32"), new TypeReference("int", TextRange.Deleted).Resolve(resolver));
+			Assert.Same(GetType("System.Int32"), new TypeReference("Integer", TextRange.Deleted).Resolve(resolver));
+			TypeReference arrayReference = new TypeReference("System.String", TextRange.Deleted);
+			arrayReference.ArrayRanks = new[] { 1 };
+			Assert.Equal("System.String[]", arrayReference.Resolve(resolver).FullName);
+
+			// An assembly that is not loaded yet comes from the runtime's directory
+			Assert.True(resolver.AddExternalReferenceForSystemAssembly("System.Xml.Linq.dll"));
+			Assert.NotNull(GetType("System.Xml.Linq.XElement"));
+			Assert.False(resolver.AddExternalReferenceForSystemAssembly("No.Such.Assembly"));
+
 			Assert.True(resolver.HasNamespace("System.Linq"));
 			Assert.Null(GetType("System.NoSuchType"));
 			Assert.Null(resolver.GetType((IDomType)null, new[] { "System.Text" }, "List`1", DomBindingFlags.Default));
+		}
+
+		[Fact]
+		public void AssemblyCodeRepository_SharesAContentUntilItsLastResolverReleasesIt()
+		{
+			string name = "shared:" + Guid.NewGuid().ToString("N");
+			DotNetProjectResolver first = new DotNetProjectResolver();
+			DotNetProjectResolver second = new DotNetProjectResolver();
+			first.AddExternalReference(typeof(Uri).Assembly, name);
+			second.AddExternalReference(typeof(Uri).Assembly, name);
+			IProjectContent content = AssemblyCodeRepository.GetProjectContent(name);
+			Assert.NotNull(content.GetType(null, "System.Uri", DomBindingFlags.Default));
+
+			first.RemoveExternalReference(name);
+			first.RemoveExternalReference(name);
+			first.Dispose();
+			Assert.Same(content, AssemblyCodeRepository.GetProjectContent(name));
+			Assert.NotNull(second.GetType((IDomType)null, null, "System.Uri", DomBindingFlags.Default));
+			second.Dispose();
+			Assert.Null(AssemblyCodeRepository.GetProjectContent(name));
 		}
 
 		[Fact]
@@ -176,6 +208,27 @@ namespace App.Tests
 			resolver.AddNamespaceItems(namespaces, "System");
 			Assert.True(namespaces.ContainsKey("Collections"));
 			Assert.True(namespaces.ContainsKey("Linq"));
+
+			CSharpContext context = new CSharpContext(null, new CSharpSyntaxLanguage(), 0, DotNetContextType.NamespaceTypeOrMember, new ArrayList());
+			context.ImportedNamespaces = new[] { "System.Linq" };
+			Hashtable extensions = new Hashtable();
+			resolver.AddExtensionMethodItems(extensions, context, resolver.ResolveType(new ReflectionTypeReference(typeof(System.Collections.Generic.List<int>))), DomBindingFlags.Instance | DomBindingFlags.ExtensionMethod);
+			Assert.Contains(extensions.Values.Cast<IntelliPromptMemberListItem>(), item => ((IDomMember)item.Tag).Name == "Where");
+		}
+
+		[Fact]
+		public void GetQuickInfo_DescribesTheTargetTypeOrMember()
+		{
+			IDomType stringType = GetType("System.String");
+			DotNetContextItem typeItem = new DotNetContextItem(DotNetContextItemType.Type, TextRange.Deleted, "String");
+			typeItem.ResolvedInfo = stringType;
+			DotNetContextItem memberItem = new DotNetContextItem(DotNetContextItemType.Member, TextRange.Deleted, "Substring");
+			memberItem.ResolvedInfo = resolver.GetMemberOverloads(null, stringType, "Substring", DomBindingFlags.Instance | DomBindingFlags.Public).Single(m => m.Parameters.Length == 1);
+			CSharpContext context = new CSharpContext(null, new CSharpSyntaxLanguage(), 0, DotNetContextType.NamespaceTypeOrMember, new ArrayList { typeItem, memberItem });
+			context.ProjectResolver = resolver;
+			string memberInfo = resolver.GetQuickInfo(DotNetLanguage.CSharp, context);
+			Assert.Contains("Substring", memberInfo);
+			Assert.Contains("startIndex", memberInfo);
 		}
 	}
 }

@@ -26,6 +26,7 @@ namespace App.Tests
 			"    public void Add(System.Int32 amount) { }\n" +
 			"    public List<Part> Parts() { return null; }\n" +
 			"  }\n" +
+			"  public class Tally : Counter { }\n" +
 			"}\n";
 
 		private static IDomType GetType(DotNetProjectResolver resolver, string name)
@@ -57,6 +58,12 @@ namespace App.Tests
 				IDomType partsType = resolver.ResolveType(parts.ReturnType);
 				Assert.Equal("System.Collections.Generic.List`1", partsType.FullName);
 				Assert.Equal("Part", partsType.GenericTypeArguments.Cast<IDomTypeReference>().Single().Resolve(resolver).Name);
+
+				// Members inherited from a source base type; namespaces of the file
+				IDomType tally = GetType(resolver, "N.Tally");
+				Assert.Same(count, resolver.GetMember(tally, tally, "Count", flags));
+				Assert.True(resolver.HasNamespace("N"));
+				Assert.Contains(tally, resolver.GetTypes(null, "N", DomBindingFlags.Default).Cast<IDomType>());
 
 				// A unit added again under the same key replaces the old one
 				resolver.SourceProjectContent.AddCompilationUnit(Program.ParseCSharp("namespace N { class Other { } }"), "Counter.cs");

@@ -95,7 +95,10 @@ namespace App
 				AddMemberListItems(items, language, context, context.ProjectResolver);
 			ArrayList texts = new ArrayList();
 			foreach (IntelliPromptMemberListItem item in items.Values)
-				texts.Add(item.Text);
+			{
+				if (!String.IsNullOrEmpty(item.Text))
+					texts.Add(item.Text);
+			}
 			texts.Sort(StringComparer.Ordinal);
 			return texts;
 		}
@@ -127,7 +130,7 @@ namespace App
 					return;
 			}
 
-			if ((targetItem == null) || (targetItem.ResolvedInfo == null))
+			if (targetItem == null)
 			{
 				// A type is wanted (after new, is, as, typeof, As, Imports/using) and none is typed yet
 				if (context.Type == DotNetContextType.UsingDeclaration)
@@ -136,6 +139,8 @@ namespace App
 					AddTypesInScope(items, language, context, projectResolver, flags);
 				return;
 			}
+			if (targetItem.ResolvedInfo == null)
+				return;
 
 			switch (targetItem.Type)
 			{
@@ -154,7 +159,7 @@ namespace App
 					IDomType type = targetItem.ResolvedInfo as IDomType;
 					if (type == null)
 						return;
-					if ((context.Type != DotNetContextType.NewObjectDeclaration) || (targetItem.ArgumentsText == null))
+					if ((context.Type != DotNetContextType.NewObjectDeclaration) || ((targetItem.ArgumentsText == null) && (targetItem.IndexerParameterCounts == null)))
 					{
 						projectResolver.AddNestedTypeItems(items, contextType, type, flags);
 						if (context.Type != DotNetContextType.NewObjectDeclaration)

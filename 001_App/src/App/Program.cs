@@ -345,11 +345,11 @@ namespace App
 		}
 
 		/// <summary>
-		/// Qualified names keep their parts apart with '/'; they are shown with '.'.
+		/// Shows a name as the syntax tree holds it.
 		/// </summary>
 		private static string DisplayName(string name)
 		{
-			return (name != null) ? name.Replace('/', '.') : "";
+			return name ?? "";
 		}
 
 		private static string TypeParameters(IAstNodeList typeParameters)

@@ -352,7 +352,8 @@ namespace App.Parsing.CSharp
 
 		private bool IsIdentifierLike(IToken token)
 		{
-			if (base.TokenIs(token, 17))
+			// The name-like keywords add, get, partial, remove and set are names too, as MatchSimpleIdentifier takes them
+			if (base.TokenIs(token, 17) || base.TokenIs(token, 38, 67, 86, 92, 96))
 			{
 				return true;
 			}

@@ -74,7 +74,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 		/// </summary>
 		/// <param name="word">The word.</param>
 		/// <returns>The token ID.</returns>
-		public static int GetWordTokenID(string word)
+		private static int GetWordTokenID(string word)
 		{
 			int id;
 			return keywords.TryGetValue(word, out id) ? id : CSharpTokenID.Identifier;

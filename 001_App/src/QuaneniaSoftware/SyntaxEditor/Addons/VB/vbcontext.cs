@@ -125,7 +125,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 				case LineTerminatorTokenID:
 				{
 					// A dot that starts an expression accesses the With block's expression
-					VBContext withContext = new VBContext(null, document.Language, initialExpressionStartOffset);
+					VBContext withContext = new VBContext(null, document.Language, initialExpressionStartOffset, DotNetContextType.NamespaceTypeOrMember, null);
 					textStream.Offset = offset;
 					textStream.ReadCharacter();
 					if (textStream.Token.ID == DotTokenID)

@@ -40,17 +40,20 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context {
 			this.text = text;
 		}
 
-		/// <summary>Appends a parameter count to a list of indexer parameter counts.</summary>
+		/// <summary>
+		/// Adds the parameter count of an indexer before the counts found so far (the expression is read backwards, so the
+		/// counts stay in source order).
+		/// </summary>
 		/// <param name="counts">The counts (created when <c>null</c>).</param>
-		/// <param name="count">The count to append.</param>
+		/// <param name="count">The count to add.</param>
 		internal static void oo(ref int[] counts, int count) {
 			if (counts == null) {
 				counts = new int[] { count };
 				return;
 			}
 			int[] newCounts = new int[counts.Length + 1];
-			counts.CopyTo(newCounts, 0);
-			newCounts[counts.Length] = count;
+			counts.CopyTo(newCounts, 1);
+			newCounts[0] = count;
 			counts = newCounts;
 		}
 

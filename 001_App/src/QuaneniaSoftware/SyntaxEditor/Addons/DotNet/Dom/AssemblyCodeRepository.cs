@@ -61,17 +61,17 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			return assembly.FullName;
 		}
 
-		/// <summary>Removes one reference to the content with the name; the content is released with its last reference.</summary>
+		/// <summary>Removes the reference of a resolver to the content with the name; the content is released with its last reference.</summary>
 		/// <param name="name">The reference name.</param>
-		public static void Remove(string name) {
+		/// <param name="owner">The resolver that references it.</param>
+		public static void Remove(string name, DotNetProjectResolver owner) {
 			if (name == null)
 				return;
 			lock (entries) {
 				Entry entry;
 				if (!entries.TryGetValue(name, out entry))
 					return;
-				if (entry.Owners.Count > 0)
-					entry.Owners.RemoveAt(entry.Owners.Count - 1);
+				entry.Owners.Remove(owner);
 				if (entry.Owners.Count == 0) {
 					entries.Remove(name);
 					entry.Content.Dispose();

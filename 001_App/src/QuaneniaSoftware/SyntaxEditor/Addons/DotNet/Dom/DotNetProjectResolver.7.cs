@@ -168,8 +168,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 						case "integer": return "System.Int32";
 						case "long": return "System.Int64";
 						case "object": return "System.Object";
+						case "sbyte": return "System.SByte";
 						case "single": return "System.Single";
 						case "string": return "System.String";
+						case "uinteger": return "System.UInt32";
+						case "ulong": return "System.UInt64";
+						case "ushort": return "System.UInt16";
 						case "void": return "System.Void";
 					}
 					break;

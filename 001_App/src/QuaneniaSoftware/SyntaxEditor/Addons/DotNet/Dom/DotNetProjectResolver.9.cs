@@ -245,7 +245,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			if ((fileName != null) && (fileName.Length > 0)) {
 				if (externalReferences.Contains(fileName))
 					externalReferences.Remove(fileName);
-				AssemblyCodeRepository.Remove(fileName);
+				AssemblyCodeRepository.Remove(fileName, this);
 				return true;
 			}
 			return false;

@@ -33,15 +33,17 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			if (compilationUnit != null) {
 				Hashtable aliases;
 				compilationUnit.GetImportedNamespaces(typeReference, out imports, out aliases);
-				int dotIndex = name.IndexOf('.');
-				string alias = (aliases != null ? aliases[(dotIndex != -1 ? name.Substring(0, dotIndex) : name)] as string : null);
+				string firstPart = Dom.Implementation.ReflectionProjectContent.SplitName(name)[0];
+				string alias = (aliases != null ? aliases[firstPart] as string : null);
 				if (alias != null)
-					name = alias + (dotIndex != -1 ? name.Substring(dotIndex) : string.Empty);
+					name = alias + name.Substring(firstPart.Length);
 			}
 
 			IDomType type = null;
 			for (IDomType scope = contextType; (scope != null) && (type == null); scope = scope.DeclaringType as IDomType) {
-				foreach (IDomType nestedType in this.GetNestedTypes(scope, scope.FullName, DomBindingFlags.Default)) {
+				// Asked of the scope's content directly: the resolver's GetNestedTypes builds the scope's hierarchy, whose base types come here
+				IProjectContent scopeContent = (scope.ProjectContent ?? sourceContent);
+				foreach (IDomType nestedType in scopeContent.GetNestedTypes(new IDomType[] { scope }, scope.FullName, DomBindingFlags.Default)) {
 					if (nestedType.Name == name) {
 						type = nestedType;
 						break;

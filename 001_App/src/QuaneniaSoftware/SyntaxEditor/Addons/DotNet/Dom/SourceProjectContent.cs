@@ -68,9 +68,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			}
 		}
 
-		/// <summary>Gets a type name with <c>.</c> between all its parts.</summary>
+		/// <summary>Gets a qualified name with <c>.</c> between all its parts (see <see cref="ReflectionProjectContent.SplitName"/>).</summary>
 		private static string Normalize(string name) {
-			return (name != null ? name.Replace('/', '.').Replace('+', '.') : null);
+			return (name != null ? string.Join(".", ReflectionProjectContent.SplitName(name)) : null);
 		}
 
 		#region IProjectContent
@@ -97,7 +97,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 		public ICollection GetTypes(IDomType[] contextTypes, string namespaceName, DomBindingFlags flags) {
 			ArrayList result = new ArrayList();
 			foreach (IDomType type in this.Types) {
-				if ((type.DeclaringType == null) && ((type.Namespace ?? string.Empty) == (namespaceName ?? string.Empty)))
+				if ((type.DeclaringType == null) && (Normalize(type.Namespace ?? string.Empty) == Normalize(namespaceName ?? string.Empty)))
 					result.Add(type);
 			}
 			return result;
@@ -128,8 +128,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 		public bool HasNamespace(string namespaceName) {
 			if (string.IsNullOrEmpty(namespaceName))
 				return false;
+			namespaceName = Normalize(namespaceName);
 			foreach (IDomType type in this.Types) {
-				string typeNamespace = type.Namespace;
+				string typeNamespace = Normalize(type.Namespace);
 				if ((typeNamespace != null) && ((typeNamespace == namespaceName) || typeNamespace.StartsWith(namespaceName + ".", StringComparison.Ordinal)))
 					return true;
 			}
@@ -138,10 +139,10 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 
 		/// <inheritdoc/>
 		public ICollection GetChildNamespaceNames(string namespaceName) {
-			string prefix = (string.IsNullOrEmpty(namespaceName) ? string.Empty : namespaceName + ".");
+			string prefix = (string.IsNullOrEmpty(namespaceName) ? string.Empty : Normalize(namespaceName) + ".");
 			Dictionary<string, bool> names = new Dictionary<string, bool>(StringComparer.Ordinal);
 			foreach (IDomType type in this.Types) {
-				string typeNamespace = type.Namespace;
+				string typeNamespace = Normalize(type.Namespace);
 				if ((typeNamespace != null) && (typeNamespace.Length > prefix.Length) && typeNamespace.StartsWith(prefix, StringComparison.Ordinal)) {
 					string childName = typeNamespace.Substring(prefix.Length);
 					int index = childName.IndexOf('.');
@@ -157,17 +158,19 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			if ((targetTypes == null) || (targetTypes.Length == 0))
 				return result;
 			List<string> namespaceNames = new List<string>();
-			if (importedNamespaces != null)
-				namespaceNames.AddRange(importedNamespaces);
+			if (importedNamespaces != null) {
+				foreach (string importedNamespace in importedNamespaces)
+					namespaceNames.Add(Normalize(importedNamespace ?? string.Empty));
+			}
 			if (contextTypes != null) {
 				foreach (IDomType contextType in contextTypes) {
 					if (contextType != null)
-						namespaceNames.Add(contextType.Namespace ?? string.Empty);
+						namespaceNames.Add(Normalize(contextType.Namespace ?? string.Empty));
 				}
 			}
 			DomBindingFlags memberFlags = DomBindingFlags.Static | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExtensionMethod | (flags & DomBindingFlags.IgnoreCase);
 			foreach (IDomType type in this.Types) {
-				if (!type.IsExtension || !namespaceNames.Contains(type.Namespace ?? string.Empty))
+				if (!type.IsExtension || !namespaceNames.Contains(Normalize(type.Namespace ?? string.Empty)))
 					continue;
 				IDomMember[] members = type.GetMembers(contextTypes, name, memberFlags);
 				if (members == null)

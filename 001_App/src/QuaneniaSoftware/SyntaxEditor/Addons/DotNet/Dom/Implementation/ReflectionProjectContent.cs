@@ -58,6 +58,10 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 			catch (ReflectionTypeLoadException exception) {
 				allTypes = exception.Types;
 			}
+			catch (NotSupportedException) {
+				// Dynamic assemblies
+				allTypes = new Type[0];
+			}
 			Dictionary<string, Type> table = new Dictionary<string, Type>(StringComparer.Ordinal);
 			Dictionary<string, Type> tableIgnoreCase = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
 			Dictionary<string, List<Type>> byNamespace = new Dictionary<string, List<Type>>(StringComparer.Ordinal);
@@ -88,6 +92,19 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 			types = table;
 		}
 
+		/// <summary>
+		/// Splits a qualified name into its parts: at <c>.</c> and <c>+</c> (reflection names) and at the separator that the
+		/// parsers and the resolver join qualified names with.
+		/// </summary>
+		internal static string[] SplitName(string name) {
+			return name.Split(new string[] { ".", "+", StringDecoder.ep("/") }, StringSplitOptions.None);
+		}
+
+		/// <summary>Gets a namespace name in the form reflection gives it.</summary>
+		private static string GetNamespaceKey(string namespaceName) {
+			return (string.IsNullOrEmpty(namespaceName) ? string.Empty : string.Join(".", SplitName(namespaceName)));
+		}
+
 		private static bool IsVisible(Type type) {
 			if (type.IsNested)
 				return ((type.IsNestedPublic || type.IsNestedFamily || type.IsNestedFamORAssem) && IsVisible(type.DeclaringType));
@@ -103,7 +120,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 			Type type;
 			if (table.TryGetValue(typeName, out type))
 				return type;
-			string[] parts = typeName.Split('.', '+', '/');
+			string[] parts = SplitName(typeName);
 			// Try each split between namespace and (nested) type names
 			for (int typeIndex = parts.Length - 1; typeIndex >= 0; typeIndex--) {
 				string name = string.Join(".", parts, 0, typeIndex + 1);
@@ -168,7 +185,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 		public ICollection GetTypes(IDomType[] contextTypes, string namespaceName, DomBindingFlags flags) {
 			this.EnsureTypes();
 			List<Type> namespaceTypes;
-			typesByNamespace.TryGetValue(namespaceName ?? string.Empty, out namespaceTypes);
+			typesByNamespace.TryGetValue(GetNamespaceKey(namespaceName), out namespaceTypes);
 			return this.ToDomTypes(namespaceTypes);
 		}
 
@@ -193,13 +210,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 			if (string.IsNullOrEmpty(namespaceName))
 				return false;
 			this.EnsureTypes();
-			return namespaces.ContainsKey(namespaceName);
+			return namespaces.ContainsKey(GetNamespaceKey(namespaceName));
 		}
 
 		/// <inheritdoc/>
 		public ICollection GetChildNamespaceNames(string namespaceName) {
 			this.EnsureTypes();
-			string prefix = (string.IsNullOrEmpty(namespaceName) ? string.Empty : namespaceName + ".");
+			string prefix = (string.IsNullOrEmpty(namespaceName) ? string.Empty : GetNamespaceKey(namespaceName) + ".");
 			Dictionary<string, bool> names = new Dictionary<string, bool>(StringComparer.Ordinal);
 			foreach (string name in namespaces.Keys) {
 				if ((name.Length > prefix.Length) && name.StartsWith(prefix, StringComparison.Ordinal)) {
@@ -221,13 +238,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom.Implementation {
 			if (importedNamespaces != null) {
 				foreach (string namespaceName in importedNamespaces) {
 					if (namespaceName != null)
-						namespaceNames[namespaceName] = true;
+						namespaceNames[GetNamespaceKey(namespaceName)] = true;
 				}
 			}
 			if (contextTypes != null) {
 				foreach (IDomType contextType in contextTypes) {
 					if ((contextType != null) && (contextType.Namespace != null))
-						namespaceNames[contextType.Namespace] = true;
+						namespaceNames[GetNamespaceKey(contextType.Namespace)] = true;
 				}
 			}
 			DomBindingFlags memberFlags = DomBindingFlags.Static | DomBindingFlags.Public | DomBindingFlags.ExtensionMethod | (flags & (DomBindingFlags.IgnoreCase | DomBindingFlags.ExcludeEditorBrowsableNever));
