@@ -269,10 +269,10 @@ return await t;
 			Assert.Equal("D", ((TypeDeclaration)compilationUnit.Types[1]).Name.Text);
 			SyntaxError[] errors = compilationUnit.SyntaxErrors.Cast<SyntaxError>().ToArray();
 			Assert.Equal(3, errors.Length);
-			// The missing ';' is reported after "a = 1", at the latest at the '}' that follows
-			Assert.InRange(errors[0].TextRange.StartOffset, text.IndexOf("a = 1") + 5, text.IndexOf('}', text.IndexOf("a = 1")));
+			// The missing ';' is reported right after "a = 1", the missing '}' right after the last one
+			Assert.Equal(text.IndexOf("a = 1") + 5, errors[0].TextRange.StartOffset);
 			Assert.Equal("5", text.Substring(errors[1].TextRange.StartOffset, 1));
-			Assert.Equal(text.Length, errors[2].TextRange.StartOffset);
+			Assert.Equal(text.LastIndexOf('}') + 1, errors[2].TextRange.StartOffset);
 
 			// A name that is not an identifier gives no node named after the keyword before it
 			Assert.Empty(Parse("namespace 1 { }").NamespaceMembers);

@@ -156,7 +156,7 @@ namespace QuaneniaSoftware.SyntaxEditor.ParserGenerator
 		}
 
 		/// <summary>
-		/// Consumes the look-ahead token if it has the ID. Otherwise reports a syntax error at the look-ahead token
+		/// Consumes the look-ahead token if it has the ID. Otherwise reports a syntax error right after the last consumed token
 		/// and consumes nothing. Test with <see cref="TokenIs(IToken, int)"/> first where the token is optional.
 		/// </summary>
 		/// <param name="tokenID">The expected token ID.</param>
@@ -168,7 +168,7 @@ namespace QuaneniaSoftware.SyntaxEditor.ParserGenerator
 				this.AdvanceToNext();
 				return true;
 			}
-			this.ReportSyntaxError(this.LookAheadToken.TextRange, "Expected token " + tokenID + ".");
+			this.ReportSyntaxError(new TextRange(this.Token.EndOffset), "Expected token " + tokenID + ".");
 			return false;
 		}
 
