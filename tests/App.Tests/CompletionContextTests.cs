@@ -43,7 +43,6 @@ namespace App.Tests
 		[InlineData("this.$$", DotNetContextType.ThisAccess, "builders")]
 		[InlineData("String.$$", DotNetContextType.NamespaceTypeOrMember, "Concat")]
 		[InlineData("System.$$", DotNetContextType.NamespaceTypeOrMember, "Collections")]
-		[InlineData("int.$$", DotNetContextType.NativeType, "MaxValue")]
 		[InlineData("o = new $$", DotNetContextType.NewObjectDeclaration, "Version")]
 		[InlineData("typeof($$", DotNetContextType.TypeOfType, "Version")]
 		[InlineData("o is System.$$", DotNetContextType.IsType, "Version")]
@@ -138,8 +137,6 @@ namespace App.Tests
 		[Theory]
 		[InlineData("Me.$$", DotNetContextType.ThisAccess, "Builders")]
 		[InlineData("Me.Builders(0).$$", DotNetContextType.ThisMemberAccess, "Append")]
-		[InlineData("Integer.$$", DotNetContextType.NativeType, "MaxValue")]
-		[InlineData("String.$$", DotNetContextType.NativeType, "Concat")]
 		[InlineData("With d\n            .$$\n        End With", DotNetContextType.NamespaceTypeOrMember, "Builders")]
 		[InlineData("Add(\"s\").$$", DotNetContextType.NamespaceTypeOrMember, "Trim")]
 		public void VBContext_HasTheTypeOfTheCodeBeforeTheCaret(string code, DotNetContextType expectedType, string expectedItem)

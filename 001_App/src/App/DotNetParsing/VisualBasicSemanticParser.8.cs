@@ -448,7 +448,7 @@ namespace App.DotNetParsing
                         type.ArrayRanks = ranks;
                     }
 
-                    VariableDeclarator variable = new VariableDeclarator(type, (QualifiedIdentifier)identifiers[i], false, false);
+                    VariableDeclarator variable = new VariableDeclarator(type, (QualifiedIdentifier)identifiers[i], false, declaration is LocalVariableDeclaration);
                     variable.Initializer = initializer;
                     variable.IsImplicitlyTyped = isImplicitlyTyped;
                     variable.StartOffset = offset;

@@ -364,7 +364,7 @@ namespace App.Parsing.CSharp
       DotNetProjectResolver resolver = this.ProjectResolver;
       if (resolver != null)
       {
-        resolved = this.ProjectResolver.GetNativeType(this.Items[0].Text + "." + this.Items[1].Text);
+        resolved = this.ProjectResolver.GetNativeType("" + this.Items[1].Text);
       }
       if (resolved == null)
       {

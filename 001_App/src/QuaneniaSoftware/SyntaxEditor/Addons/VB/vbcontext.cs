@@ -772,7 +772,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 				{
 					IDomType nativeType = null;
 					if (projectResolver != null)
-						nativeType = projectResolver.GetNativeType(Items[0].Text + "." + Items[1].Text);
+						nativeType = projectResolver.GetNativeType(StringDecoder.ep("") + Items[1].Text);
 					if (nativeType == null)
 						break;
 					Items[0].ResolvedInfo = Items[0].Text;

@@ -38,7 +38,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		/// <summary>
 		/// Gets the access modifiers of the declaration.
 		/// </summary>
-		public Modifiers AccessModifiers {
+		public virtual Modifiers AccessModifiers {
 			get { return (modifiers & Modifiers.AccessMask); }
 		}
 

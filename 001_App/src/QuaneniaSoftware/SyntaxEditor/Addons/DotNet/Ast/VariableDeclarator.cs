@@ -87,13 +87,20 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		}
 
 		/// <summary>
-		/// Gets the index of the image that represents the variable (with the access of its field declaration).
+		/// Gets the access modifiers: those of its field declaration, where it has one.
 		/// </summary>
-		public override int ImageIndex {
+		public override Modifiers AccessModifiers {
 			get {
 				TypeMemberDeclaration section = this.ParentNode as TypeMemberDeclaration;
-				return ImageIndexResolver.GetReflectionImageIndex((isConstant ? DomMemberType.Constant : DomMemberType.Field), (section != null ? section.AccessModifiers : this.AccessModifiers), false);
+				return (section != null ? section.AccessModifiers : base.AccessModifiers);
 			}
+		}
+
+		/// <summary>
+		/// Gets the index of the image that represents the variable.
+		/// </summary>
+		public override int ImageIndex {
+			get { return ImageIndexResolver.GetReflectionImageIndex((isConstant ? DomMemberType.Constant : DomMemberType.Field), this.AccessModifiers, false); }
 		}
 
 		/// <summary>
