@@ -145,5 +145,14 @@ namespace App.Tests
 			Assert.Equal(expectedType, Complete(DotNetLanguage.VB, VBHolder, code, out items));
 			Assert.Contains(expectedItem, items.ToArray());
 		}
+
+		[Fact]
+		public void VBContext_TypesALambdaParameterInAnUnfinishedCall()
+		{
+			ArrayList items;
+			string text = VBHolder.Replace("Imports System.Text\n", "Imports System.Text\nImports System.Linq\n");
+			Assert.Equal(DotNetContextType.NamespaceTypeOrMember, Complete(DotNetLanguage.VB, text, "Dim l As New System.Collections.Generic.List(Of Version)()\n        Dim r = l.Where(Function(v) v.$$", out items));
+			Assert.Contains("Major", items.ToArray());
+		}
 	}
 }

@@ -75,6 +75,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 
 			if (!MatchVariableDeclarator(null, (LocalVariableDeclaration)statement))
 			{
+				statement.EndOffset = Token.EndOffset;
 				return false;
 			}
 			while (TokenIs(LookAheadToken, 205))
@@ -314,6 +315,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 
 			if (!MatchPrimaryExpression(true, out leftExpression))
 			{
+				if (leftExpression is InvocationExpression)
+					statement = new StatementExpression(leftExpression, new TextRange(startOffset, Token.EndOffset));
 				return false;
 			}
 

@@ -30,9 +30,12 @@ namespace App.DotNetParsing {
         if ((this.IsInMultiMatchSet(27, base.LookAheadToken) || IsNamedArgumentAhead()) || (IsTokenAfterModifier(207) || (IsTokenPairAhead(11, 207) || (IsLocalDeclarationAhead(true) || IsCastAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
           hadSyntaxErrors = false;
           while ((this.IsInMultiMatchSet(16, base.LookAheadToken) || IsNamedArgumentAhead()) || (IsTokenAfterModifier(207) || (IsTokenPairAhead(11, 207) || (IsLocalDeclarationAhead(true) || IsCastAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
-            if (MatchStatements(out match_1))
+            bool matched = MatchStatements(out match_1);
+            if (match_1 != null)
               ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement)(statement)).Statements.Add(match_1);
-            else if (IsDeclarationStart())
+            if (matched)
+              continue;
+            if (IsDeclarationStart())
               break;
             else
               SkipStatementEnd();

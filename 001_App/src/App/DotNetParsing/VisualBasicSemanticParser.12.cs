@@ -19,7 +19,10 @@ namespace App.DotNetParsing {
 			}
 			if ((this.IsInMultiMatchSet(24, this.LookAheadToken)) || (this.IsSimpleTokenAhead()) || (this.IsLocalDeclarationAhead(true)) || (this.IsCastAhead())
 				|| ((this.TokenIs(this.LookAheadToken, new int[] { 22, 28 })) && (!(this.TokenIs(this.GetLookAheadToken(2), new int[] { 205, 200 }))))) {
-				if (!(this.MatchArgumentList(out arguments1))) {
+				bool matched = this.MatchArgumentList(out arguments1);
+				((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.InvocationExpression)(invocationExpression)).Arguments.AddRange(arguments1.ToArray());
+				invocationExpression.EndOffset = this.Token.EndOffset;
+				if (!matched) {
 					return false;
 				}
 			}
@@ -27,9 +30,6 @@ namespace App.DotNetParsing {
 				return false;
 			}
 			{
-				if ((arguments1 != null)) {
-					((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.InvocationExpression)(invocationExpression)).Arguments.AddRange(arguments1.ToArray());
-				}
 				invocationExpression.EndOffset = this.Token.EndOffset;
 				return true;
 			}
@@ -49,13 +49,11 @@ namespace App.DotNetParsing {
 				}
 			}
 			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression;
-			if (!(this.MatchExpression(out expression))) {
-				return false;
-			}
-			{
+			bool matched = this.MatchExpression(out expression);
+			if (expression != null) {
 				arguments.Add(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ArgumentExpression(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ParameterModifiers.None, refParameterName, expression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset)));
 			}
-			while (this.TokenIs(this.LookAheadToken, 205)) {
+			while (matched && this.TokenIs(this.LookAheadToken, 205)) {
 				startOffset = this.LookAheadToken.StartOffset;
 				refParameterName = null;
 				if (!(this.Match(205))) {
@@ -76,7 +74,7 @@ namespace App.DotNetParsing {
 					arguments.Add(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ArgumentExpression(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ParameterModifiers.None, refParameterName, expression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset)));
 				}
 			}
-			return true;
+			return matched;
 		}
 
 		protected virtual bool MatchCastTarget(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference dataType) {

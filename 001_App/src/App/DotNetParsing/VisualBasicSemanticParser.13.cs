@@ -239,12 +239,11 @@ namespace App.DotNetParsing {
           return false;
       }
       Expression lambdaBody;
-      if (!this.MatchExpression(out lambdaBody))
-        return false;
+      bool matched = this.MatchExpression(out lambdaBody);
       expression = new LambdaExpression(new StatementExpression(lambdaBody), new TextRange(startOffset, this.Token.EndOffset));
       if (leftValues != null)
         ((LambdaExpression)expression).Parameters.AddRange(leftValues.ToArray());
-      return true;
+      return matched;
     }
     
     // MatchNewExpression

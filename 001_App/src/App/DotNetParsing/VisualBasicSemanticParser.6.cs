@@ -499,7 +499,7 @@ namespace App.DotNetParsing
                 }
 
                 methodDeclaration.ReturnType = type2;
-                if (methodDeclaration.IsExtension && structureDeclaration is ClassDeclaration && (((ClassDeclaration)structureDeclaration).Modifiers & Modifiers.ExtensionModule) == Modifiers.ExtensionModule)
+                if (methodDeclaration.IsExtension && structureDeclaration is StandardModuleDeclaration)
                 {
                     if (!structureDeclaration.IsExtension)
                     {

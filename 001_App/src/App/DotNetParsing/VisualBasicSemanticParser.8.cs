@@ -390,6 +390,7 @@ namespace App.DotNetParsing
             AstNodeList identifiers = new AstNodeList(null);
             TypeReference type = new TypeReference("", TextRange.Deleted);
             Expression initializer = null;
+            bool matched = true;
             int offset = this.LookAheadToken.StartOffset;
             bool hasNewExpression = false;
             
@@ -429,9 +430,7 @@ namespace App.DotNetParsing
                     if ( !(this.Match(SyntaxTokenId.Equal)) ) {
                         return false;
                     }
-                    if ( !(this.MatchVariableInitializer(out initializer)) ) {
-                        return false;
-                    }
+                    matched = this.MatchVariableInitializer(out initializer);
                 }
 
                 int i = 0;
@@ -457,7 +456,7 @@ namespace App.DotNetParsing
                     i++;
                 }
                 
-                return true;
+                return matched;
             }
 
             return false;
