@@ -124,13 +124,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 			switch (ch)
 			{
 				case '"':
-					return ReadString(reader);
+					return ReadQuoted(reader, '"', CSharpTokenID.StringLiteral);
 				case '@':
 					if (reader.Peek(1) == '"')
 						return ReadVerbatimString(reader);
 					break;
 				case '\'':
-					return ReadCharacter(reader);
+					return ReadQuoted(reader, '\'', CSharpTokenID.CharacterLiteral);
 				case '/':
 					if (reader.Peek(1) == '/')
 					{
@@ -225,7 +225,10 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 			}
 		}
 
-		private static int ReadString(ITextBufferReader reader)
+		/// <summary>
+		/// Reads a string or character literal up to its closing quote or the end of the line.
+		/// </summary>
+		private static int ReadQuoted(ITextBufferReader reader, char quote, int tokenID)
 		{
 			reader.Read();
 			while (!reader.IsAtEnd)
@@ -234,12 +237,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 				if ((ch == '\r') || (ch == '\n'))
 					break;
 				reader.Read();
-				if (ch == '"')
+				if (ch == quote)
 					break;
 				if ((ch == '\\') && !reader.IsAtEnd && (reader.Peek() != '\r') && (reader.Peek() != '\n'))
 					reader.Read();
 			}
-			return CSharpTokenID.StringLiteral;
+			return tokenID;
 		}
 
 		private static int ReadVerbatimString(ITextBufferReader reader)
@@ -256,23 +259,6 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp
 				}
 			}
 			return CSharpTokenID.VerbatimStringLiteral;
-		}
-
-		private static int ReadCharacter(ITextBufferReader reader)
-		{
-			reader.Read();
-			while (!reader.IsAtEnd)
-			{
-				char ch = reader.Peek();
-				if ((ch == '\r') || (ch == '\n'))
-					break;
-				reader.Read();
-				if (ch == '\'')
-					break;
-				if ((ch == '\\') && !reader.IsAtEnd && (reader.Peek() != '\r') && (reader.Peek() != '\n'))
-					reader.Read();
-			}
-			return CSharpTokenID.CharacterLiteral;
 		}
 
 		private static int ReadMultiLineComment(ITextBufferReader reader)
