@@ -160,6 +160,19 @@ namespace App.Tests
 		}
 
 		[Fact]
+		public void DeclarationsKeepTheirKindAndType()
+		{
+			CompilationUnit unit;
+			IAstNode[] statements = ParseBody("Const k As Integer = 1\nFor Each s In list\nNext", out unit);
+			Assert.Equal(Modifiers.Const, ((LocalVariableDeclaration)statements[0]).Modifiers);
+			Assert.Equal("s", ((SimpleName)((ForEachStatement)statements[1]).Variable).Name);
+
+			unit = Parse("Structure P\n  Public Shared Operator +(ByVal a As P, ByVal b As P) As P\n    Return a\n  End Operator\nEnd Structure\n");
+			Assert.Empty(unit.SyntaxErrors);
+			Assert.Equal("P", ((OperatorDeclaration)((TypeDeclaration)unit.Types[0]).Members[0]).ReturnType.Name);
+		}
+
+		[Fact]
 		public void ArgumentListParseReturnsEachArgument()
 		{
 			string text = "a, \"x\", f(1, 2), Step:=3";

@@ -63,7 +63,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			{
 				if (Match(62))
 				{
-					modifiers = Modifiers.Default;
+					modifiers = Modifiers.Const;
 				}
 			}
 			else
@@ -775,7 +775,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 
 			IAstNode loopVariable = new LocalVariableDeclaration();
 			loopVariable.StartOffset = LookAheadToken.StartOffset;
-			TypeReference loopType = new TypeReference(StringDecoder.ep(""), TextRange.Deleted);
+			TypeReference loopType = null;
 
 			if (!MatchIdentifier(out loopIdentifier))
 			{

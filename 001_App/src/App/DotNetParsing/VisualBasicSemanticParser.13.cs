@@ -99,12 +99,15 @@ namespace App.DotNetParsing {
     // MatchNegationExpression
     protected virtual bool MatchNegationExpression(out Expression expression) {
       OperatorType operatorType = OperatorType.None;
+      int negationCount = 0;
       while (this.TokenIs(this.LookAheadToken, 133)) {
-        if (this.Match(133))
+        if (this.Match(133)) {
           operatorType = OperatorType.Negation;
+          negationCount++;
+        }
       }
       if (this.MatchComparisonExpression(out expression)) {
-        if (operatorType != OperatorType.None)
+        for (; negationCount > 0; negationCount--)
           expression = new UnaryExpression(operatorType, expression);
         return true;
       }

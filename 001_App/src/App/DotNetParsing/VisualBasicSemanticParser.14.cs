@@ -363,6 +363,7 @@ namespace App.DotNetParsing
 			else
 				return false;
 		
+			queryOperator.EndOffset = Token.EndOffset;
 			return true;
 		}
 		
@@ -399,6 +400,7 @@ namespace App.DotNetParsing
 			else
 				return false;
 		
+			queryOperator.EndOffset = Token.EndOffset;
 			return true;
 		}
 		
@@ -408,7 +410,7 @@ namespace App.DotNetParsing
 		protected virtual bool MatchDistinctQueryOperator(out AstNode queryOperator)
 		{
 			queryOperator = new DistinctQueryOperator();
-			queryOperator.TextRange = new TextRange(LookAheadToken.StartOffset);
+			queryOperator.TextRange = new TextRange(LookAheadToken.StartOffset, LookAheadToken.EndOffset);
 			
 			if (Match(26))
 				return true;

@@ -119,7 +119,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 	protected virtual bool MatchAttributeList(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection attributeSection) {
 		if (!MatchAttribute(attributeSection)) return false; // Back-up and return false
 		// Continue as long as a comma is followed by another attribute
-		while ((TokenIs(LookAheadToken, 205) && IsModifierToken(GetLookAheadToken(2))) || TokenIs(GetLookAheadToken(2), 100)) {
+		while (TokenIs(LookAheadToken, 205) && (IsModifierToken(GetLookAheadToken(2)) || TokenIs(GetLookAheadToken(2), 100))) {
 			if (!Match(205)) return false; // Back-up and return false
 			if (!MatchAttribute(attributeSection)) return false; // Back-up and return false
 		}

@@ -1271,6 +1271,7 @@ namespace App.DotNetParsing
 
                     MarkGenericParameters(genericTypeParameters, returnType, true);
                     returnType.AttributeSections.AddRange(returnAttributes.ToArray());
+                    operatorDeclaration.ReturnType = returnType;
                 }
 
                 if (!Match(5))

@@ -18,7 +18,7 @@ namespace App.DotNetParsing {
 				if (!this.MatchIdentifier(out identifier)) return false;
 
 				// Create module
-				if (!AstNode.HasAccessModifier(modifiers)) modifiers |= Modifiers.Private;
+				if (!AstNode.HasAccessModifier(modifiers)) modifiers |= Modifiers.Public;
 				StandardModuleDeclaration module = new StandardModuleDeclaration(modifiers, identifier);
 				module.Documentation = GetDocumentationComments();
 				module.StartOffset = startOffset;

@@ -202,7 +202,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 						return new VBContext(null, document.Language, initialExpressionStartOffset);
 					items.Add(new DotNetContextItem(DotNetContextItemType.Namespace, new TextRange(textStream.Token.StartOffset, textStream.Token.StartOffset + typeNameParts[0].Length), typeNameParts[0]));
 					item.Type = DotNetContextItemType.Type;
-					item.TextRange = new TextRange(textStream.Token.EndOffset - typeNameParts[0].Length, textStream.Token.EndOffset);
+					item.TextRange = new TextRange(textStream.Token.EndOffset - typeNameParts[1].Length, textStream.Token.EndOffset);
 					item.Text = typeNameParts[1];
 					items.Add(item);
 					return new VBContext(null, document.Language, initialExpressionStartOffset, DotNetContextType.NativeType, items);
