@@ -208,6 +208,15 @@ return await t;
 			Assert.Equal(2, ((TryStatement)statements[10]).CatchClauses.Count);
 		}
 
+		[Fact]
+		public void Statements_StartingWithAwaitKeepTheAwait()
+		{
+			IAstNodeList statements = ParseStatements("await t;\nif (b) await t;");
+			Assert.Equal(2, statements.Count);
+			Assert.Equal("await t;".Length, statements[0].EndOffset - statements[0].StartOffset);
+			Assert.IsType<StatementExpression>(((IfStatement)statements[1]).TrueStatement);
+		}
+
 		[Theory]
 		[InlineData("a + b * c - d", "(a Addition ((b Multiply c) Subtraction d))")]
 		[InlineData("a < b == c >= d", "((a LessThan b) Equality (c GreaterThanOrEqual d))")]
@@ -276,6 +285,17 @@ return await t;
 
 			// A name that is not an identifier gives no node named after the keyword before it
 			Assert.Empty(Parse("namespace 1 { }").NamespaceMembers);
+		}
+
+		[Fact]
+		public void ErrorRecovery_AFailedMemberEndsInItsOwnNamespace()
+		{
+			foreach (string text in new[] { "namespace N { struct S { public } }\nnamespace M { }", "namespace N { public }\nnamespace M { }" })
+				Assert.Equal(new[] { "N", "M" }, Parse(text).NamespaceMembers.Cast<NamespaceDeclaration>().Select(n => n.Name.Text));
+
+			// A using directive that fails skips only to the next declaration
+			NamespaceDeclaration withBadAlias = (NamespaceDeclaration)Parse("namespace N { using A = 1; class C { } }").NamespaceMembers[0];
+			Assert.Equal("C", ((TypeDeclaration)withBadAlias.NamespaceMembers[0]).Name.Text);
 		}
 
 		[Theory]

@@ -162,6 +162,7 @@ namespace App.Parsing.CSharp
 				else
 				{
 					// Unknown input
+					PopScope();
 					return false;
 				}
 

@@ -82,7 +82,7 @@ namespace App.Parsing.CSharp {
 				Expression trueExpression;
 				if (!this.MatchExpression(out trueExpression)) {
 					if (trueExpression != null)
-						expression = new ConditionalExpression(expression, trueExpression, trueExpression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
+						expression = new ConditionalExpression(expression, trueExpression, null, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
 					return false;
 				}
 
@@ -290,11 +290,6 @@ namespace App.Parsing.CSharp {
 			//		LabeledStatement
 			//		EmbeddedStatement
 			statement = null;
-			// Token 21 is consumed up front when present, and the same token is tested again below
-			// to route into an embedded statement.
-			if (this.TokenIs(this.LookAheadToken, 21))
-				this.Match(21);
-
 			if (this.TokenIs(this.LookAheadToken, 49)) {
 				if (!this.MatchLocalConstantDeclaration(out statement))
 					return false;
@@ -310,7 +305,7 @@ namespace App.Parsing.CSharp {
 					if (!this.MatchLabeledStatement(out statement))
 						return false;
 				}
-				else if (this.IsCastTargetAhead() && !this.TokenIs(this.LookAheadToken, 25)) {
+				else if (this.IsCastTargetAhead() && !this.TokenIs(this.LookAheadToken, 25) && !this.TokenIs(this.LookAheadToken, 21)) {
 					if (!this.MatchLocalVariableDeclaration(out statement)) {
 						// A partial declaration still gets its end offset set so its range covers
 						// what was read before failing.

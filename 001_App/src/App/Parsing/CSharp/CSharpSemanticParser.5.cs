@@ -35,7 +35,7 @@ namespace App.Parsing.CSharp
 				Statement block;
 				if (!MatchBlock(out block)) return false;
 				stmnt = new UncheckedStatement(block, new TextRange(startOffset, this.Token.EndOffset));
-			} else if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Identifier) || this.IsInMultiMatchSet(0, this.LookAheadToken) || 
+			} else if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Identifier) || this.TokenIs(this.LookAheadToken, DotNetTokenType.Await) || this.IsInMultiMatchSet(0, this.LookAheadToken) || 
 									IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) { // ExpressionStatement
 				if (!MatchStatementExpression(out stmnt)) return false;
 				if (!this.Match(DotNetTokenType.SemiColon)) return false;

@@ -78,7 +78,7 @@ namespace App.Parsing.CSharp {
 						// A failed member skips a balanced block from the mark. The loop then
 						// re-tests the lookahead, so a token outside set 19 ends member parsing.
 						if (!this.MatchNamespaceMemberDeclaration())
-							this.SkipBalancedBlock(markIndex, true);
+							this.SkipBalancedBlock(markIndex, false);
 					}
 
 					this.GetDocumentationComments();
@@ -302,12 +302,14 @@ namespace App.Parsing.CSharp {
 				if (this.IsTypeThenToken((int)TokenType.AssignOper)) {
 
 					// C# using namespace alias, e.g. using MyAlias = System.Collections;
-					this.MatchUsingAliasDirective(usingDirectives);
+					if (!this.MatchUsingAliasDirective(usingDirectives))
+						return false;
 
 				} else  {
 
 					// C# using namespace directive, e.g. using System.Collections;
-					this.MatchUsingNamespaceDirective(usingDirectives);
+					if (!this.MatchUsingNamespaceDirective(usingDirectives))
+						return false;
 				}
 
 				// The section end moves forward with each directive, so it always covers the last

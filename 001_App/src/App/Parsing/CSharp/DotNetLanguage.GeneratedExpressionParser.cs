@@ -406,7 +406,8 @@ protected virtual bool MatchImplicitlyTypedLambdaParameterList(out AstNodeList p
 protected virtual bool MatchImplicitlyTypedLambdaParameter(out ParameterDeclaration parameter)
 {
 	// Identifier 
-	MatchSimpleIdentifier();
+	parameter = null;
+	if (!MatchSimpleIdentifier()) return false;
 
 	parameter = new ParameterDeclaration(ParameterModifiers.None, this.TokenText);
 	parameter.StartOffset = this.Token.StartOffset;

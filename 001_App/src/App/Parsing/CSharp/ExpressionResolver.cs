@@ -247,7 +247,7 @@ namespace App.Parsing.CSharp {
 		private ResolveResult ResolveName() {
 			// Check for a native type
 			if ((index == 0) && (Items[index].Type == DotNetContextItemType.NativeType)) {
-				lastResolvedType = ProjectResolver.GetNativeType("");
+				lastResolvedType = ProjectResolver.GetNativeType("" + Items[index].Text);
 				if (lastResolvedType != null) {
 					Items[index].ResolvedInfo = lastResolvedType;
 					wasJustFullyResolved = true;

@@ -303,7 +303,7 @@ namespace App.Parsing.CSharp
                 {
                     expr = new InvocationExpression(expr);
                     ((InvocationExpression)(expr)).IsIndexerInvocation = true;
-                    expr.StartOffset = LookAheadToken.StartOffset;
+                    expr.StartOffset = startOffset;
                     if ((!Match(124)))
                     {
                         return false;
