@@ -127,6 +127,13 @@ namespace App.Tests
 			using (CacheFile cache = CacheFile.OpenIndex(sourceTime, cacheFilePath))
 				Assert.StartsWith("<summary>Text.", cache.LookUpValue("T:System.String"));
 			Assert.Null(CacheFile.OpenIndex(sourceTime.AddSeconds(1), cacheFilePath));
+
+			// A cut file is no index, and it is not left open: it can be written again
+			using (FileStream stream = new FileStream(cacheFilePath, FileMode.Open))
+				stream.SetLength(stream.Length - 4);
+			Assert.Null(CacheFile.OpenIndex(sourceTime, cacheFilePath));
+			using (CacheFile cache = CacheFile.CreateCacheFile(metadataPath, sourceTime, new FileInfo(metadataPath).Length, cacheFilePath))
+				Assert.StartsWith("<summary>Text.", cache.LookUpValue("T:System.String"));
 		}
 	}
 }

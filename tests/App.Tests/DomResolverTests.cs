@@ -73,6 +73,8 @@ namespace App.Tests
 			Assert.False(resolver.AddExternalReferenceForSystemAssembly("No.Such.Assembly"));
 
 			Assert.True(resolver.HasNamespace("System.Linq"));
+			// By the display name of an assembly whose name has capitals
+			Assert.NotNull(resolver.GetType(typeof(Enumerable).Assembly.FullName, "System.Linq.Enumerable"));
 			Assert.Null(GetType("System.NoSuchType"));
 			Assert.Null(resolver.GetType((IDomType)null, new[] { "System.Text" }, "List`1", DomBindingFlags.Default));
 		}

@@ -110,6 +110,7 @@ namespace App.Tests
 					"    var mixed = whole + part;\n" +
 					"    var cast = (System.IO.Stream)null;\n" +
 					"    var number = 1.5;\n" +
+					"    var kind = typeof(System.String);\n" +
 					"  }\n" +
 					"}\n";
 				CompilationUnit unit = Program.ParseCSharp(source);
@@ -119,6 +120,7 @@ namespace App.Tests
 				Assert.Equal("System.Single", ResolveInitializer(resolver, unit, "mixed"));
 				Assert.Equal("System.IO.Stream", ResolveInitializer(resolver, unit, "cast"));
 				Assert.Equal("System.Double", ResolveInitializer(resolver, unit, "number"));
+				Assert.Equal("System.Type", ResolveInitializer(resolver, unit, "kind"));
 
 				CompilationUnit vbUnit = Program.ParseVisualBasic(
 					"Module M\n" +
@@ -129,6 +131,28 @@ namespace App.Tests
 					"End Module\n");
 				Assert.Equal("System.String", ResolveInitializer(resolver, vbUnit, "joined"));
 				Assert.Equal("System.DateTime", ResolveInitializer(resolver, vbUnit, "day"));
+			}
+		}
+
+		[Fact]
+		public void ExpressionResolver_TypesCallsOfGenericMethods()
+		{
+			using (DotNetProjectResolver resolver = new DotNetProjectResolver())
+			{
+				resolver.AddExternalReferenceForMSCorLib();
+				string source =
+					"class C {\n" +
+					"  static System.Collections.Generic.List<T> Wrap<T>(T item) { return null; }\n" +
+					"  static T[] Make<T>(int size) { return null; }\n" +
+					"  void M() {\n" +
+					"    var wrapped = Wrap(1);\n" +
+					"    var made = Make(1);\n" +
+					"  }\n" +
+					"}\n";
+				CompilationUnit unit = Program.ParseCSharp(source);
+				Assert.Equal("System.Collections.Generic.List`1", ResolveInitializer(resolver, unit, "wrapped"));
+				// No argument gives T: no type, and no crash
+				Assert.Null(ResolveInitializer(resolver, unit, "made"));
 			}
 		}
 	}

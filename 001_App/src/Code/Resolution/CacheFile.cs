@@ -56,7 +56,7 @@ namespace Code.Resolution {
 
 			if ((this.lookups != null) && (this.reader != null)) {
 				// Gets the value from the current cache
-				int hash = nodeID.GetHashCode();
+				int hash = GetStableHash(nodeID);
 
 				// Loop through matching hash codes
 				int index = Array.BinarySearch(this.lookups, new CacheIndexEntry(hash, 0));
@@ -103,6 +103,18 @@ namespace Code.Resolution {
 		}
 
 		/// <summary>
+		/// Returns a hash of the characters of a string that is the same in every process, as the hashes stored in a cache file must be.
+		/// </summary>
+		/// <param name="value">The string to hash.</param>
+		/// <returns>The hash.</returns>
+		private static int GetStableHash(string value) {
+			int hash = 5381;
+			for (int index = 0; index < value.Length; index++)
+				hash = unchecked((hash * 33) ^ value[index]);
+			return hash;
+		}
+
+		/// <summary>
 		/// Opens and returns a new CacheFile from a file, if possible.
 		/// </summary>
 		/// <param name="assemblyLastWriteTimeUtc">The DateTime representing when the assembly was last written to in UTC.</param>
@@ -116,48 +128,55 @@ namespace Code.Resolution {
 			FileStream stream = new FileStream(cacheFilePath, FileMode.Open, FileAccess.Read, FileShare.Read);
 			BinaryReader reader = new BinaryReader(stream);
 
-			// Check hard versioning
-			if (reader.ReadInt32() != 62) {
-				stream.Close();
-				return null;
-			}
+			try {
+				// Check hard versioning
+				if (reader.ReadInt32() != 62) {
+					stream.Close();
+					return null;
+				}
 
-			// Check library version
-			if (reader.ReadInt32() != CacheFormat.PROCESSOR_VERSION) {
-				stream.Close();
-				return null;
-			}
+				// Check library version
+				if (reader.ReadInt32() != CacheFormat.PROCESSOR_VERSION) {
+					stream.Close();
+					return null;
+				}
 
-			// Check last write timestamp
-			if (reader.ReadInt64() != assemblyLastWriteTimeUtc.Ticks) {
-				stream.Close();
-				return null;
-			}
+				// Check last write timestamp
+				if (reader.ReadInt64() != assemblyLastWriteTimeUtc.Ticks) {
+					stream.Close();
+					return null;
+				}
 
-			// Ignore assembly file path
-			reader.ReadString();
+				// Ignore assembly file path
+				reader.ReadString();
 
-			// Ignore assembly file length
-			reader.ReadInt64();
+				// Ignore assembly file length
+				reader.ReadInt64();
 
-			int lookupValuesOffset = reader.ReadInt32();
-			int lookupCount = reader.ReadInt32();
+				int lookupValuesOffset = reader.ReadInt32();
+				int lookupCount = reader.ReadInt32();
 
-			// Seek to lookup list
-			stream.Position = lookupValuesOffset;
+				// Seek to lookup list
+				stream.Position = lookupValuesOffset;
 
-			// Read entire lookup list
-			CacheIndexEntry[] lookups = new CacheIndexEntry[lookupCount];
+				// Read entire lookup list
+				CacheIndexEntry[] lookups = new CacheIndexEntry[lookupCount];
 			
-			for (int index = 0; index < lookups.Length; index++) {
-				lookups[index] = new CacheIndexEntry(
-					reader.ReadInt32(),		// hash
-					reader.ReadInt32()		// offset
-				);
-			}
+				for (int index = 0; index < lookups.Length; index++) {
+					lookups[index] = new CacheIndexEntry(
+						reader.ReadInt32(),		// hash
+						reader.ReadInt32()		// offset
+					);
+				}
 
-			// Return the new CacheFile instance that keeps the reader open
-			return new CacheFile(cacheFilePath, lookups, reader);
+				// Return the new CacheFile instance that keeps the reader open
+				return new CacheFile(cacheFilePath, lookups, reader);
+			}
+			catch (IOException) {
+				// A truncated or corrupt file is no index: close it, so that it can be rebuilt
+				stream.Close();
+				return null;
+			}
 		}
 
 		/// <summary>
@@ -253,7 +272,7 @@ namespace Code.Resolution {
 					writer.Write(entryValues.Count);
 
 					foreach (CacheEntry entryValueCacheInstance in entryValues) {
-						arraylookups.Add(new CacheIndexEntry(entryValueCacheInstance.Key.GetHashCode(), (int)stream.Position));
+						arraylookups.Add(new CacheIndexEntry(GetStableHash(entryValueCacheInstance.Key), (int)stream.Position));
 						writer.Write(entryValueCacheInstance.Key);
 						writer.Write(entryValueCacheInstance.Value);
 					}

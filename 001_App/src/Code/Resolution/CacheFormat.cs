@@ -8,6 +8,6 @@ namespace Code.Resolution {
 	internal static class CacheFormat {
 
 		/// <summary>The version of the code that writes and reads the cache files; files of another version are rebuilt.</summary>
-		internal const int PROCESSOR_VERSION = 7;
+		internal const int PROCESSOR_VERSION = 8;
 	}
 }

@@ -265,7 +265,7 @@ namespace Code.Resolution
 						}
 						break;
 					case DotNetNodeType.TypeOfExpression:
-						return new TypeReference(SR.GetString(SRID.AcceptedTypeBooleanName), expressionNode.TextRange);
+						return new TypeReference(typeof(Type).FullName, expressionNode.TextRange);
 
 					#region Default
 					case DotNetNodeType.AssignmentExpression:

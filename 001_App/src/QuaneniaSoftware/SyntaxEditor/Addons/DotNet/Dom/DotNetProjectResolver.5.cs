@@ -233,7 +233,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                     {
                         visited = new Stack();
                     }
-                    else if (visited.Contains(visited))
+                    else if (visited.Contains(typeReference))
                     {
                         return;
                     }
@@ -419,6 +419,10 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                                     allResolved = false;
                                     break;
                                 }
+                            }
+                            if (typeArguments[name] == null)
+                            {
+                                allResolved = false;
                             }
                             if (!allResolved)
                             {

@@ -32,6 +32,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			ConstructedGenericType constructedType = contextType as ConstructedGenericType;
 			if (
 				(constructedType == null) &&
+				(contextType != null) &&
 				typeReference.IsGenericType &&
 				(typeReference.GenericTypeArguments != null) &&
 				(typeReference.GenericTypeArguments.Count == 1) &&
@@ -39,7 +40,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 				((contextType.BaseType.FullName == "System.Nullable`1") || (contextType.FullName == "System.Nullable`1"))
 			)
 			{
-				if (contextType.BaseType.FullName == "")
+				if (contextType.BaseType.FullName == "System.Nullable`1")
 				{
 					return new ConstructedGenericType(typeReference.Resolve(this), new IDomTypeReference[] { new TypeReference(contextType.RawFullName, TextRange.Deleted) });
 				}
@@ -75,7 +76,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 							IDomTypeReference typeArgument = typeArguments[argumentIndex];
 							if ((typeArgument == null) || typeArgument.IsGenericParameter)
 							{
-								if (typeArguments[argumentIndex].Name != genericParameters[parameterIndex].Name)
+								if ((typeArgument == null) || (typeArgument.Name != genericParameters[parameterIndex].Name))
 								{
 									continue;
 								}
@@ -354,7 +355,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 								{
 									visited = new Stack();
 								}
-								else if (visited.Contains(visited))
+								else if (visited.Contains(parameterType))
 								{
 									return null;
 								}

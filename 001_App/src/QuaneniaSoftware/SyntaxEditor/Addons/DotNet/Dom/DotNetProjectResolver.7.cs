@@ -119,7 +119,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 				assemblyName = assemblyName.Substring(0, idx + 1);
 
 			foreach (string fullName in externalReferences) {
-				if (fullName.ToLower().StartsWith(assemblyName)) {
+				if (fullName.StartsWith(assemblyName, StringComparison.OrdinalIgnoreCase)) {
 					IProjectContent referencedProjectContent = AssemblyCodeRepository.GetProjectContent(fullName);
 					if (referencedProjectContent != null) {
 						IDomType type = referencedProjectContent.GetType(null, name, DomBindingFlags.Default);

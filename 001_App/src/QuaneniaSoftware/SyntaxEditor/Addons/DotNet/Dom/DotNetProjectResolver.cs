@@ -305,7 +305,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 			string description = snippet.Description;
 			if (description != null)
 			{
-				markup = markup + "9Ŧɱ̭п" + DotNetProjectResolver.WrapDescription(snippet.Description);
+				markup = markup + "9Ŧɱ̭п" + DotNetProjectResolver.WrapDescription(IntelliPrompt.EscapeMarkupText(snippet.Description));
 			}
 			return markup;
 		}
