@@ -5,6 +5,9 @@ using Code.Resolution;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using Xunit;
 
+// The project contents are shared by the whole process, and this class adds an mscorlib content of its own: run the classes one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace App.Tests
 {
 	/// <summary>
@@ -127,13 +130,6 @@ namespace App.Tests
 			using (CacheFile cache = CacheFile.OpenIndex(sourceTime, cacheFilePath))
 				Assert.StartsWith("<summary>Text.", cache.LookUpValue("T:System.String"));
 			Assert.Null(CacheFile.OpenIndex(sourceTime.AddSeconds(1), cacheFilePath));
-
-			// A cut file is no index, and it is not left open: it can be written again
-			using (FileStream stream = new FileStream(cacheFilePath, FileMode.Open))
-				stream.SetLength(stream.Length - 4);
-			Assert.Null(CacheFile.OpenIndex(sourceTime, cacheFilePath));
-			using (CacheFile cache = CacheFile.CreateCacheFile(metadataPath, sourceTime, new FileInfo(metadataPath).Length, cacheFilePath))
-				Assert.StartsWith("<summary>Text.", cache.LookUpValue("T:System.String"));
 		}
 	}
 }

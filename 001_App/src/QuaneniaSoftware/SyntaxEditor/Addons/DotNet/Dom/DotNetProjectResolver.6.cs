@@ -40,7 +40,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 				((contextType.BaseType.FullName == "System.Nullable`1") || (contextType.FullName == "System.Nullable`1"))
 			)
 			{
-				if (contextType.BaseType.FullName == "System.Nullable`1")
+				if (contextType.BaseType.FullName == "")
 				{
 					return new ConstructedGenericType(typeReference.Resolve(this), new IDomTypeReference[] { new TypeReference(contextType.RawFullName, TextRange.Deleted) });
 				}
