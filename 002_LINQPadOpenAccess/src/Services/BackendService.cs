@@ -180,12 +180,12 @@ namespace LINQPad.OpenAccess.Services
         {
             defaultProviderName = null;
 
-            var supportedBackends = BackendProviderMap[backend].ToArray();
+            var providerMappings = BackendProviderMap[backend].ToArray();
 
-            if (supportedBackends.Length == 1)
-                defaultProviderName = supportedBackends[0].ProviderName;
-            else if (supportedBackends.Length > 1)
-                defaultProviderName = supportedBackends.Where(m => m.IsDefault)
+            if (providerMappings.Length == 1)
+                defaultProviderName = providerMappings[0].ProviderName;
+            else if (providerMappings.Length > 1)
+                defaultProviderName = providerMappings.Where(m => m.IsDefault)
                     .Select(m => m.ProviderName).FirstOrDefault();
 
             return !string.IsNullOrWhiteSpace(defaultProviderName);

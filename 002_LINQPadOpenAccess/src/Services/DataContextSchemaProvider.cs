@@ -151,13 +151,13 @@ namespace LINQPad.OpenAccess.Services
 
         protected virtual ExplorerIcon GetExplorerIconForNavigationMember(MetaNavigationMember navigationMember)
         {
-            var multiplicity1 = navigationMember.Multiplicity;
+            var multiplicity = navigationMember.Multiplicity;
             var opposite = navigationMember.GetOppositeMember();
             // A one-sided association is treated as if the missing end were Many.
-            var multiplicity2 = opposite == null ? Multiplicity.Many : opposite.Multiplicity;
+            var oppositeMultiplicity = opposite == null ? Multiplicity.Many : opposite.Multiplicity;
 
             // Column is the icon used when the converter has no icon for the multiplicity pair.
-            return MultiplicityIconConverter.ToExplorerIcon(multiplicity1, multiplicity2, ExplorerIcon.Column);
+            return MultiplicityIconConverter.ToExplorerIcon(multiplicity, oppositeMultiplicity, ExplorerIcon.Column);
         }
 
         protected virtual bool ShouldCreateNavigationMemberItem(MetaNavigationMember member)

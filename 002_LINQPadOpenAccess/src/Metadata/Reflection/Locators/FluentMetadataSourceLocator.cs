@@ -19,7 +19,7 @@ namespace LINQPad.OpenAccess.Metadata.Reflection.Locators
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private readonly IReflectionService _reflectionService;
 
-        private IMetadataSourceInfoWithSource CreatesMetadataSourceInfoWithSource(Type type, FluentMetadataSource metadataSource)
+        private IMetadataSourceInfoWithSource CreateMetadataSourceInfoWithSource(Type type, FluentMetadataSource metadataSource)
         {
             return new MetadataSourceInfoWithSource(type.Name, type.Namespace, metadataSource);
         }
@@ -56,7 +56,7 @@ namespace LINQPad.OpenAccess.Metadata.Reflection.Locators
                                  Ctor = t.GetConstructor(Type.EmptyTypes)
                              })
                 .Where(t => t.Ctor != null)
-                .Select(p => CreatesMetadataSourceInfoWithSource(p.Type, (FluentMetadataSource)p.Ctor.Invoke(new Object[0])));
+                .Select(p => CreateMetadataSourceInfoWithSource(p.Type, (FluentMetadataSource)p.Ctor.Invoke(new Object[0])));
 
             return metadataSourceInfos;
         }
