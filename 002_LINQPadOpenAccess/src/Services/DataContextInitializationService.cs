@@ -76,7 +76,7 @@ namespace LINQPad.OpenAccess.Services
 				// With explicit settings, the first metadata source in the context assembly that
 				// the comparer matches is used; no match yields null, which callers turn into an
 				// exception rather than falling back to the default.
-				metadataSource = Enumerable.FirstOrDefault(Enumerable.Select(Enumerable.Where(_assemblyParser.DiscoverMetadataSources(contextTypeInfo.ContextType.Assembly), each => comparer.Equals(each, metadataSourceSettings)), item => item.Source));
+				metadataSource = _assemblyParser.DiscoverMetadataSources(contextTypeInfo.ContextType.Assembly).Where(each => comparer.Equals(each, metadataSourceSettings)).Select(item => item.Source).FirstOrDefault();
 			}
 			else
 			{

@@ -27,11 +27,9 @@ namespace LINQPad.OpenAccess.Services.Descriptors
 
         protected string GetContextTypeName(IConnectionInfo connectionInfo)
         {
-            string result = null;
             if (connectionInfo != null)
             {
-                ICustomTypeInfo typeInfo = connectionInfo.CustomTypeInfo;
-                ICustomTypeInfo info = typeInfo;
+                ICustomTypeInfo info = connectionInfo.CustomTypeInfo;
                 if (info != null && !string.IsNullOrWhiteSpace(info.CustomTypeName))
                 {
                     // Keeps only the text after the last dot, so "Shop.Data.ShopContext" gives
@@ -42,7 +40,7 @@ namespace LINQPad.OpenAccess.Services.Descriptors
             }
             // Callers always get a string, never null: missing connection info, missing type info
             // or a blank type name all give an empty string.
-            return result ?? string.Empty;
+            return string.Empty;
         }
 
         #endregion

@@ -34,10 +34,7 @@ namespace LINQPad.OpenAccess.Metadata.Reflection.Locators
         public IEnumerable<IContextTypeInfo> GetFromAssembly(Assembly assembly)
         {
             Guard.ArgumentNotNull(assembly, "assembly");
-            // The adapter is captured once so the lazy sequence uses the instance present at this
-            // call.
-            var adapter = _contextTypeInfoAdapter;
-            return _reflectionService.GetContextTypesFromAssembly(assembly).Select(adapter.Adapt);
+            return _reflectionService.GetContextTypesFromAssembly(assembly).Select(_contextTypeInfoAdapter.Adapt);
         }
     }
 }
