@@ -41,8 +41,6 @@ namespace LINQPad.OpenAccess
         {
             // Fetch some information we need from the assembly
             _author = GetAuthorFromAssembly();
-            // Uses the default service locator because LINQPad may build the driver before any
-            // custom locator setup can run.
             _name = GetNameFromAssembly();
 
             // Get the service locator instance
@@ -320,7 +318,7 @@ namespace LINQPad.OpenAccess
             // The dialog edits driverSettings in place, so those same settings are saved when the
             // user confirms.
             bool isOkay = EnsureService((e => e.UserInteractionService)).EditConfiguration(connectionInfo, driverSettings);
-            if (isOkay == true)
+            if (isOkay)
             {
                 // Store the selected settings for our data context driver
                 settingsRepository.SaveSettings(connectionInfo, driverSettings);

@@ -55,7 +55,7 @@ namespace LINQPad.OpenAccess.Services
                 var properties = customTypeDescriptor == null ? GetPropertiesForType(entity.GetType()) : customTypeDescriptor.GetProperties();
 
                 Func<object, PropertyDescriptor, object> ignoreMemberFunc = null;
-                if (notLoadedMembers != null || notLoadedMembers.Count > 0)
+                if (notLoadedMembers != null && notLoadedMembers.Count > 0)
                     ignoreMemberFunc =  (e, p) => notLoadedMembers.Contains(p.DisplayName) ? null : p.GetValue(e);
 
                 memberProvider = new ConstantPropertyMemberProvider(entity, properties, ignoreMemberFunc);
@@ -88,11 +88,10 @@ namespace LINQPad.OpenAccess.Services
                 // Names of members that are still in Hollow state, i.e. not loaded from the
                 // database.
                 var members = objectScope.GetMemberNames(entity, Telerik.OpenAccess.ObjectState.Hollow);
-                var memberEnum = members as IEnumerable<string>;
-                if (memberEnum != null)
+                if (members != null)
                 {
                     // Reuses the list when the result already is one, otherwise copies it.
-                    notLoadedNavigationProperties = memberEnum as IList<string> ?? members.ToList();
+                    notLoadedNavigationProperties = members as IList<string> ?? members.ToList();
                     return true;
                 }
             }
@@ -125,9 +124,9 @@ namespace LINQPad.OpenAccess.Services
         /// Objects that are not OpenAccess entities get null, leaving their display to the default
         /// provider.
         /// </summary>
-        public ICustomMemberProvider GetCustomDisplayMemberProvider(object obj)
+        public ICustomMemberProvider GetCustomDisplayMemberProvider(object objectToWrite)
         {
-            PersistenceCapable entity = obj as PersistenceCapable;
+            PersistenceCapable entity = objectToWrite as PersistenceCapable;
             if (entity == null)
                 return null;
 

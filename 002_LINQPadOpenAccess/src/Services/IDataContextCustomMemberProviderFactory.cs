@@ -7,6 +7,6 @@ namespace LINQPad.OpenAccess.Services
     /// </summary>
     public interface IDataContextCustomMemberProviderFactory
     {
-        ICustomMemberProvider GetCustomDisplayMemberProvider(object obj);
+        ICustomMemberProvider GetCustomDisplayMemberProvider(object objectToWrite);
     }
 }
