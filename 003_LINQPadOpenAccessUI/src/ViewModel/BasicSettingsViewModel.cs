@@ -51,9 +51,9 @@ namespace LINQPad.OpenAccess.UI.ViewModel
 
         private void ChooseAppConfig_Execute(object parameter)
         {
-            if (_userInteractionService.TryChooseAppConfig(out string newUri))
+            if (_userInteractionService.TryChooseAppConfig(out string path))
             {
-                AppConfigFilePath = newUri;
+                AppConfigFilePath = path;
             }
         }
 
@@ -64,9 +64,9 @@ namespace LINQPad.OpenAccess.UI.ViewModel
 
         private void ChooseAssembly_Execute(object parameter)
         {
-            if (_userInteractionService.TryChooseAssembly(out string newUri))
+            if (_userInteractionService.TryChooseAssembly(out string path))
             {
-                AssemblyFilePath = newUri;
+                AssemblyFilePath = path;
             }
         }
 
@@ -253,8 +253,8 @@ namespace LINQPad.OpenAccess.UI.ViewModel
         {
             get
             {
-                var uri = AppConfigFilePath;
-                return !string.IsNullOrWhiteSpace(uri) && File.Exists(uri);
+                var path = AppConfigFilePath;
+                return !string.IsNullOrWhiteSpace(path) && File.Exists(path);
             }
         }
 

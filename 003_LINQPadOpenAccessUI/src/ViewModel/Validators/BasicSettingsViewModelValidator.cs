@@ -33,7 +33,7 @@ namespace LINQPad.OpenAccess.UI.ViewModel.Validators
             return errorFormat;
         }
 
-        private Func<BasicSettingsViewModel, object>[] GetCtoMissingErrorFormatArgs()
+        private Func<BasicSettingsViewModel, object>[] GetCtorMissingErrorFormatArgs()
         {
             // Gives null when no context type is selected. The rule that uses it only runs when
             // one is.
@@ -63,7 +63,7 @@ namespace LINQPad.OpenAccess.UI.ViewModel.Validators
             DefaultValidatorOptions.When<BasicSettingsViewModel, IContextTypeInfo>(
             DefaultValidatorOptions.WithMessage<BasicSettingsViewModel, IContextTypeInfo>(RuleFor(b => b.SelectedContextType).Must(
                        ProvideAtLeastOneUsableConstructor), 
-                       b => string.Format(GetCtorMissingErrorFormat(), GetCtoMissingErrorFormatArgs().Select(f => f(b)).ToArray()))
+                       b => string.Format(GetCtorMissingErrorFormat(), GetCtorMissingErrorFormatArgs().Select(f => f(b)).ToArray()))
             , p => p.SelectedContextType != null);
             
             
