@@ -60,16 +60,15 @@ namespace LINQPad.OpenAccess.UI.ViewModel.Validators
             RuleFor(b => b.SelectedContextType).NotNull().WithMessage("no context type set !");
             // Limited to a non-null context type, so a missing type gets only the "no context
             // type" message above.
-            DefaultValidatorOptions.When<BasicSettingsViewModel, IContextTypeInfo>(
-            DefaultValidatorOptions.WithMessage<BasicSettingsViewModel, IContextTypeInfo>(RuleFor(b => b.SelectedContextType).Must(
-                       ProvideAtLeastOneUsableConstructor), 
-                       b => string.Format(GetCtorMissingErrorFormat(), GetCtorMissingErrorFormatArgs().Select(f => f(b)).ToArray()))
-            , p => p.SelectedContextType != null);
+            RuleFor(b => b.SelectedContextType).Must(
+                       ProvideAtLeastOneUsableConstructor)
+                       .WithMessage(b => string.Format(GetCtorMissingErrorFormat(), GetCtorMissingErrorFormatArgs().Select(f => f(b)).ToArray()))
+            .When(p => p.SelectedContextType != null);
             
             
             // A metadata source is required only when neither the default metadata source nor the
             // default constructor is used.
-            DefaultValidatorOptions.Unless<BasicSettingsViewModel, IMetadataSourceInfoWithSource>(RuleFor(b => b.SelectedMetadataSource).NotNull(), b => b.UseDefaultMetadataSource || b.UseDefaultConstructor)
+            RuleFor(b => b.SelectedMetadataSource).NotNull().Unless(b => b.UseDefaultMetadataSource || b.UseDefaultConstructor)
                 .WithMessage("no metadata source set !");
         }
        
