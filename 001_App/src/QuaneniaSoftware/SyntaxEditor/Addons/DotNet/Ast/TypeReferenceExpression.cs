@@ -1,6 +1,4 @@
 using System;
-using QuaneniaSoftware.Text.Ast;
-using QuaneniaSoftware.Text;
 
 namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
     /// <summary>

@@ -1,6 +1,3 @@
-using QuaneniaSoftware.Text.Ast;
-using QuaneniaSoftware.Text;
-
 namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
     /// <summary>
     /// Represents the return of a unary operation on one expression.

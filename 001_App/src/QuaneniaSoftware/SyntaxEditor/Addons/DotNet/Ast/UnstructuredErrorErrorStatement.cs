@@ -1,6 +1,4 @@
 using System;
-using QuaneniaSoftware.Text;
-using QuaneniaSoftware.Text.Ast;
 
 namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QuaneniaSoftware.Text.Ast;
 using System.Resources;
 
 namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {

@@ -1,18 +1,14 @@
 namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 	using QuaneniaSoftware.ComponentModel;
-	using QuaneniaSoftware.Shared;
 	using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
 	using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context;
-	using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Resources;
 	using Code.Resolution;
-	using Reflection;
 	using System;
 	using System.Collections;
 	using System.Collections.Specialized;
 	using System.IO;
 	using System.Reflection;
 	using System.Text;
-	using Project;
 
 	/// <summary>
 	/// A .NET resolver based on a collection of projects.
