@@ -118,7 +118,7 @@ namespace App
 				case DotNetContextType.HexadecimalIntegerLiteral:
 					return;
 				case DotNetContextType.DocumentationCommentTag:
-					projectResolver.AddMemberListItems(items, context, false);
+					projectResolver.AddDocumentationCommentItems(items, context, false);
 					return;
 				case DotNetContextType.AnyCode:
 					// Locals, members of the containing types, types in scope and keywords

@@ -46,9 +46,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 
 		#region Methods
 		
-		#region AddMemberListItems
+		#region AddDocumentationCommentItems
 
-		internal void AddMemberListItems(Hashtable itemList, DotNetContext context, bool isCSharpAttribute) {
+		internal void AddDocumentationCommentItems(Hashtable itemList, DotNetContext context, bool isCSharpAttribute) {
 			int n = 0;
 			
 			bool appendParameters = true;
