@@ -56,46 +56,46 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                 case DotNetLanguage.CSharp:
                     switch (rawFullName.ToLower())
                     {
-                    case "system.array": return TDomLanguage.CSharp_Array;
-                    case "system.boolean": return TDomLanguage.CSharp_Bool;
-                    case "system.byte": return TDomLanguage.CSharp_Byte;
-                    case "system.char": return TDomLanguage.CSharp_Char;
-                    case "system.decimal": return TDomLanguage.CSharp_Decimal;
-                    case "system.double": return TDomLanguage.CSharp_Double;
-                    case "system.int16": return TDomLanguage.CSharp_Short;
-                    case "system.int32": return TDomLanguage.CSharp_Int;
-                    case "system.int64": return TDomLanguage.CSharp_Long;
-                    case "system.nullable`1": return TDomLanguage.CSharp_Nullable;
-                    case "system.object": return TDomLanguage.CSharp_Object;
-                    case "system.sbyte": return TDomLanguage.CSharp_SByte;
-                    case "system.single": return TDomLanguage.CSharp_Float;
-                    case "system.string": return TDomLanguage.CSharp_String;
-                    case "system.uint16": return TDomLanguage.CSharp_UShort;
-                    case "system.uint32": return TDomLanguage.CSharp_UInt;
-                    case "system.uint64": return TDomLanguage.CSharp_ULong;
-                    case "system.void": return TDomLanguage.CSharp_Void;
+                    case "system.array": return LanguageTypeNames.CSharp_Array;
+                    case "system.boolean": return LanguageTypeNames.CSharp_Bool;
+                    case "system.byte": return LanguageTypeNames.CSharp_Byte;
+                    case "system.char": return LanguageTypeNames.CSharp_Char;
+                    case "system.decimal": return LanguageTypeNames.CSharp_Decimal;
+                    case "system.double": return LanguageTypeNames.CSharp_Double;
+                    case "system.int16": return LanguageTypeNames.CSharp_Short;
+                    case "system.int32": return LanguageTypeNames.CSharp_Int;
+                    case "system.int64": return LanguageTypeNames.CSharp_Long;
+                    case "system.nullable`1": return LanguageTypeNames.CSharp_Nullable;
+                    case "system.object": return LanguageTypeNames.CSharp_Object;
+                    case "system.sbyte": return LanguageTypeNames.CSharp_SByte;
+                    case "system.single": return LanguageTypeNames.CSharp_Float;
+                    case "system.string": return LanguageTypeNames.CSharp_String;
+                    case "system.uint16": return LanguageTypeNames.CSharp_UShort;
+                    case "system.uint32": return LanguageTypeNames.CSharp_UInt;
+                    case "system.uint64": return LanguageTypeNames.CSharp_ULong;
+                    case "system.void": return LanguageTypeNames.CSharp_Void;
                     }
                     break;
                 case DotNetLanguage.VB:
                     switch (rawFullName.ToLower())
                     {
-                    case "microsoft.visualbasic.collection": return TDomLanguage.VB_Array;
-                    case "system.boolean": return TDomLanguage.VB_Bool;
-                    case "system.byte": return TDomLanguage.VB_Byte;
-                    case "system.char": return TDomLanguage.VB_Char;
-                    case "system.datetime": return TDomLanguage.VB_DateTime;
-                    case "system.double": return TDomLanguage.VB_Double;
-                    case "system.int16": return TDomLanguage.VB_Short;
-                    case "system.int32": return TDomLanguage.VB_Int;
-                    case "system.int64": return TDomLanguage.VB_Long;
-                    case "system.object": return TDomLanguage.VB_Object;
-                    case "system.sbyte": return TDomLanguage.VB_SByte;
-                    case "system.single": return TDomLanguage.VB_Float;
-                    case "system.string": return TDomLanguage.VB_String;
-                    case "system.uint16": return TDomLanguage.VB_UShort;
-                    case "system.uint32": return TDomLanguage.VB_UInt;
-                    case "system.uint64": return TDomLanguage.VB_ULong;
-                    case "system.void": return TDomLanguage.VB_Void;
+                    case "microsoft.visualbasic.collection": return LanguageTypeNames.VB_Array;
+                    case "system.boolean": return LanguageTypeNames.VB_Bool;
+                    case "system.byte": return LanguageTypeNames.VB_Byte;
+                    case "system.char": return LanguageTypeNames.VB_Char;
+                    case "system.datetime": return LanguageTypeNames.VB_DateTime;
+                    case "system.double": return LanguageTypeNames.VB_Double;
+                    case "system.int16": return LanguageTypeNames.VB_Short;
+                    case "system.int32": return LanguageTypeNames.VB_Int;
+                    case "system.int64": return LanguageTypeNames.VB_Long;
+                    case "system.object": return LanguageTypeNames.VB_Object;
+                    case "system.sbyte": return LanguageTypeNames.VB_SByte;
+                    case "system.single": return LanguageTypeNames.VB_Float;
+                    case "system.string": return LanguageTypeNames.VB_String;
+                    case "system.uint16": return LanguageTypeNames.VB_UShort;
+                    case "system.uint32": return LanguageTypeNames.VB_UInt;
+                    case "system.uint64": return LanguageTypeNames.VB_ULong;
+                    case "system.void": return LanguageTypeNames.VB_Void;
                     }
                     break;
             }

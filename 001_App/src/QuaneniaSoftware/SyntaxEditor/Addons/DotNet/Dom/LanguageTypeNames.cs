@@ -5,7 +5,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 	/// <summary>
 	/// Provides the C# and Visual Basic names under which system types are shown.
 	/// </summary>
-	internal static class TDomLanguage {
+	internal static class LanguageTypeNames {
 		public const string CSharp_Array = "Array";
 		public const string CSharp_Bool = "bool";
 		public const string CSharp_Byte = "byte";
