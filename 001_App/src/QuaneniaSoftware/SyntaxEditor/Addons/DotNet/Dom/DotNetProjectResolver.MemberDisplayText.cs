@@ -65,11 +65,11 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 					else
 						typeText = StringDecoder.ep(">");
 
-					string parameterText2;
+					string parameterNameText;
 					if (overloadIndex == i)
-						parameterText2 = string.Format(StringDecoder.ep(""), IntelliPrompt.EscapeMarkupText(parameter.Name));
+						parameterNameText = string.Format(StringDecoder.ep(""), IntelliPrompt.EscapeMarkupText(parameter.Name));
 					else
-						parameterText2 = IntelliPrompt.EscapeMarkupText(parameter.Name);
+						parameterNameText = IntelliPrompt.EscapeMarkupText(parameter.Name);
 
 					// Output separators after first parameter
 					if (parameterText.Length > 0)
@@ -105,7 +105,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 							else
 								parameterText.Append(WrapTypeName(StringDecoder.ep("Dżɒ͢Ѯԡ")));
 						}
-						parameterText.Append(parameterText2);
+						parameterText.Append(parameterNameText);
 						if (overloadIndex == i)
 							parameterText.Append(StringDecoder.ep(""));
 						else
@@ -116,7 +116,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 					{
 						parameterText.Append(typeText);
 						parameterText.Append(StringDecoder.ep("!"));
-						parameterText.Append(parameterText2);
+						parameterText.Append(parameterNameText);
 					}
 				}
 			}

@@ -28,7 +28,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
         if (domMember != null)
           return domMember;
       }
-      return (IDomMember) null;
+      return null;
     }
 
     public IDomMember[] GetMemberOverloads(IDomType start, IDomType declaringType, string name,
@@ -57,7 +57,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
                 stringBuilder.Append("-");
                 IDomType parameterType = parameter.ParameterType != null
                     ? parameter.ParameterType.Resolve(this)
-                    : (IDomType) null;
+                    : null;
                 if (parameterType != null)
                   stringBuilder.Append(parameterType.FullName);
                 else if (parameter.ParameterType != null)
@@ -69,7 +69,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
           }
       }
       IDomMember[] domMemberArray = new IDomMember[hashtable.Values.Count];
-      hashtable.Values.CopyTo((Array) domMemberArray, 0);
+      hashtable.Values.CopyTo(domMemberArray, 0);
       return domMemberArray;
     }
 
@@ -81,37 +81,37 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
       if (search.member == null || search.member.MemberType != DomMemberType.Method)
         return search.member;
       search.item = context.Items[itemIndex];
-      IDomMember[] idomMemberArray1 = this.GetMemberOverloads(start, declaringType, search.item.Text, bindingFlags);
-      if (idomMemberArray1.Length < 2)
+      IDomMember[] overloads = this.GetMemberOverloads(start, declaringType, search.item.Text, bindingFlags);
+      if (overloads.Length < 2)
         return search.member;
       context.ResolveArguments(search.item, start);
       IDomTypeReference[] resolvedArguments = search.item.ResolvedArguments;
       if (resolvedArguments == null)
         return search.member;
-      List<IDomMember> idomMemberList = ((IEnumerable<IDomMember>) idomMemberArray1)
+      List<IDomMember> matchingOverloads = overloads
           .Where<IDomMember>(search.HasMatchingArgumentCount).ToList<IDomMember>();
-      if (idomMemberList.Count == 0)
+      if (matchingOverloads.Count == 0)
         return search.member;
-      if (idomMemberList.Count == 1)
-        return idomMemberList[0];
+      if (matchingOverloads.Count == 1)
+        return matchingOverloads[0];
       if (similarityScorer == null)
         similarityScorer = ScoreTypeMatch;
-      List<MatchCandidate> list1 = this.CreateCandidates(search.item, idomMemberList, similarityScorer)
+      List<MatchCandidate> exactMatches = this.CreateCandidates(search.item, matchingOverloads, similarityScorer)
           .ToList<MatchCandidate>();
-      if (list1.Count > 0)
-        return list1[0].Method;
+      if (exactMatches.Count > 0)
+        return exactMatches[0].Method;
       search.comparer = new OverloadComparer();
-      List<MatchCandidate> list2 = this
-          .CreateCandidates(search.item, idomMemberList, search.ScoreTypes)
+      List<MatchCandidate> scoredCandidates = this
+          .CreateCandidates(search.item, matchingOverloads, search.ScoreTypes)
           .ToList<MatchCandidate>();
-      if (list2.Count == 0)
-        return idomMemberList[0];
-      if (list2.Count == 1)
-        return list2[0].Method;
+      if (scoredCandidates.Count == 0)
+        return matchingOverloads[0];
+      if (scoredCandidates.Count == 1)
+        return scoredCandidates[0].Method;
       if (candidateScorer == null)
         candidateScorer = GetScore;
-      search.highestScore = list2.Max<MatchCandidate>(candidateScorer);
-      return list2.First<MatchCandidate>(search.HasHighestScore).Method;
+      search.highestScore = scoredCandidates.Max<MatchCandidate>(candidateScorer);
+      return scoredCandidates.First<MatchCandidate>(search.HasHighestScore).Method;
     }
 
     private IEnumerable<MatchCandidate> CreateCandidates(
@@ -144,7 +144,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
         IDomType domType = hierarchy[index];
         IDomMember[] members = domType.GetMembers();
         if (members != null)
-          arrayList.AddRange((ICollection) members);
+          arrayList.AddRange(members);
       }
       return (IDomMember[]) arrayList.ToArray(typeof(IDomMember));
     }
@@ -168,7 +168,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
         IDomType domType = leftHierarchy[index2];
         IDomMember[] members = domType.GetMembers(rightHierarchy, name, bindingFlags);
         if (members != null)
-          arrayList.AddRange((ICollection) members);
+          arrayList.AddRange(members);
       }
       return (IDomMember[]) arrayList.ToArray(typeof(IDomMember));
     }
@@ -177,8 +177,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
       IProjectContent contentWithPartialName =
           AssemblyCodeRepository.GetProjectContentWithPartialName("mscorlib");
       if (contentWithPartialName != null)
-        return contentWithPartialName.GetType((IDomType[]) null, typeName, DomBindingFlags.Default);
-      return (IDomType) null;
+        return contentWithPartialName.GetType(null, typeName, DomBindingFlags.Default);
+      return null;
     }
 
     public ICollection GetNestedTypes(IDomType start, string name, DomBindingFlags bindingFlags) {
@@ -189,15 +189,15 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
         if (projectContent != null) {
           ICollection nestedTypes = projectContent.GetNestedTypes(inheritanceHierarchy, name, bindingFlags);
           foreach (IDomType domType in nestedTypes)
-            arrayList.Add((object) domType);
+            arrayList.Add(domType);
         }
       }
       if (this.sourceContent != null) {
         ICollection nestedTypes = this.sourceContent.GetNestedTypes(inheritanceHierarchy, name, bindingFlags);
         foreach (IDomType domType in nestedTypes)
-          arrayList.Add((object) domType);
+          arrayList.Add(domType);
       }
-      return (ICollection) arrayList;
+      return arrayList;
     }
 
     public string GetQuickInfo(DotNetLanguage language, DotNetContext context) {
@@ -226,7 +226,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
                 return context.ProjectResolver.BuildDocumentationMarkup(language, context,
                   (IDomType) context.TargetItem.ResolvedInfo, context.TargetItem.Text, true);
               case DotNetContextItemType.Member:
-                IDomType domType = (IDomType) null;
+                IDomType domType = null;
                 if (context.Items.Length > 1) {
                   domType = context.Items[context.Items.Length - 2].ResolvedInfo as IDomType;
                   if (domType == null)
@@ -235,7 +235,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
                 return context.ProjectResolver.BuildMemberDisplayText(language, context, domType,
                   (IDomMember) context.TargetItem.ResolvedInfo, -1, true);
               default:
-                return (string) null;
+                return null;
             }
           case DotNetContextType.BaseAccess:
           case DotNetContextType.NativeType:
@@ -248,7 +248,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
           case DotNetContextType.UsingDeclaration:
             return context.ProjectResolver.BuildNameMarkup(language, context.TargetItem.ResolvedInfo.ToString(), true);
         }
-      return (string) null;
+      return null;
     }
 
     public ICollection GetStandardModules(IDomType start, string name, DomBindingFlags bindingFlags) {
@@ -259,15 +259,15 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
         if (projectContent != null) {
           ICollection standardModules = projectContent.GetStandardModules(inheritanceHierarchy, name, bindingFlags);
           foreach (IDomType domType in standardModules)
-            arrayList.Add((object) domType);
+            arrayList.Add(domType);
         }
       }
       if (this.sourceContent != null) {
         ICollection standardModules = this.sourceContent.GetStandardModules(inheritanceHierarchy, name, bindingFlags);
         foreach (IDomType domType in standardModules)
-          arrayList.Add((object) domType);
+          arrayList.Add(domType);
       }
-      return (ICollection) arrayList;
+      return arrayList;
     }
   }
 }

@@ -55,24 +55,24 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 					CompilationUnit sourceUnit = (CompilationUnit)((AstNode)type).FindAncestor(typeof(CompilationUnit));
 
 					// Loop through unit types
-					foreach (IDomType type2 in sourceUnit.Types) {
+					foreach (IDomType unitType in sourceUnit.Types) {
 						// Check that full names match
-						if (type2.FullName == fullNestedName + name)
-							return type2.Resolve(this);
+						if (unitType.FullName == fullNestedName + name)
+							return unitType.Resolve(this);
 					}
 
 				// Check if the type is made of partial types
 				} else if (type is IPartialTypeHolder) {
 					// There will be up to 2 types with the same namespace, one for interface, one for class
-					foreach (IDomType type2 in ((IPartialTypeHolder)type).PartialTypes) {
-						if (type2 is AstNode) {
-							CompilationUnit sourceUnit = (CompilationUnit)((AstNode)type2).FindAncestor(typeof(CompilationUnit));
+					foreach (IDomType partialType in ((IPartialTypeHolder)type).PartialTypes) {
+						if (partialType is AstNode) {
+							CompilationUnit sourceUnit = (CompilationUnit)((AstNode)partialType).FindAncestor(typeof(CompilationUnit));
 
 							// Loop through unit types
-							foreach (IDomType type3 in sourceUnit.Types) {
+							foreach (IDomType unitType in sourceUnit.Types) {
 								// Check that full names match
-								if (type3.FullName == fullNestedName + name)
-									return type3.Resolve(this);
+								if (unitType.FullName == fullNestedName + name)
+									return unitType.Resolve(this);
 							}
 						}
 					}
@@ -266,12 +266,12 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 					// Attempt to retrieve the next interface in preparation for the next iteration
 					type = null;
 					if (types.Count > 0) {
-						IDomTypeReference name2 = (IDomTypeReference)types[0];
+						IDomTypeReference nextInterface = (IDomTypeReference)types[0];
 						types.RemoveAt(0);
 
 						// Avoid stack overflow
-						if (name2.RawFullName != name)
-							type = name2.Resolve(this);
+						if (nextInterface.RawFullName != name)
+							type = nextInterface.Resolve(this);
 					}
 				}
 
