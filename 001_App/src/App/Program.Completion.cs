@@ -124,7 +124,7 @@ namespace App
 					// Locals, members of the containing types, types in scope and keywords
 					projectResolver.AddVariableItems(items, context);
 					if (contextType != null)
-						projectResolver.AddInheritedMembers(items, contextType, contextType, flags | DomBindingFlags.Static | DomBindingFlags.Instance | DomBindingFlags.AllAccessTypes);
+						projectResolver.AddContainingTypeMembers(items, contextType, contextType, flags | DomBindingFlags.Static | DomBindingFlags.Instance | DomBindingFlags.AllAccessTypes);
 					AddTypesInScope(items, language, context, projectResolver, flags);
 					projectResolver.AddKeywordItems(language, items, context);
 					return;

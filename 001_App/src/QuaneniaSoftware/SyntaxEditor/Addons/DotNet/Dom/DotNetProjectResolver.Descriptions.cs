@@ -86,15 +86,15 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 		internal void AddSnippetItems(Hashtable items) {
 			foreach (CodeSnippetFolder rootFolder in snippetFolders) AddSnippetFolderItems(items, rootFolder);
 		}
-		private void AddSnippetFolderItems(Hashtable items, CodeSnippetFolder Folder) {
-			foreach (CodeSnippet codeSnippet in Folder.CodeSnippets) {
+		private void AddSnippetFolderItems(Hashtable items, CodeSnippetFolder folder) {
+			foreach (CodeSnippet codeSnippet in folder.CodeSnippets) {
 				if ((codeSnippet.Shortcut != null) && (codeSnippet.Shortcut.Trim().Length > 0)) items[codeSnippet.Shortcut.Trim()] = new IntelliPromptMemberListItem(codeSnippet.Shortcut.Trim(), 52, codeSnippet);
 			}
-			foreach (CodeSnippetFolder foundFolder in Folder.ChildFolders) AddSnippetFolderItems(items, foundFolder);
+			foreach (CodeSnippetFolder childFolder in folder.ChildFolders) AddSnippetFolderItems(items, childFolder);
 		}
-		internal void AddInheritedMembers(Hashtable items, IDomType calledOnType, IDomType currentType, DomBindingFlags flags) {
-			IDomType baseDeclaringType = currentType.DeclaringType as IDomType;
-			if (baseDeclaringType != null) AddInheritedMembers(items, calledOnType, (IDomType)currentType.DeclaringType, flags);
+		internal void AddContainingTypeMembers(Hashtable items, IDomType calledOnType, IDomType currentType, DomBindingFlags flags) {
+			IDomType declaringType = currentType.DeclaringType as IDomType;
+			if (declaringType != null) AddContainingTypeMembers(items, calledOnType, declaringType, flags);
 			AddMemberItems(items, calledOnType, currentType, flags);
 		}
 	}

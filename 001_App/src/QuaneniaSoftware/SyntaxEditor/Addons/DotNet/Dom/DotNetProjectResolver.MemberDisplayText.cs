@@ -267,7 +267,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 						}
 
 						if (overloadCount > 0)
-							memberText += ArrayRankSuffix(overloadCount);
+							memberText += OverloadCountSuffix(overloadCount);
 					}
 					break;
 				default:

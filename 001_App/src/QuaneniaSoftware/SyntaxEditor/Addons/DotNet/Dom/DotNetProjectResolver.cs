@@ -54,16 +54,16 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 			return string.Concat(parts);
 		}
 
-		private static string ArrayRankSuffix(int rank)
+		private static string OverloadCountSuffix(int overloadCount)
 		{
 			string result;
-			if (rank > 1)
+			if (overloadCount > 1)
 			{
 				string[] parts = new string[5];
 				parts[0] = "[";
-				parts[1] = (rank - 1).ToString();
+				parts[1] = (overloadCount - 1).ToString();
 				parts[2] = string.Empty;
-				parts[3] = (rank > 2) ? "r" : string.Empty;
+				parts[3] = (overloadCount > 2) ? "r" : string.Empty;
 				parts[4] = ",ĸȬͫп";
 				result = string.Concat(parts);
 			}
