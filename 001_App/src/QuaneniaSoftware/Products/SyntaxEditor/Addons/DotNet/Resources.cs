@@ -15,8 +15,8 @@ namespace QuaneniaSoftware.Products.SyntaxEditor.Addons.DotNet
 		{
 		}
 
-		public System.Drawing.Image GetImage(ImageResource @as) {
-			string resourceName = this.GetType().Namespace + '.' + @as.ToString() + ".png";
+		public System.Drawing.Image GetImage(ImageResource image) {
+			string resourceName = this.GetType().Namespace + '.' + image.ToString() + ".png";
 			System.IO.Stream stream = this.GetType().Assembly.GetManifestResourceStream(resourceName);
 			return System.Drawing.Image.FromStream(stream);
 		}

@@ -292,10 +292,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom {
 			Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			Assembly result = null;
 			Assembly assembly;
-			Assembly[] candidates = assemblies;
-			for (int index = 0; (index < candidates.Length); index++)
+			for (int index = 0; (index < assemblies.Length); index++)
 			{
-				assembly = candidates[index];
+				assembly = assemblies[index];
 				{
 					if (string.Compare(assembly.GetName().Name, assemblyName, true) == 0)
 					{

@@ -284,22 +284,22 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
             {
                 assemblyName += ".dll";
                 {
-                    var e    = Path.Combine(assemblyDirectory, assemblyName);
-                    bool exists = File.Exists(e);
+                    string path = Path.Combine(assemblyDirectory, assemblyName);
+                    bool exists = File.Exists(path);
                     if (exists)
-                        return AddExternalReference(e);
+                        return AddExternalReference(path);
                 }
                 {
-                    string e    = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), assemblyName);
-                    bool exists = File.Exists(e);
+                    string path = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), assemblyName);
+                    bool exists = File.Exists(path);
                     if (exists)
-                        return AddExternalReference(e);
+                        return AddExternalReference(path);
                 }
                 {
-                    string e    = Environment.ExpandEnvironmentVariables(Path.Combine(@"%SystemRoot%\Microsoft.NET\Framework\v3.0\Windows Communication Foundation", assemblyName));
-                    bool exists = File.Exists(e);
+                    string path = Environment.ExpandEnvironmentVariables(Path.Combine(@"%SystemRoot%\Microsoft.NET\Framework\v3.0\Windows Communication Foundation", assemblyName));
+                    bool exists = File.Exists(path);
                     if (exists)
-                        return AddExternalReference(e);
+                        return AddExternalReference(path);
                 }
             }
 
@@ -393,14 +393,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
             var typeInheritanceHierarchy   = this.GetTypeInheritanceHierarchy(type);
             var targetTypeInheritanceTypes = this.CollectTypeHierarchy(targetType);
 
-            var references                 = this.externalReferences;
-            foreach (string s in references)
+            foreach (string s in this.externalReferences)
             {
                 var content                = AssemblyCodeRepository.GetProjectContent(s);
                 if (content != null)
                 {
-                    var ecM    = content.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, name, flags);
-                    foreach (var item in ecM)
+                    var extensionMethods = content.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, name, flags);
+                    foreach (var item in extensionMethods)
                     {
                         var method         = (IDomMember)item;
                         return method;
@@ -410,8 +409,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 
             if (sourceContent != null)
             { 
-                var ecM = sourceContent.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, name, flags);
-                foreach (var item in ecM)
+                var extensionMethods = sourceContent.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, name, flags);
+                foreach (var item in extensionMethods)
                 {
                     var method = (IDomMember)item;
                     return method;
@@ -442,8 +441,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                 IProjectContent content = AssemblyCodeRepository.GetProjectContent(s);
                 if (content != null)
                 {
-                    var ecM = content.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, methodName, flags);
-                    foreach (var item in ecM)
+                    var extensionMethods = content.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, methodName, flags);
+                    foreach (var item in extensionMethods)
                     {
                         var method = (IDomMember)item;
                         useableMembers.Add(method);
@@ -452,8 +451,8 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
             }
             if (sourceContent != null)
             { 
-                var ecM = sourceContent.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, methodName, flags);
-                foreach (var item in ecM)
+                var extensionMethods = sourceContent.GetExtensionMethods(this, typeInheritanceHierarchy, namespaceUse, targetTypeInheritanceTypes, methodName, flags);
+                foreach (var item in extensionMethods)
                 {
                     var method = (IDomMember)item;
                     useableMembers.Add(method);
