@@ -420,13 +420,12 @@ namespace Code.Resolution
 					if (invocationExpression != null) {
 
 						// 4. Get method's parameter info based off member access
-						int modifiedOffset = invocationExpression.Arguments.IndexOf(argumentExpression);
-						if (modifiedOffset != -1) {
+						int argumentIndex = invocationExpression.Arguments.IndexOf(argumentExpression);
+						if (argumentIndex != -1) {
 							MemberAccess memberAccess = invocationExpression.Expression as MemberAccess;
 							if (memberAccess != null) {
-								DotNetContext targetContext = context;
-								if (targetContext != null) {
-									SyntaxLanguage language = targetContext.Language;
+								if (context != null) {
+									SyntaxLanguage language = context.Language;
 									if (language != null) {
 										CompilationUnit compilationUnit = context.CompilationUnit;
 										if (compilationUnit != null) {
@@ -441,7 +440,7 @@ namespace Code.Resolution
 												if (member != null) {
 													int targetIndex = copyContext.Items.Length - 2;
 													IDomType targetType = (targetIndex >= 0 ? (copyContext.Items[targetIndex].ResolvedInfo as IDomType ?? projectResolver.ResolveItemType(copyContext, targetIndex)) : null);
-													return projectResolver.GetDelegateParameterType(member, targetType, modifiedOffset, lambdaExpression.Parameters.IndexOf(argumentParameterDeclaration), context.TypeDeclarationNode);
+													return projectResolver.GetDelegateParameterType(member, targetType, argumentIndex, lambdaExpression.Parameters.IndexOf(argumentParameterDeclaration), context.TypeDeclarationNode);
 												}
 											}
 										}
