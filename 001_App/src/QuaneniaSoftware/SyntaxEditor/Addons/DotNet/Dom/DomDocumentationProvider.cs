@@ -294,8 +294,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
 			int backQuoteIndex = name.LastIndexOf('`');
 			if (backQuoteIndex != -1)
 			{
-				string theName = DotNetProjectResolver.StripGenericArity(name);
-				name = theName + "<>";
+				name = DotNetProjectResolver.StripGenericArity(name) + "<>";
 			}
 
 			// Need to escape encoded string since they're within XML tags

@@ -16,9 +16,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
         /// </summary>
         private static string GetQualifiedTypeName(IDomTypeReference typeReference)
         {
-            TypeReference trueType             = typeReference as TypeReference;
+            TypeReference typeReferenceNode    = typeReference as TypeReference;
             
-            if (trueType != null)
+            if (typeReferenceNode != null)
             {
                 string              ns     = typeReference.Namespace;
                 if (ns != null && ns.Length > 0)
@@ -26,13 +26,13 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Dom
                     int index = ns.IndexOf('.');
                     if (index == -1)
                     {
-                        CompilationUnit unit = trueType.RootNode as CompilationUnit;
+                        CompilationUnit unit = typeReferenceNode.RootNode as CompilationUnit;
                         if (unit != null)
                         {
-                            unit.GetImportedNamespaces(trueType, out var namespacePrefixes, out var  namespaceTable);
-                            string          tempNS = (string)namespaceTable[ns];
-                            if (tempNS != null)
-                                return tempNS + "/" + typeReference.Name;
+                            unit.GetImportedNamespaces(typeReferenceNode, out var namespacePrefixes, out var  namespaceTable);
+                            string          aliasedNamespace = (string)namespaceTable[ns];
+                            if (aliasedNamespace != null)
+                                return aliasedNamespace + "/" + typeReference.Name;
                         }
                     }
                 }
