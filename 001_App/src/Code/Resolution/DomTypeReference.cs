@@ -72,7 +72,7 @@ namespace Code.Resolution {
 
 		/// <summary>Resolves the reference to the type definition.</summary>
 		public IDomType Resolve(DotNetProjectResolver projectResolver) {
-			return (projectResolver != null ? projectResolver.GetType((IDomType)null, null, fullName, DomBindingFlags.Default) : null);
+			return (projectResolver != null ? projectResolver.GetType(null, null, fullName, DomBindingFlags.Default) : null);
 		}
 
 		/// <summary>Returns the full name.</summary>
