@@ -5,6 +5,7 @@ namespace App.DotNetParsing
     using QuaneniaSoftware.SyntaxEditor.Addons.DotNet;
     using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
     using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
+    using QuaneniaSoftware.SyntaxEditor.Addons.VB;
     
     internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParser {
         protected virtual bool MatchInterfaceMemberSpecifier(out MemberSpecifier member) {
@@ -29,7 +30,7 @@ namespace App.DotNetParsing
                         }
                     }
                 }
-                if ( this.Match(SyntaxTokenId.FullStop) ) {
+                if ( this.Match(VBTokenID.FullStop) ) {
                     QualifiedIdentifier identifier;
                     if ( this.MatchIdentifierOrKeyword(out identifier) ) {
                         member = new MemberSpecifier(interfaceType, identifier);
@@ -45,7 +46,7 @@ namespace App.DotNetParsing
             typeParameters = null;
             parameters = null;
             if ( this.MatchIdentifier(out identifier) ) {
-                if ( this.IsTokenPairAhead(SyntaxTokenId.OpenParenthesis, SyntaxTokenId.Of) ) {
+                if ( this.IsTokenPairAhead(VBTokenID.OpenParenthesis, VBTokenID.Of) ) {
                     if ( this.MatchTypeParameterList(out typeParameters) ) {
                         AstNodeList nodes = typeParameters;
                         if ( nodes != null ) {
@@ -55,14 +56,14 @@ namespace App.DotNetParsing
                         }
                     }
                 }
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.OpenParenthesis ) ) {
-                    if ( !(this.Match(SyntaxTokenId.OpenParenthesis)) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.OpenParenthesis ) ) {
+                    if ( !(this.Match(VBTokenID.OpenParenthesis)) ) {
                         return false;
                     }
                     if ( this.IsInMultiMatchSet(17, this.LookAheadToken) ) {
                         this.MatchParameterList(attributeSections, out parameters);
                     }
-                    this.Match(SyntaxTokenId.CloseParenthesis);
+                    this.Match(VBTokenID.CloseParenthesis);
                 }
                 return true;
             }
@@ -72,10 +73,10 @@ namespace App.DotNetParsing
         protected virtual bool MatchFunctionSignature(IAstNodeList attributeSections, out QualifiedIdentifier identifier, out AstNodeList typeParameters, out AstNodeList parameters, out TypeReference returnType) {
             returnType = new TypeReference("", TextRange.Deleted);
             if ( this.MatchSubSignature(attributeSections, out identifier, out typeParameters, out parameters) ) {
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.As ) ) {
-                    if ( this.Match(SyntaxTokenId.As) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.As ) ) {
+                    if ( this.Match(VBTokenID.As) ) {
                         AstNodeList list = new AstNodeList(null);
-                        if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.LessThan ) ) {
+                        if ( this.TokenIs(this.LookAheadToken, VBTokenID.LessThan ) ) {
                             this.MatchAttributes(list);
                         }
                         if ( this.MatchTypeName(out returnType, false) ) {
@@ -101,11 +102,11 @@ namespace App.DotNetParsing
         }
         
         protected virtual bool MatchLibraryClause() {
-            return (this.Match(SyntaxTokenId.Library) && this.Match(SyntaxTokenId.StringLiteral));
+            return (this.Match(VBTokenID.Library) && this.Match(VBTokenID.StringLiteral));
         }
         
         protected virtual bool MatchAliasClause() {
-            return (this.Match(SyntaxTokenId.Alias) && this.Match(SyntaxTokenId.StringLiteral));
+            return (this.Match(VBTokenID.Alias) && this.Match(VBTokenID.StringLiteral));
         }
         
         protected virtual bool MatchParameterList(IAstNodeList attributeSections, out AstNodeList parameters) {
@@ -117,8 +118,8 @@ namespace App.DotNetParsing
                 parameters.Add(parameter);
                 
                 // Remaining parameters
-                while ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.Comma ) ) {
-                    if ( this.Match(SyntaxTokenId.Comma) ) {
+                while ( this.TokenIs(this.LookAheadToken, VBTokenID.Comma ) ) {
+                    if ( this.Match(VBTokenID.Comma) ) {
                         if ( this.MatchParameter(attributeSections, out parameter) ) {
                             parameters.Add(parameter);
                         }
@@ -147,34 +148,34 @@ namespace App.DotNetParsing
             TypeReference type = new TypeReference("", TextRange.Deleted);
             Expression initializer = null;
             
-            if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.LessThan ) ) {
+            if ( this.TokenIs(this.LookAheadToken, VBTokenID.LessThan ) ) {
                 this.MatchAttributes(attributes);
             }
             
             // Modifiers
             while ( this.IsInMultiMatchSet(22, this.LookAheadToken) ) {
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.ByVal ) ) {
-                    if ( this.Match(SyntaxTokenId.ByVal) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.ByVal ) ) {
+                    if ( this.Match(VBTokenID.ByVal) ) {
                         continue;
                     }
                     return false;
                 }
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.ByRef ) ) {
-                    if ( this.Match(SyntaxTokenId.ByRef) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.ByRef ) ) {
+                    if ( this.Match(VBTokenID.ByRef) ) {
                         modifiers |= ParameterModifiers.Ref;
                         continue;
                     }
                     return false;
                 }
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.Optional ) ) {
-                    if ( this.Match(SyntaxTokenId.Optional) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.Optional ) ) {
+                    if ( this.Match(VBTokenID.Optional) ) {
                         modifiers |= ParameterModifiers.Optional;
                         continue;
                     }
                     return false;
                 }
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.ParamArray ) ) {
-                    if ( this.Match(SyntaxTokenId.ParamArray) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.ParamArray ) ) {
+                    if ( this.Match(VBTokenID.ParamArray) ) {
                         modifiers |= ParameterModifiers.ParameterArray;
                         continue;
                     }
@@ -187,13 +188,13 @@ namespace App.DotNetParsing
                 name = this.TokenText;
                 
                 // Nullable or array modifier?
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.QuestionMark, SyntaxTokenId.OpenParenthesis) ) {
-                    if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.QuestionMark ) ) {
-                        if ( !(this.Match(SyntaxTokenId.QuestionMark)) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.QuestionMark, VBTokenID.OpenParenthesis) ) {
+                    if ( this.TokenIs(this.LookAheadToken, VBTokenID.QuestionMark ) ) {
+                        if ( !(this.Match(VBTokenID.QuestionMark)) ) {
                             return false;
                         }
                     }
-                    else if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.OpenParenthesis ) ) {
+                    else if ( this.TokenIs(this.LookAheadToken, VBTokenID.OpenParenthesis ) ) {
                         int[] ranks;
                         bool modifierHasRank = false;
                         
@@ -215,8 +216,8 @@ namespace App.DotNetParsing
                 }
                 
                 // Type
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.As ) ) {
-                    if ( !(this.Match(SyntaxTokenId.As)) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.As ) ) {
+                    if ( !(this.Match(VBTokenID.As)) ) {
                         return false;
                     }
                     if ( !(this.MatchTypeName(out type, false)) ) {
@@ -226,8 +227,8 @@ namespace App.DotNetParsing
                 }
                 
                 // Initializer
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.Equal ) ) {
-                    if ( !(this.Match(SyntaxTokenId.Equal)) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.Equal ) ) {
+                    if ( !(this.Match(VBTokenID.Equal)) ) {
                         return false;
                     }
                     this.MatchExpression(out initializer);
@@ -252,8 +253,8 @@ namespace App.DotNetParsing
             
             if ( this.MatchEventMemberSpecifier(out member) ) {
                 results.Add(member);
-                while ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.Comma ) ) {
-                    if ( this.Match(SyntaxTokenId.Comma) ) {
+                while ( this.TokenIs(this.LookAheadToken, VBTokenID.Comma ) ) {
+                    if ( this.Match(VBTokenID.Comma) ) {
                         if ( this.MatchEventMemberSpecifier(out member) ) {
                             results.Add(member);
                             continue;
@@ -285,24 +286,24 @@ namespace App.DotNetParsing
                     eventObjectOrInterface.EndOffset -= stringLength;
                 }
             }
-            else if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.MyBase ) ) {
-                if ( !this.Match(SyntaxTokenId.MyBase) ) {
+            else if ( this.TokenIs(this.LookAheadToken, VBTokenID.MyBase ) ) {
+                if ( !this.Match(VBTokenID.MyBase) ) {
                     return false;
                 }
                 eventObjectOrInterface = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
-                if ( !this.Match(SyntaxTokenId.FullStop) ) {
+                if ( !this.Match(VBTokenID.FullStop) ) {
                     return false;
                 }
                 if ( !(this.MatchIdentifier(out eventName)) ) {
                     return false;
                 }
             }
-            else if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.Me ) ) {
-                if ( !this.Match(SyntaxTokenId.Me) ) {
+            else if ( this.TokenIs(this.LookAheadToken, VBTokenID.Me ) ) {
+                if ( !this.Match(VBTokenID.Me) ) {
                     return false;
                 }
                 eventObjectOrInterface = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
-                if ( !this.Match(SyntaxTokenId.FullStop) ) {
+                if ( !this.Match(VBTokenID.FullStop) ) {
                     return false;
                 }
                 if ( !(this.MatchIdentifier(out eventName)) ) {
@@ -321,14 +322,14 @@ namespace App.DotNetParsing
             valueType = new TypeReference("", TextRange.Deleted);
 
             // Look for parameter list
-            if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.OpenParenthesis ) ) {
-                if ( this.Match(SyntaxTokenId.OpenParenthesis) ) {
+            if ( this.TokenIs(this.LookAheadToken, VBTokenID.OpenParenthesis ) ) {
+                if ( this.Match(VBTokenID.OpenParenthesis) ) {
                     if ( this.IsInMultiMatchSet(17, this.LookAheadToken) ) {
                         if ( !(this.MatchParameterList(attributeSections, out parameters)) ) {
                             return false;
                         }
                     }
-                    return this.Match(SyntaxTokenId.CloseParenthesis);
+                    return this.Match(VBTokenID.CloseParenthesis);
                 }
                 else {
                     return false;
@@ -336,8 +337,8 @@ namespace App.DotNetParsing
             }
             
             // Look for type
-            if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.As ) ) {
-                if ( this.Match(SyntaxTokenId.As) ) {
+            if ( this.TokenIs(this.LookAheadToken, VBTokenID.As ) ) {
+                if ( this.Match(VBTokenID.As) ) {
                     if ( !(this.MatchNonArrayTypeName(out valueType, false)) ) {
                         return false;
                     }
@@ -358,8 +359,8 @@ namespace App.DotNetParsing
             
             int offset = this.LookAheadToken.StartOffset;
             if ( this.MatchIdentifier(out name) ) {
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.As ) ) {
-                    if ( this.Match(SyntaxTokenId.As) ) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.As ) ) {
+                    if ( this.Match(VBTokenID.As) ) {
                         if ( !(this.MatchTypeName(out type, false) )) {
                             return false;
                         }
@@ -368,7 +369,7 @@ namespace App.DotNetParsing
                         return false;
                     }
                 }
-                if ( this.Match(SyntaxTokenId.Equal) ) {
+                if ( this.Match(VBTokenID.Equal) ) {
                     if ( this.MatchExpression(out initializer) ) {
                         VariableDeclarator variable = new VariableDeclarator(type, name, true, false);
                         variable.Initializer = initializer;
@@ -396,8 +397,8 @@ namespace App.DotNetParsing
             
             if ( this.MatchVariableIdentifier(out identifier, out ranks) ) {
                 identifiers.Add(identifier);
-                while ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.Comma ) ) {
-                    if ( this.Match(SyntaxTokenId.Comma) ) {
+                while ( this.TokenIs(this.LookAheadToken, VBTokenID.Comma ) ) {
+                    if ( this.Match(VBTokenID.Comma) ) {
                         if ( this.MatchVariableIdentifier(out identifier, out ranks) ) {
                             identifiers.Add(identifier);
                             continue;
@@ -406,9 +407,9 @@ namespace App.DotNetParsing
                     }
                     return false;
                 }
-                if ( this.TokenIs(this.LookAheadToken, SyntaxTokenId.As ) ) {
-                    if ( this.Match(SyntaxTokenId.As) ) {
-                        if (this.TokenIs(this.LookAheadToken, SyntaxTokenId.New)) {
+                if ( this.TokenIs(this.LookAheadToken, VBTokenID.As ) ) {
+                    if ( this.Match(VBTokenID.As) ) {
+                        if (this.TokenIs(this.LookAheadToken, VBTokenID.New)) {
                             if (!this.MatchNewExpression(out initializer, false)) {
                                 return false;
                             }
@@ -426,8 +427,8 @@ namespace App.DotNetParsing
                         return false;
                     }
                 }
-                if ( !hasNewExpression && this.TokenIs(this.LookAheadToken, SyntaxTokenId.Equal) ) {
-                    if ( !(this.Match(SyntaxTokenId.Equal)) ) {
+                if ( !hasNewExpression && this.TokenIs(this.LookAheadToken, VBTokenID.Equal) ) {
+                    if ( !(this.Match(VBTokenID.Equal)) ) {
                         return false;
                     }
                     matched = this.MatchVariableInitializer(out initializer);
