@@ -17,7 +17,7 @@ namespace App.DotNetParsing {
 			if (!(this.Match(199))) {
 				return false;
 			}
-			if ((this.IsInMultiMatchSet(24, this.LookAheadToken)) || (this.IsSimpleTokenAhead()) || (this.IsLocalDeclarationAhead(true)) || (this.IsCastAhead())
+			if ((this.IsInMultiMatchSet(24, this.LookAheadToken)) || (this.IsKeywordAhead()) || (this.IsMemberAccessAhead(true)) || (this.IsIfOperatorAhead())
 				|| ((this.TokenIs(this.LookAheadToken, new int[] { 22, 28 })) && (!(this.TokenIs(this.GetLookAheadToken(2), new int[] { 205, 200 }))))) {
 				bool matched = this.MatchArgumentList(out arguments1);
 				((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.InvocationExpression)(invocationExpression)).Arguments.AddRange(arguments1.ToArray());
@@ -40,7 +40,7 @@ namespace App.DotNetParsing {
 			arguments = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
 			var startOffset = this.LookAheadToken.StartOffset;
 			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier refParameterName = null;
-			if ((this.IsSimpleTokenAhead() && this.TokenIs(this.GetLookAheadToken(2), 208))) {
+			if ((this.IsKeywordAhead() && this.TokenIs(this.GetLookAheadToken(2), 208))) {
 				if (!(this.MatchIdentifierOrKeyword(out refParameterName))) {
 					return false;
 				}
@@ -59,7 +59,7 @@ namespace App.DotNetParsing {
 				if (!(this.Match(205))) {
 					return false;
 				}
-				if ((this.IsSimpleTokenAhead() && this.TokenIs(this.GetLookAheadToken(2), 208))) {
+				if ((this.IsKeywordAhead() && this.TokenIs(this.GetLookAheadToken(2), 208))) {
 					if (!(this.MatchIdentifierOrKeyword(out refParameterName))) {
 						return false;
 					}

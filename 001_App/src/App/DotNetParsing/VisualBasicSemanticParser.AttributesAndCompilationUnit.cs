@@ -30,7 +30,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 			if (!IsInMultiMatchSet(1, LookAheadToken)) return false; // Back-up and return false
 			if (MatchSimpleIdentifier()) textBuffer.Append(TokenText);
 		}
-		while (IsLocalDeclarationAhead(false)) {
+		while (IsMemberAccessAhead(false)) {
 			if (!Match(206)) return false; // Back-up and return false
 			AdvanceToNext();
 			textBuffer.Append(StringDecoder.ep("/"));
@@ -119,7 +119,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 	protected virtual bool MatchAttributeList(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection attributeSection) {
 		if (!MatchAttribute(attributeSection)) return false; // Back-up and return false
 		// Continue as long as a comma is followed by another attribute
-		while (TokenIs(LookAheadToken, 205) && (IsModifierToken(GetLookAheadToken(2)) || TokenIs(GetLookAheadToken(2), 100))) {
+		while (TokenIs(LookAheadToken, 205) && (IsIdentifierToken(GetLookAheadToken(2)) || TokenIs(GetLookAheadToken(2), 100))) {
 			if (!Match(205)) return false; // Back-up and return false
 			if (!MatchAttribute(attributeSection)) return false; // Back-up and return false
 		}
@@ -132,7 +132,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 	protected virtual bool MatchAttribute(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection attributeSection) {
 		int startOffset = LookAheadToken.StartOffset;
 		string target = null;
-		if (IsTokenAfterModifier(207)) {
+		if (IsTokenAfterIdentifier(207)) {
 			if (!MatchSimpleIdentifier()) return false; // Back-up and return false
 			else target = TokenText;
 			if (!Match(207)) return false; // Back-up and return false
@@ -153,7 +153,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 	/// <returns><c>true</c> if zero or more <c>AttributeArguments</c> were matched; otherwise, <c>false</c>.</returns>
 	protected virtual bool MatchAttributeArguments(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute) {
 		if (!Match(199)) return false; // Back-up and return false
-		if (IsModifierToken(LookAheadToken) || IsSimpleTokenAheadAt(LookAheadToken) || IsInMultiMatchSet(4, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead() ||
+		if (IsIdentifierToken(LookAheadToken) || IsKeywordToken(LookAheadToken) || IsInMultiMatchSet(4, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead() ||
 			(TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 }))) {
 			if (!MatchAttributeArgument(attribute)) return false; // Back-up and return false
 			while (TokenIs(LookAheadToken, 205)) {
@@ -171,7 +171,7 @@ internal partial class VisualBasicSemanticParser : QuaneniaSoftware.SyntaxEditor
 		string name = null;
 		QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression;
 		int startOffset = LookAheadToken.StartOffset;
-		if (IsModifierToken(LookAheadToken) || IsSimpleTokenAheadAt(LookAheadToken)) {
+		if (IsIdentifierToken(LookAheadToken) || IsKeywordToken(LookAheadToken)) {
 			if (TokenIs(GetLookAheadToken(2), 208)) {
 				name = LookAheadTokenText;
 				AdvanceToNext();

@@ -19,7 +19,7 @@ namespace App.DotNetParsing {
       bool hadSyntaxErrors = false;
 
       while (!this.IsAtEnd) {
-        if (IsDeclarationStart())
+        if (IsStatementListEndAhead())
           break;
 
         if (this.TokenIs(base.LookAheadToken, 5)) {
@@ -27,15 +27,15 @@ namespace App.DotNetParsing {
           continue;
         }
 
-        if ((this.IsInMultiMatchSet(27, base.LookAheadToken) || IsNamedArgumentAhead()) || (IsTokenAfterModifier(207) || (IsTokenPairAhead(11, 207) || (IsLocalDeclarationAhead(true) || IsCastAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
+        if ((this.IsInMultiMatchSet(27, base.LookAheadToken) || IsEndStatementAhead()) || (IsTokenAfterIdentifier(207) || (IsTokenPairAhead(11, 207) || (IsMemberAccessAhead(true) || IsIfOperatorAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
           hadSyntaxErrors = false;
-          while ((this.IsInMultiMatchSet(16, base.LookAheadToken) || IsNamedArgumentAhead()) || (IsTokenAfterModifier(207) || (IsTokenPairAhead(11, 207) || (IsLocalDeclarationAhead(true) || IsCastAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
+          while ((this.IsInMultiMatchSet(16, base.LookAheadToken) || IsEndStatementAhead()) || (IsTokenAfterIdentifier(207) || (IsTokenPairAhead(11, 207) || (IsMemberAccessAhead(true) || IsIfOperatorAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
             bool matched = MatchStatements(out match_1);
             if (match_1 != null)
               ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement)(statement)).Statements.Add(match_1);
             if (matched)
               continue;
-            if (IsDeclarationStart())
+            if (IsStatementListEndAhead())
               break;
             else
               SkipStatementEnd();
@@ -161,7 +161,7 @@ namespace App.DotNetParsing {
         match_0 = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.UnaryExpression(prefixOperatorType, match_0);
       }
       else {
-        if (!(this.IsInMultiMatchSet(4, base.LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200))))
+        if (!(this.IsInMultiMatchSet(4, base.LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200))))
           return false;
         if (!MatchExpression(out match_0))
           return false;

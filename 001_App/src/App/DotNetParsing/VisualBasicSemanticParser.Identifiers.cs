@@ -7,10 +7,10 @@ namespace App.DotNetParsing
 {
   internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParser
   {
-    private bool PeekTypeStart()
+    private bool IsVariableDeclaratorAhead()
     {
       // A type start must begin with a modifier token; without one no peeking is done at all.
-      if (!IsModifierToken(LookAheadToken))
+      if (!IsIdentifierToken(LookAheadToken))
         return false;
 
       // Peeking scans ahead without consuming tokens; StopPeek in the finally block runs on every
@@ -258,7 +258,7 @@ namespace App.DotNetParsing
       
       // Simple tokens are taken from the lookahead token and skipped with AdvanceToNext instead of
       // being matched by ID.
-      if (IsSimpleTokenAhead()) {
+      if (IsKeywordAhead()) {
         tokenText = new QualifiedIdentifier(this.LookAheadTokenText, this.LookAheadToken.TextRange);
         this.AdvanceToNext();
         return true;

@@ -155,7 +155,7 @@ namespace App.DotNetParsing
             }
             else if (IsInMultiMatchSet(1, LookAheadToken))
             {
-                if (IsTokenAfterModifier(221))
+                if (IsTokenAfterIdentifier(221))
                     MatchImportsAliasClause();
                 else
                     MatchImportsNamespaceClause();
@@ -220,7 +220,7 @@ namespace App.DotNetParsing
                     }
                     PopNode();
                     int nsType = 129;
-                    ConsumeIfMatches(nsType);
+                    SkipToEndOfBlock(nsType);
                     namespaceDeclaration.BlockEndOffset = Token.EndOffset;
                     namespaceDeclaration.EndOffset = Token.EndOffset;
                     GetDocumentationComments();
@@ -320,7 +320,7 @@ namespace App.DotNetParsing
             else
             {
                 int[] arrayRanks;
-                while (IsGenericCallAhead())
+                while (IsArrayTypeModifierAhead())
                 {
                     if (!MatchArrayTypeModifier(out arrayRanks))
                         return false;

@@ -264,10 +264,10 @@ namespace App.DotNetParsing {
           return false;
 
         //Ctor
-        if ((!omitNew || !this.IsGenericArgumentsAhead()) && this.TokenIs(this.LookAheadToken, 199)) {
+        if ((!omitNew || !this.IsArrayBoundsWithInitializerAhead()) && this.TokenIs(this.LookAheadToken, 199)) {
           if (!this.Match(199))
             return false;
-          if (this.IsInMultiMatchSet(24, this.LookAheadToken) || this.IsSimpleTokenAhead() || this.IsLocalDeclarationAhead(true) || this.IsCastAhead() ||
+          if (this.IsInMultiMatchSet(24, this.LookAheadToken) || this.IsKeywordAhead() || this.IsMemberAccessAhead(true) || this.IsIfOperatorAhead() ||
               (this.TokenIs(this.LookAheadToken, new int[] { 22, 28 }) && !this.TokenIs(this.GetLookAheadToken(2), new int[] { 205, 200 }))) {
             if (!this.MatchArgumentList(out arguments))
               return false;
@@ -340,7 +340,7 @@ namespace App.DotNetParsing {
       expression = null;
       SimpleName name;
       int startOffset = this.LookAheadToken.StartOffset;
-      if (this.IsTokenAfterModifier(206))
+      if (this.IsTokenAfterIdentifier(206))
         AdvanceToNext();
       if (this.Match(206)) {
         QualifiedIdentifier identifier;

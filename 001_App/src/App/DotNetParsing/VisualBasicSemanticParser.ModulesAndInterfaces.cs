@@ -30,7 +30,7 @@ namespace App.DotNetParsing {
 				// Match members (outside of the "Add" since we need error-handling, etc)
 				bool hasError = false;
 				while (!this.IsAtEnd) {
-					if (this.MatchesAfterType(124 /* Module */)) break;
+					if (this.IsEndOfBlockAhead(124 /* Module */)) break;
 					if (this.TokenIs(this.LookAheadToken, 5)) {
 						this.SkipTrivia();
 						continue;
@@ -59,7 +59,7 @@ namespace App.DotNetParsing {
 
 				// Match the "End" of the module
 				this.PopNode();
-				this.ConsumeIfMatches(124 /* Module */);
+				this.SkipToEndOfBlock(124 /* Module */);
 				module.BlockEndOffset = this.Token.EndOffset;
 				module.EndOffset = this.Token.EndOffset;
 				this.GetDocumentationComments();
@@ -110,7 +110,7 @@ namespace App.DotNetParsing {
 				// Match the members	
 				bool hasError = false;
 				while (!this.IsAtEnd) {
-					if (this.MatchesAfterType(111 /* Interface */)) break;
+					if (this.IsEndOfBlockAhead(111 /* Interface */)) break;
 					if (this.TokenIs(this.LookAheadToken, 5)) {
 						this.SkipTrivia();
 						continue;
@@ -138,7 +138,7 @@ namespace App.DotNetParsing {
 
 				// Match the "End" of the interface
 				this.PopNode();
-				this.ConsumeIfMatches(111 /* Interface */);
+				this.SkipToEndOfBlock(111 /* Interface */);
 				interfaceDeclaration.BlockEndOffset = this.Token.EndOffset;
 				interfaceDeclaration.EndOffset = this.Token.EndOffset;
 				this.GetDocumentationComments();

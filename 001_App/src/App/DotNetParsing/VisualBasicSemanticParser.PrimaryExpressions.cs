@@ -367,7 +367,7 @@ namespace App.DotNetParsing
 																							// present, the name text is empty.
 																							text = string.Empty;
 																							num = this.LookAheadToken.StartOffset;
-																							while (IsModifierToken(LookAheadToken) || TokenIs(LookAheadToken, 216))
+																							while (IsIdentifierToken(LookAheadToken) || TokenIs(LookAheadToken, 216))
 																							{
 																								text += this.LookAheadTokenText;
 																								AdvanceToNext();
@@ -574,7 +574,7 @@ namespace App.DotNetParsing
 																															// After 104 and 199, two operands yield a
 																															// null-coalescing binary expression and three yield
 																															// a conditional expression.
-																															if (IsCastAhead())
+																															if (IsIfOperatorAhead())
 																															{
 																																// This reset is needed because a null expression2
 																																// after the optional third operand is what selects
@@ -692,10 +692,10 @@ namespace App.DotNetParsing
 																																	else
 																																	{
 																																		// When nothing above matches, the method fails
-																																		// unless IsLocalDeclarationAhead(true) holds. In
+																																		// unless IsMemberAccessAhead(true) holds. In
 																																		// that case result stays null and the postfix loop
 																																		// below still runs.
-																																		if (!IsLocalDeclarationAhead(true))
+																																		if (!IsMemberAccessAhead(true))
 																																		{
 																																			return false;
 																																		}
@@ -761,9 +761,9 @@ namespace App.DotNetParsing
 					else
 					{
 						// Token 206 has already been consumed at this point. A following token
-						// that is neither in set 1 nor accepted by IsSimpleTokenAhead fails the
+						// that is neither in set 1 nor accepted by IsKeywordAhead fails the
 						// whole parse.
-						if (!IsInMultiMatchSet(1, LookAheadToken) && !IsSimpleTokenAhead())
+						if (!IsInMultiMatchSet(1, LookAheadToken) && !IsKeywordAhead())
 						{
 							return false;
 						}

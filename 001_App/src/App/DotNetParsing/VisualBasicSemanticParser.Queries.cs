@@ -179,7 +179,7 @@ namespace App.DotNetParsing
 			Expression initializer;
 			int startOffset = LookAheadToken.StartOffset;
 			
-			if (IsTokenAfterModifier(43) || IsTokenAfterModifier(221))
+			if (IsTokenAfterIdentifier(43) || IsTokenAfterIdentifier(221))
 			{
 				if (!MatchNonQueryIdentifier(out identifier))
 					return false;

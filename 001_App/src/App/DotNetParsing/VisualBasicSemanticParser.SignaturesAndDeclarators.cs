@@ -12,7 +12,7 @@ namespace App.DotNetParsing
             member = null;
 
             TypeReference interfaceType;
-            bool modifierAhead = this.IsModifierToken(this.LookAheadToken);
+            bool modifierAhead = this.IsIdentifierToken(this.LookAheadToken);
             if ( this.MatchNonArrayTypeName(out interfaceType, false)) {
                 if ( modifierAhead ) {
                     if ( interfaceType.GenericTypeArguments.Count == 0 ) {
@@ -198,7 +198,7 @@ namespace App.DotNetParsing
                         int[] ranks;
                         bool modifierHasRank = false;
                         
-                        while ( this.IsGenericCallAhead() ) {
+                        while ( this.IsArrayTypeModifierAhead() ) {
                             if ( !(this.MatchArrayTypeModifier(out ranks) ) ) {
                                 return false;
                             }

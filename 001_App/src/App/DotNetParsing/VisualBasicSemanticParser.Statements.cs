@@ -15,7 +15,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 		SkipTrivia();
 		int startOffset = LookAheadToken.StartOffset;
 
-		if (IsNamedArgumentAhead())
+		if (IsEndStatementAhead())
 		{
 			Match(85);
 			MatchStatementTerminator();
@@ -23,7 +23,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			return true;
 		}
 
-		if (IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207))
+		if (IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207))
 		{
 			Expression labelName;
 			if (!MatchLabelName(out labelName))
@@ -109,8 +109,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				return false;
 			}
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out withBody))
@@ -119,7 +119,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			ConsumeIfMatches(192);
+			SkipToEndOfBlock(192);
 			statement = new WithStatement(withExpression, withBody, new TextRange(startOffset, Token.EndOffset));
 			return true;
 		}
@@ -138,8 +138,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				return false;
 			}
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out lockBody))
@@ -148,7 +148,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			ConsumeIfMatches(174);
+			SkipToEndOfBlock(174);
 			statement = new LockStatement(lockExpression, lockBody, new TextRange(startOffset, Token.EndOffset));
 			return true;
 		}
@@ -173,7 +173,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				{
 					return false;
 				}
-				if (IsInMultiMatchSet(24, LookAheadToken) || IsSimpleTokenAhead() || IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(24, LookAheadToken) || IsKeywordAhead() || IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					if (!MatchArgumentList(out arguments))
@@ -302,7 +302,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			return true;
 		}
 
-		if (IsInMultiMatchSet(25, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead()
+		if (IsInMultiMatchSet(25, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead()
 			|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 		{
 			Expression leftExpression, rightExpression;
@@ -449,8 +449,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			if (hasThen && (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (hasThen && (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 }))))
 			{
 				if (!MatchStatements(out thenStatement))
@@ -473,8 +473,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			}
 
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out thenStatement))
@@ -518,8 +518,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					if (!MatchBlock(out elseIfBlock))
@@ -537,8 +537,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 					return false;
 				}
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					if (!MatchBlock(out elseStatement))
@@ -548,7 +548,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			ConsumeIfMatches(104);
+			SkipToEndOfBlock(104);
 			statement = new IfStatement(condition, thenStatement, elseStatement, new TextRange(startOffset, Token.EndOffset));
 			if (elseIfSections.Count > 0)
 			{
@@ -601,8 +601,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					Statement sectionBlock;
@@ -632,8 +632,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					Statement elseBlock;
@@ -649,7 +649,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				AttachComments(elseSection.Comments, false);
 			}
 
-			ConsumeIfMatches(162);
+			SkipToEndOfBlock(162);
 			statement = new SwitchStatement(selectExpression, new TextRange(startOffset, Token.EndOffset));
 			((SwitchStatement)statement).Sections.AddRange(sections.ToArray());
 			return true;
@@ -669,8 +669,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				return false;
 			}
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out whileBody))
@@ -679,7 +679,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			ConsumeIfMatches(190);
+			SkipToEndOfBlock(190);
 			statement = new WhileStatement(whileCondition, whileBody, new TextRange(startOffset, Token.EndOffset));
 			return true;
 		}
@@ -716,8 +716,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			}
 
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out doBody))
@@ -826,8 +826,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 					return false;
 				}
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					if (!MatchBlock(out forBody))
@@ -840,7 +840,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				{
 					return false;
 				}
-				while (IsInMultiMatchSet(24, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead()
+				while (IsInMultiMatchSet(24, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					Expression nextVariable;
@@ -898,8 +898,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			}
 
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out forBody))
@@ -913,7 +913,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			{
 				return false;
 			}
-			if (IsInMultiMatchSet(24, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(24, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchExpression(out forExpression))
@@ -946,7 +946,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			{
 				return false;
 			}
-			if (IsInMultiMatchSet(24, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(24, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchExpression(out throwExpression))
@@ -971,8 +971,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			}
 
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out tryBlock))
@@ -1030,8 +1030,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					if (!MatchBlock(out catchBlock))
@@ -1052,8 +1052,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 					return false;
 				}
 				MatchStatementTerminator();
-				if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-					|| IsLocalDeclarationAhead(true) || IsCastAhead()
+				if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+					|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 					|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 				{
 					if (!MatchBlock(out finallyBlock))
@@ -1063,7 +1063,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			ConsumeIfMatches(179);
+			SkipToEndOfBlock(179);
 			statement = new TryStatement(tryBlock, finallyBlock, new TextRange(startOffset, Token.EndOffset));
 			if (catchClauses.Count > 0)
 			{
@@ -1130,7 +1130,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 					}
 					onErrorType = UnstructuredErrorOnErrorStatementType.ResetExceptionHandlerLocation;
 				}
-				else if (IsModifierToken(LookAheadToken))
+				else if (IsIdentifierToken(LookAheadToken))
 				{
 					if (!MatchLabelName(out handlerLabel))
 					{
@@ -1179,7 +1179,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 					return false;
 				}
 			}
-			else if (IsModifierToken(LookAheadToken) || TokenIs(LookAheadToken, 11))
+			else if (IsIdentifierToken(LookAheadToken) || TokenIs(LookAheadToken, 11))
 			{
 				if (!MatchLabelName(out resumeLabel))
 				{
@@ -1340,7 +1340,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			{
 				return false;
 			}
-			if (IsInMultiMatchSet(24, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(24, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchExpression(out returnExpression))
@@ -1450,7 +1450,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			LocalVariableDeclaration usingDeclaration = new LocalVariableDeclaration();
 			usingDeclaration.StartOffset = LookAheadToken.StartOffset;
 
-			if (PeekTypeStart())
+			if (IsVariableDeclaratorAhead())
 			{
 				if (!MatchVariableDeclarator(null, usingDeclaration))
 				{
@@ -1480,8 +1480,8 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 			}
 
 			MatchStatementTerminator();
-			if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207)
-				|| IsLocalDeclarationAhead(true) || IsCastAhead()
+			if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207)
+				|| IsMemberAccessAhead(true) || IsIfOperatorAhead()
 				|| (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
 			{
 				if (!MatchBlock(out usingBlock))
@@ -1490,7 +1490,7 @@ internal partial class VisualBasicSemanticParser : RecursiveDescentSemanticParse
 				}
 			}
 
-			ConsumeIfMatches(186);
+			SkipToEndOfBlock(186);
 			statement = new UsingStatement(resources, usingBlock, new TextRange(startOffset, Token.EndOffset));
 			return true;
 		}

@@ -280,7 +280,7 @@ namespace App.DotNetParsing
                     bool isReadOnly = false;
                     while ((!this.IsAtEnd))
                     {
-                        if (this.MatchesAfterType(87))
+                        if (this.IsEndOfBlockAhead(87))
                             break;
                         if (this.TokenIs(this.LookAheadToken, 5))
                         {
@@ -303,7 +303,7 @@ namespace App.DotNetParsing
                         }
                     }
                     this.PopNode();
-                    this.ConsumeIfMatches(87);
+                    this.SkipToEndOfBlock(87);
                     enumerationDeclaration.BlockEndOffset = this.Token.EndOffset;
                     enumerationDeclaration.EndOffset = this.Token.EndOffset;
                     this.GetDocumentationComments();
@@ -424,7 +424,7 @@ namespace App.DotNetParsing
                     bool isReadOnly = false;
                     while ((!this.IsAtEnd))
                     {
-                        if (this.MatchesAfterType(59))
+                        if (this.IsEndOfBlockAhead(59))
                             break;
                         if (this.TokenIs(this.LookAheadToken, 5))
                         {
@@ -459,7 +459,7 @@ namespace App.DotNetParsing
                         }
                     }
                     this.PopNode();
-                    this.ConsumeIfMatches(59);
+                    this.SkipToEndOfBlock(59);
                     classDeclaration.BlockEndOffset = this.Token.EndOffset;
                     classDeclaration.EndOffset = this.Token.EndOffset;
                     this.GetDocumentationComments();
@@ -520,7 +520,7 @@ namespace App.DotNetParsing
                     bool isReadOnly = false;
                     while ((!this.IsAtEnd))
                     {
-                        if (this.MatchesAfterType(172))
+                        if (this.IsEndOfBlockAhead(172))
                             break;
                         if (this.TokenIs(this.LookAheadToken, 5))
                         {
@@ -555,7 +555,7 @@ namespace App.DotNetParsing
                         }
                     }
                     this.PopNode();
-                    this.ConsumeIfMatches(172);
+                    this.SkipToEndOfBlock(172);
                     structureDeclaration.BlockEndOffset = this.Token.EndOffset;
                     structureDeclaration.EndOffset = this.Token.EndOffset;
                     this.GetDocumentationComments();

@@ -252,7 +252,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207) || IsLocalDeclarationAhead(true) || IsCastAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
+                        if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
                         {
                             if (!MatchBlock(out addBlock))
                             {
@@ -260,7 +260,7 @@ namespace App.DotNetParsing
                             }
                         }
 
-                        ConsumeIfMatches(38);
+                        SkipToEndOfBlock(38);
                         addAccessor.BlockStatement = addBlock as BlockStatement;
                         addAccessor.EndOffset = Token.EndOffset;
                         eventDeclaration2.AddAccessor = addAccessor;
@@ -302,7 +302,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207) || IsLocalDeclarationAhead(true) || IsCastAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
+                        if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
                         {
                             if (!MatchBlock(out removeBlock))
                             {
@@ -310,7 +310,7 @@ namespace App.DotNetParsing
                             }
                         }
 
-                        ConsumeIfMatches(158);
+                        SkipToEndOfBlock(158);
                         removeAccessor.BlockStatement = removeBlock as BlockStatement;
                         removeAccessor.EndOffset = Token.EndOffset;
                         eventDeclaration2.RemoveAccessor = removeAccessor;
@@ -352,7 +352,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207) || IsLocalDeclarationAhead(true) || IsCastAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
+                        if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
                         {
                             if (!MatchBlock(out raiseBlock))
                             {
@@ -360,7 +360,7 @@ namespace App.DotNetParsing
                             }
                         }
 
-                        ConsumeIfMatches(154);
+                        SkipToEndOfBlock(154);
                         raiseAccessor.BlockStatement = raiseBlock as BlockStatement;
                         raiseAccessor.EndOffset = Token.EndOffset;
                         eventDeclaration2.RaiseEventAccessor = raiseAccessor;
@@ -373,7 +373,7 @@ namespace App.DotNetParsing
                     SkipTrivia();
                 }
 
-                ConsumeIfMatches(90);
+                SkipToEndOfBlock(90);
                 eventDeclaration2.EndOffset = Token.EndOffset;
                 AddNodeToTree(eventDeclaration2);
                 GetDocumentationComments();
@@ -455,7 +455,7 @@ namespace App.DotNetParsing
                     }
 
                     constructorDeclaration.Statements.Add(constructorBlock);
-                    ConsumeIfMatches(173);
+                    SkipToEndOfBlock(173);
                     constructorDeclaration.BlockEndOffset = Token.EndOffset;
                     constructorDeclaration.EndOffset = Token.EndOffset;
                     AddNodeToTree(constructorDeclaration);
@@ -816,7 +816,7 @@ namespace App.DotNetParsing
                     }
 
                     Match(5);
-                    if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207) || IsLocalDeclarationAhead(true) || IsCastAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
+                    if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
                     {
                         if (!MatchBlock(out accessorBlock))
                         {
@@ -824,7 +824,7 @@ namespace App.DotNetParsing
                         }
                     }
 
-                    ConsumeIfMatches(isGetAccessor ? 97 : 163);
+                    SkipToEndOfBlock(isGetAccessor ? 97 : 163);
                     firstAccessor.BlockStatement = accessorBlock as BlockStatement;
                     firstAccessor.EndOffset = Token.EndOffset;
                     if (isGetAccessor)
@@ -901,7 +901,7 @@ namespace App.DotNetParsing
                         }
 
                         Match(5);
-                        if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207) || IsLocalDeclarationAhead(true) || IsCastAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
+                        if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
                         {
                             if (!MatchBlock(out accessorBlock))
                             {
@@ -909,7 +909,7 @@ namespace App.DotNetParsing
                             }
                         }
 
-                        ConsumeIfMatches(isGetAccessor ? 97 : 163);
+                        SkipToEndOfBlock(isGetAccessor ? 97 : 163);
                         secondAccessor.BlockStatement = accessorBlock as BlockStatement;
                         secondAccessor.EndOffset = Token.EndOffset;
                         if (isGetAccessor)
@@ -1279,7 +1279,7 @@ namespace App.DotNetParsing
                     return false;
                 }
 
-                if (IsInMultiMatchSet(16, LookAheadToken) || IsNamedArgumentAhead() || IsTokenAfterModifier(207) || IsTokenPairAhead(11, 207) || IsLocalDeclarationAhead(true) || IsCastAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
+                if (IsInMultiMatchSet(16, LookAheadToken) || IsEndStatementAhead() || IsTokenAfterIdentifier(207) || IsTokenPairAhead(11, 207) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (TokenIs(LookAheadToken, new int[] { 22, 28 }) && !TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))
                 {
                     Statement operatorBlock;
                     if (!MatchBlock(out operatorBlock))
@@ -1290,7 +1290,7 @@ namespace App.DotNetParsing
                     operatorDeclaration.Statements.Add(operatorBlock);
                 }
 
-                ConsumeIfMatches(140);
+                SkipToEndOfBlock(140);
                 operatorDeclaration.BlockEndOffset = Token.EndOffset;
                 operatorDeclaration.EndOffset = Token.EndOffset;
                 AddNodeToTree(operatorDeclaration);

@@ -16,7 +16,7 @@ namespace App.DotNetParsing {
 					if (!Match(210)) return false;
 				} else if (TokenIs(LookAheadToken, 199)) {
 					bool matchedRank = false;
-					while (IsGenericCallAhead()) {
+					while (IsArrayTypeModifierAhead()) {
 						if (!MatchArrayTypeModifier(out rankIndexes)) return false;
 						matchedRank = true;
 					}
@@ -32,7 +32,7 @@ namespace App.DotNetParsing {
 		protected virtual bool MatchArraySizeInitializationModifier(out int[] rankIndexes) {
 			rankIndexes = null;
 
-			if (IsGenericCallAhead()) {
+			if (IsArrayTypeModifierAhead()) {
 				if (!MatchArrayTypeModifier(out rankIndexes)) return false;
 			} else {
 				if (!Match(199))
@@ -54,7 +54,7 @@ namespace App.DotNetParsing {
 				if (!Match(200))
 					return false;
 
-				while (IsGenericCallAhead()) {
+				while (IsArrayTypeModifierAhead()) {
 					if (!MatchArrayTypeModifier(out rankIndexes)) return false;
 				}
 			}
@@ -68,7 +68,7 @@ namespace App.DotNetParsing {
 			if (!Match(201))
 				return false;
 
-			if (IsInMultiMatchSet(23, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead() || ((TokenIs(LookAheadToken, new int[] { 22, 28 })) && (!TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))) {
+			if (IsInMultiMatchSet(23, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || ((TokenIs(LookAheadToken, new int[] { 22, 28 })) && (!TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))) {
 				Expression variableInitializer;
 				if (!MatchVariableInitializer(out variableInitializer)) return false;
 				((ObjectCollectionInitializerExpression)initializer).Initializers.Add(variableInitializer);
@@ -88,7 +88,7 @@ namespace App.DotNetParsing {
 
 		protected virtual bool MatchVariableInitializer(out Expression initializer) {
 			initializer = null;
-			if (IsInMultiMatchSet(4, LookAheadToken) || IsLocalDeclarationAhead(true) || IsCastAhead() || ((TokenIs(LookAheadToken, new int[] { 22, 28 })) && (!TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))) {
+			if (IsInMultiMatchSet(4, LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || ((TokenIs(LookAheadToken, new int[] { 22, 28 })) && (!TokenIs(GetLookAheadToken(2), new int[] { 205, 200 })))) {
 				if (!MatchExpression(out initializer))
 					return false;
 			} else if (TokenIs(LookAheadToken, 201)) {

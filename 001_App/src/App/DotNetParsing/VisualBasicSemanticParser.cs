@@ -64,22 +64,22 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region ConsumeIfMatches
+		#region SkipToEndOfBlock
 
-		private bool ConsumeIfMatches(int primaryExpectedToken)
+		private bool SkipToEndOfBlock(int blockToken)
 		{
 			while (!IsAtEnd)
 			{
-				if (MatchesAfterType(primaryExpectedToken) || TokenIs(LookAheadToken, 85))
+				if (IsEndOfBlockAhead(blockToken) || TokenIs(LookAheadToken, 85))
 					break;
 				else
 					AdvanceToNext();
 			}
 
 			// Another block's End (or the document end) stands where this block's End was expected
-			if (!MatchesAfterType(primaryExpectedToken))
+			if (!IsEndOfBlockAhead(blockToken))
 			{
-				ReportSyntaxError(LookAheadToken.TextRange, "'End " + QuaneniaSoftware.SyntaxEditor.Addons.VB.VBTokenID.GetTokenKey(primaryExpectedToken) + "' expected.");
+				ReportSyntaxError(LookAheadToken.TextRange, "'End " + QuaneniaSoftware.SyntaxEditor.Addons.VB.VBTokenID.GetTokenKey(blockToken) + "' expected.");
 				return false;
 			}
 
@@ -131,11 +131,11 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsTokenAfterModifier
+		#region IsTokenAfterIdentifier
 
-		private bool IsTokenAfterModifier(int second)
+		private bool IsTokenAfterIdentifier(int second)
 		{
-			if (IsModifierToken(LookAheadToken))
+			if (IsIdentifierToken(LookAheadToken))
 			{
 				return TokenIs(GetLookAheadToken(2), second);
 			}
@@ -307,15 +307,15 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsGenericArgumentsAhead
+		#region IsArrayBoundsWithInitializerAhead
 
-		private bool IsGenericArgumentsAhead()
+		private bool IsArrayBoundsWithInitializerAhead()
 		{
 			if (!TokenIs(LookAheadToken, 199))
 				return false;
 
-			int parenCount = 0;
-			int primaryExpectedToken = 1;
+			int braceDepth = 0;
+			int parenDepth = 1;
 			StartPeek();
 			try
 			{
@@ -331,18 +331,18 @@ namespace App.DotNetParsing
 						case 5:
 							return false;
 						case 201:
-							parenCount++;
+							braceDepth++;
 							break;
 						case 202:
-							parenCount--;
+							braceDepth--;
 							break;
 						case 199:
-							primaryExpectedToken++;
+							parenDepth++;
 							break;
 						case 200:
-							int pCount = primaryExpectedToken - 1;
-							primaryExpectedToken = pCount;
-							if (pCount < 1)
+							int depth = parenDepth - 1;
+							parenDepth = depth;
+							if (depth < 1)
 							{
 								// Advance over the right parenthesis
 								Peek();
@@ -366,9 +366,9 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsGenericCallAhead
+		#region IsArrayTypeModifierAhead
 
-		private bool IsGenericCallAhead()
+		private bool IsArrayTypeModifierAhead()
 		{
 			if (!TokenIs(LookAheadToken, 199))
 				return false;
@@ -381,9 +381,9 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsDeclarationStart
+		#region IsStatementListEndAhead
 
-		private bool IsDeclarationStart()
+		private bool IsStatementListEndAhead()
 		{
 			switch (LookAheadToken.ID)
 			{
@@ -396,7 +396,7 @@ namespace App.DotNetParsing
 				case 132:
 					return TokenIs(LookAheadToken, LookAheadToken.ID);
 				case 85:
-					return TokenIs(LookAheadToken, LookAheadToken.ID) && !IsNamedArgumentAhead();
+					return TokenIs(LookAheadToken, LookAheadToken.ID) && !IsEndStatementAhead();
 				default:
 					return false;
 			}
@@ -404,15 +404,15 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsCastAhead
+		#region IsIfOperatorAhead
 
-		private bool IsCastAhead()
+		private bool IsIfOperatorAhead()
 		{
 			if (!IsTokenPairAhead(104, 199))
 				return false;
 
-			int parenCount = 0;
-			int primaryExpectedToken = 1;
+			int braceDepth = 0;
+			int parenDepth = 1;
 			StartPeek();
 			try
 			{
@@ -429,22 +429,22 @@ namespace App.DotNetParsing
 						case 5:
 							return false;
 						case 201:
-							parenCount++;
+							braceDepth++;
 							break;
 						case 202:
-							parenCount--;
+							braceDepth--;
 							break;
 						case 199:
-							primaryExpectedToken++;
+							parenDepth++;
 							break;
 						case 200:
-							int pCount = primaryExpectedToken - 1;
-							primaryExpectedToken = pCount;
-							if (pCount < 1)
+							int depth = parenDepth - 1;
+							parenDepth = depth;
+							if (depth < 1)
 								return false;
 							break;
 						case 205:
-							if (primaryExpectedToken == 1)
+							if (parenDepth == 1)
 								return true;
 							break;
 						case 203:
@@ -467,27 +467,27 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsPrimaryExpressionStart
+		#region IsContextualKeyword
 
-		private bool IsPrimaryExpressionStart(IToken token)
+		private bool IsContextualKeyword(IToken token)
 		{
 			return ((token.ID > 21) && (token.ID < 36) && TokenIs(token, token.ID));
 		}
 
 		#endregion
 
-		#region IsLocalDeclarationAhead
+		#region IsMemberAccessAhead
 
-		private bool IsLocalDeclarationAhead(bool allowGenerics)
+		private bool IsMemberAccessAhead(bool allowXmlName)
 		{
 			if (!TokenIs(LookAheadToken, 206))
 				return false;
 
 			IToken nextToken = GetLookAheadToken(2);
-			if (IsModifierToken(nextToken) || IsSimpleTokenAheadAt(nextToken))
+			if (IsIdentifierToken(nextToken) || IsKeywordToken(nextToken))
 				return true;
 
-			if (!allowGenerics)
+			if (!allowXmlName)
 				return false;
 
 			if (TokenIs(nextToken, 18))
@@ -498,13 +498,13 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region MatchesAfterType
+		#region IsEndOfBlockAhead
 
-		private bool MatchesAfterType(int second)
+		private bool IsEndOfBlockAhead(int blockToken)
 		{
 			if (TokenIs(LookAheadToken, 85))
 			{
-				return TokenIs(GetLookAheadToken(2), second);
+				return TokenIs(GetLookAheadToken(2), blockToken);
 			}
 
 			return false;
@@ -512,9 +512,9 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsNamedArgumentAhead
+		#region IsEndStatementAhead
 
-		private bool IsNamedArgumentAhead()
+		private bool IsEndStatementAhead()
 		{
 			if (!TokenIs(LookAheadToken, 85))
 				return false;
@@ -527,26 +527,26 @@ namespace App.DotNetParsing
 
 		#endregion
 
-		#region IsModifierToken
+		#region IsIdentifierToken
 
-		private bool IsModifierToken(IToken token)
+		private bool IsIdentifierToken(IToken token)
 		{
 			if (TokenIs(token, 20))
 				return true;
 
-			return IsPrimaryExpressionStart(token);
+			return IsContextualKeyword(token);
 		}
 
 		#endregion
 
-		#region IsSimpleTokenAhead
+		#region IsKeywordAhead
 
-		private bool IsSimpleTokenAhead()
+		private bool IsKeywordAhead()
 		{
-			return IsSimpleTokenAheadAt(LookAheadToken);
+			return IsKeywordToken(LookAheadToken);
 		}
 
-		private bool IsSimpleTokenAheadAt(IToken token)
+		private bool IsKeywordToken(IToken token)
 		{
 			return ((token.ID > 37) && (token.ID < 196) && TokenIs(token, token.ID));
 		}
