@@ -14,7 +14,7 @@ namespace App.DotNetParsing {
       statement = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement();
       statement.StartOffset = base.LookAheadToken.StartOffset;
 
-      QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Statement match_1;
+      QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Statement childStatement;
 
       bool hadSyntaxErrors = false;
 
@@ -30,9 +30,9 @@ namespace App.DotNetParsing {
         if ((this.IsInMultiMatchSet(27, base.LookAheadToken) || IsEndStatementAhead()) || (IsTokenAfterIdentifier(207) || (IsTokenPairAhead(11, 207) || (IsMemberAccessAhead(true) || IsIfOperatorAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
           hadSyntaxErrors = false;
           while ((this.IsInMultiMatchSet(16, base.LookAheadToken) || IsEndStatementAhead()) || (IsTokenAfterIdentifier(207) || (IsTokenPairAhead(11, 207) || (IsMemberAccessAhead(true) || IsIfOperatorAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200)))))) {
-            bool matched = MatchStatements(out match_1);
-            if (match_1 != null)
-              ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement)(statement)).Statements.Add(match_1);
+            bool matched = MatchStatements(out childStatement);
+            if (childStatement != null)
+              ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement)(statement)).Statements.Add(childStatement);
             if (matched)
               continue;
             if (IsStatementListEndAhead())
@@ -91,8 +91,8 @@ namespace App.DotNetParsing {
         if (!(base.Match(207)))
           return false;
 
-        QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Statement match_1;
-        if (!MatchStatement(out match_1))
+        QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Statement nextStatement;
+        if (!MatchStatement(out nextStatement))
           return false;
 
         QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement block = statement as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement;
@@ -102,9 +102,9 @@ namespace App.DotNetParsing {
           block.Statements.Add(statement);
           statement = block;
         }
-        block.Statements.Add(match_1);
+        block.Statements.Add(nextStatement);
 
-        block.EndOffset = match_1.EndOffset;
+        block.EndOffset = nextStatement.EndOffset;
       }
 
       return true;
@@ -115,7 +115,7 @@ namespace App.DotNetParsing {
     /// [IS] ('=' | '&lt;&gt;' | '&lt;' | '&gt;' | '&gt;=' | '&lt;=') Expression | Expression ['To' Expression]
     /// </summary>
     protected virtual bool MatchCaseClause(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SwitchSection parent) {
-      QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression match_0;
+      QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression caseExpression;
 
       int startOffset = base.LookAheadToken.StartOffset;
       QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType prefixOperatorType = QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType.None;
@@ -156,28 +156,28 @@ namespace App.DotNetParsing {
         else
           return false;
         
-        if (!MatchExpression(out match_0))
+        if (!MatchExpression(out caseExpression))
           return false;
-        match_0 = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.UnaryExpression(prefixOperatorType, match_0);
+        caseExpression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.UnaryExpression(prefixOperatorType, caseExpression);
       }
       else {
         if (!(this.IsInMultiMatchSet(4, base.LookAheadToken) || IsMemberAccessAhead(true) || IsIfOperatorAhead() || (this.TokenIs(base.LookAheadToken, 22, 28) && !this.TokenIs(this.GetLookAheadToken(2), 205, 200))))
           return false;
-        if (!MatchExpression(out match_0))
+        if (!MatchExpression(out caseExpression))
           return false;
 
         if (this.TokenIs(base.LookAheadToken, 177)) {
           if (!Match(177))
             return false;
-          QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression match_1;
-          if (!MatchExpression(out match_1))
+          QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression upperBound;
+          if (!MatchExpression(out upperBound))
             return false;
 
-          match_0 = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BinaryExpression(prefixOperatorType, match_0, match_1, new QuaneniaSoftware.SyntaxEditor.TextRange(match_0.StartOffset, base.Token.EndOffset));
+          caseExpression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BinaryExpression(prefixOperatorType, caseExpression, upperBound, new QuaneniaSoftware.SyntaxEditor.TextRange(caseExpression.StartOffset, base.Token.EndOffset));
         }
       }
 
-      parent.Labels.Add(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SwitchLabel(match_0, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset)));
+      parent.Labels.Add(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SwitchLabel(caseExpression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset)));
       return true;
     }
 
@@ -190,15 +190,15 @@ namespace App.DotNetParsing {
 
       int startOffset = base.LookAheadToken.StartOffset;
 
-      QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression match_1;
-      int[] match_2;
+      QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression arrayExpression;
+      int[] arrayRanks;
 
-      if (!MatchPrimaryExpression(false, out match_1))
+      if (!MatchPrimaryExpression(false, out arrayExpression))
         return false;
-      if (!MatchArraySizeInitializationModifier(out match_2))
+      if (!MatchArraySizeInitializationModifier(out arrayRanks))
         return false;
 
-      result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ArrayRedimClause(match_1, match_2, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset));
+      result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ArrayRedimClause(arrayExpression, arrayRanks, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset));
 
       return true;
     }
