@@ -24,7 +24,7 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 {
 	#region Private Class Fields
 
-	private const LexicalParseFlags LanguageStartFlag = (LexicalParseFlags)64;
+	private const LexicalParseFlags LanguageStartFlag = LexicalParseFlags.LanguageStart;
 
 	private System.Collections.ArrayList comments = new System.Collections.ArrayList();
 	private StringBuilder docCommentsBuffer = new StringBuilder();
@@ -79,7 +79,7 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 		// Store the start offset to create a document end token
 		int startOffset = this.TextBufferReader.Offset;
 
-		bool inCommentType = false;
+		bool inLineContinuation = false;
 
 		while (!this.IsAtEnd)
 		{
@@ -98,8 +98,8 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 			{
 				switch(token.ID)
 				{
-					case 8:
-						if(!inCommentType && !this.TextBufferReader.HasStackEntries)
+					case VBTokenID.DocumentationCommentDelimiter:
+						if(!inLineContinuation && !this.TextBufferReader.HasStackEntries)
 						{
 							StringBuilder sb = new StringBuilder();
 						
@@ -114,9 +114,9 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 						}
 						break;
 
-					case 6:
-					case 7:
-						if(!inCommentType)
+					case VBTokenID.SingleLineComment:
+					case VBTokenID.RemComment:
+						if(!inLineContinuation)
 						{
 							this.AddDocumentedCommentTextRange();
 							if(!this.TextBufferReader.HasStackEntries)
@@ -126,20 +126,20 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 						}
 						break;
 
-					case 4:
+					case VBTokenID.Whitespace:
 						break;
 
-					case 198:
-						inCommentType = true;
+					case VBTokenID.LineContinuation:
+						inLineContinuation = true;
 						break;
 
 					default:
-						if(inCommentType)
+						if(inLineContinuation)
 						{
-							if(token.ID == 5)
-								inCommentType = false;
+							if(token.ID == VBTokenID.LineTerminator)
+								inLineContinuation = false;
 						}
-						else if (token.ID > 238 && token.ID < 249)
+						else if (token.ID > VBTokenID.PreProcessorDirectiveKeywordStart && token.ID < VBTokenID.PreProcessorDirectiveKeywordEnd)
 						{
 							this.AddDocumentedCommentTextRange();
 							if(!this.TextBufferReader.HasStackEntries)
@@ -186,27 +186,27 @@ internal class DocumentationCommentParser : MergableRecursiveDescentLexicalParse
 	/// <returns>The collected comments, or null if there are none.</returns>
 	public Comment[] ReapComments(TextRange range)
 	{
-		int options = 0;
+		int count = 0;
 		int k = 0;
 		
 		while(k < this.comments.Count)
 		{
 			if(range.EndOffset == range.StartOffset - 1 || ((Comment)this.comments[k]).StartOffset < range.EndOffset)
 			{
-				options++;
+				count++;
 				k++;
 			}
 			else
 				break;
 		}
 
-		if(options == 0)
+		if(count == 0)
 			return null;
 
-		Comment[] output = new Comment[options];
+		Comment[] output = new Comment[count];
 
-		this.comments.CopyTo(0, output, 0, options);
-		this.comments.RemoveRange(0, options);
+		this.comments.CopyTo(0, output, 0, count);
+		this.comments.RemoveRange(0, count);
 
 		return output;
 	}
