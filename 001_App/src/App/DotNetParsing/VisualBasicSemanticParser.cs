@@ -4,6 +4,7 @@ using System.Text;
 using QuaneniaSoftware.SyntaxEditor;
 using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
+using QuaneniaSoftware.SyntaxEditor.Addons.VB;
 
 namespace App.DotNetParsing
 {
@@ -33,7 +34,7 @@ namespace App.DotNetParsing
 
 		private void SkipTrivia()
 		{
-			while (!IsAtEnd && TokenIs(LookAheadToken, 5))
+			while (!IsAtEnd && TokenIs(LookAheadToken, VBTokenID.LineTerminator))
 				AdvanceToNext();
 		}
 
@@ -50,10 +51,10 @@ namespace App.DotNetParsing
 			{
 				switch (result.ID)
 				{
-					case 85:
+					case VBTokenID.End:
 						this.nestingDepth--;
 						break;
-					case 190:
+					case VBTokenID.While:
 						this.nestingDepth++;
 						break;
 				}
@@ -70,7 +71,7 @@ namespace App.DotNetParsing
 		{
 			while (!IsAtEnd)
 			{
-				if (IsEndOfBlockAhead(blockToken) || TokenIs(LookAheadToken, 85))
+				if (IsEndOfBlockAhead(blockToken) || TokenIs(LookAheadToken, VBTokenID.End))
 					break;
 				else
 					AdvanceToNext();
@@ -101,7 +102,7 @@ namespace App.DotNetParsing
 		{
 			while (!IsAtEnd)
 			{
-				if (TokenIs(LookAheadToken, 5) || TokenIs(LookAheadToken, 207))
+				if (TokenIs(LookAheadToken, VBTokenID.LineTerminator) || TokenIs(LookAheadToken, VBTokenID.Colon))
 				{
 					if (advance)
 					{
@@ -311,7 +312,7 @@ namespace App.DotNetParsing
 
 		private bool IsArrayBoundsWithInitializerAhead()
 		{
-			if (!TokenIs(LookAheadToken, 199))
+			if (!TokenIs(LookAheadToken, VBTokenID.OpenParenthesis))
 				return false;
 
 			int braceDepth = 0;
@@ -328,25 +329,25 @@ namespace App.DotNetParsing
 
 					switch (PeekToken.ID)
 					{
-						case 5:
+						case VBTokenID.LineTerminator:
 							return false;
-						case 201:
+						case VBTokenID.OpenCurlyBrace:
 							braceDepth++;
 							break;
-						case 202:
+						case VBTokenID.CloseCurlyBrace:
 							braceDepth--;
 							break;
-						case 199:
+						case VBTokenID.OpenParenthesis:
 							parenDepth++;
 							break;
-						case 200:
+						case VBTokenID.CloseParenthesis:
 							int depth = parenDepth - 1;
 							parenDepth = depth;
 							if (depth < 1)
 							{
 								// Advance over the right parenthesis
 								Peek();
-								return TokenIs(PeekToken, 201);
+								return TokenIs(PeekToken, VBTokenID.OpenCurlyBrace);
 							}
 							break;
 						default:
@@ -370,13 +371,13 @@ namespace App.DotNetParsing
 
 		private bool IsArrayTypeModifierAhead()
 		{
-			if (!TokenIs(LookAheadToken, 199))
+			if (!TokenIs(LookAheadToken, VBTokenID.OpenParenthesis))
 				return false;
 
-			if (TokenIs(GetLookAheadToken(2), 200))
+			if (TokenIs(GetLookAheadToken(2), VBTokenID.CloseParenthesis))
 				return true;
 
-			return TokenIs(GetLookAheadToken(2), 205);
+			return TokenIs(GetLookAheadToken(2), VBTokenID.Comma);
 		}
 
 		#endregion
@@ -387,15 +388,15 @@ namespace App.DotNetParsing
 		{
 			switch (LookAheadToken.ID)
 			{
-				case 49:
-				case 50:
-				case 83:
-				case 84:
-				case 93:
-				case 120:
-				case 132:
+				case VBTokenID.Case:
+				case VBTokenID.Catch:
+				case VBTokenID.Else:
+				case VBTokenID.ElseIf:
+				case VBTokenID.Finally:
+				case VBTokenID.Loop:
+				case VBTokenID.Next:
 					return TokenIs(LookAheadToken, LookAheadToken.ID);
-				case 85:
+				case VBTokenID.End:
 					return TokenIs(LookAheadToken, LookAheadToken.ID) && !IsEndStatementAhead();
 				default:
 					return false;
@@ -408,7 +409,7 @@ namespace App.DotNetParsing
 
 		private bool IsIfOperatorAhead()
 		{
-			if (!IsTokenPairAhead(104, 199))
+			if (!IsTokenPairAhead(VBTokenID.If, VBTokenID.OpenParenthesis))
 				return false;
 
 			int braceDepth = 0;
@@ -426,29 +427,29 @@ namespace App.DotNetParsing
 
 					switch (PeekToken.ID)
 					{
-						case 5:
+						case VBTokenID.LineTerminator:
 							return false;
-						case 201:
+						case VBTokenID.OpenCurlyBrace:
 							braceDepth++;
 							break;
-						case 202:
+						case VBTokenID.CloseCurlyBrace:
 							braceDepth--;
 							break;
-						case 199:
+						case VBTokenID.OpenParenthesis:
 							parenDepth++;
 							break;
-						case 200:
+						case VBTokenID.CloseParenthesis:
 							int depth = parenDepth - 1;
 							parenDepth = depth;
 							if (depth < 1)
 								return false;
 							break;
-						case 205:
+						case VBTokenID.Comma:
 							if (parenDepth == 1)
 								return true;
 							break;
-						case 203:
-						case 204:
+						case VBTokenID.OpenSquareBrace:
+						case VBTokenID.CloseSquareBrace:
 							break;
 						default:
 							break;
@@ -471,7 +472,7 @@ namespace App.DotNetParsing
 
 		private bool IsContextualKeyword(IToken token)
 		{
-			return ((token.ID > 21) && (token.ID < 36) && TokenIs(token, token.ID));
+			return ((token.ID > VBTokenID.ContextualKeywordStart) && (token.ID < VBTokenID.ContextualKeywordEnd) && TokenIs(token, token.ID));
 		}
 
 		#endregion
@@ -480,7 +481,7 @@ namespace App.DotNetParsing
 
 		private bool IsMemberAccessAhead(bool allowXmlName)
 		{
-			if (!TokenIs(LookAheadToken, 206))
+			if (!TokenIs(LookAheadToken, VBTokenID.FullStop))
 				return false;
 
 			IToken nextToken = GetLookAheadToken(2);
@@ -490,10 +491,10 @@ namespace App.DotNetParsing
 			if (!allowXmlName)
 				return false;
 
-			if (TokenIs(nextToken, 18))
+			if (TokenIs(nextToken, VBTokenID.XmlLiteral))
 				return true;
 
-			return TokenIs(nextToken, 19);
+			return TokenIs(nextToken, VBTokenID.XmlName);
 		}
 
 		#endregion
@@ -502,7 +503,7 @@ namespace App.DotNetParsing
 
 		private bool IsEndOfBlockAhead(int blockToken)
 		{
-			if (TokenIs(LookAheadToken, 85))
+			if (TokenIs(LookAheadToken, VBTokenID.End))
 			{
 				return TokenIs(GetLookAheadToken(2), blockToken);
 			}
@@ -516,13 +517,13 @@ namespace App.DotNetParsing
 
 		private bool IsEndStatementAhead()
 		{
-			if (!TokenIs(LookAheadToken, 85))
+			if (!TokenIs(LookAheadToken, VBTokenID.End))
 				return false;
 
-			if (TokenIs(GetLookAheadToken(2), 5))
+			if (TokenIs(GetLookAheadToken(2), VBTokenID.LineTerminator))
 				return true;
 
-			return TokenIs(GetLookAheadToken(2), 207);
+			return TokenIs(GetLookAheadToken(2), VBTokenID.Colon);
 		}
 
 		#endregion
@@ -531,7 +532,7 @@ namespace App.DotNetParsing
 
 		private bool IsIdentifierToken(IToken token)
 		{
-			if (TokenIs(token, 20))
+			if (TokenIs(token, VBTokenID.Identifier))
 				return true;
 
 			return IsContextualKeyword(token);
@@ -548,7 +549,7 @@ namespace App.DotNetParsing
 
 		private bool IsKeywordToken(IToken token)
 		{
-			return ((token.ID > 37) && (token.ID < 196) && TokenIs(token, token.ID));
+			return ((token.ID > VBTokenID.KeywordStart) && (token.ID < VBTokenID.KeywordEnd) && TokenIs(token, token.ID));
 		}
 
 		#endregion
