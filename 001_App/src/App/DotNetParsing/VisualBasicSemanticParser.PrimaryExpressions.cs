@@ -1,5 +1,3 @@
-using App.DotNetParsing;
-
 using QuaneniaSoftware.SyntaxEditor;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
 using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
@@ -11,7 +9,7 @@ namespace App.DotNetParsing
 		/// <summary>
 		/// Parses one primary expression and then any chain of postfix accesses after it. On a
 		/// false return, result may hold a partly built node. When allowInvocation is false, the
-		/// method returns true just before a 209 or 199 postfix token and leaves that token for the
+		/// method returns true just before a '!' or '(' postfix token and leaves that token for the
 		/// caller.
 		/// </summary>
 		protected virtual bool MatchPrimaryExpression(bool allowInvocation, out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression result)
@@ -24,17 +22,17 @@ namespace App.DotNetParsing
 			AstNodeList astNodeList;
 			TypeReference typeReference;
 			TypeReference typeReference2;
-			string text;
-			int num;
-			int num2;
+			string prefix;
+			int prefixStartOffset;
+			int prefixEndOffset;
 			TypeReference typeReference3;
 			TypeReference typeReference4;
 			TypeReference typeReference5;
 			TypeReference typeReference6;
-			Expression expression;
-			Expression expression2;
-			Expression expression3;
-			Expression expression4;
+			Expression secondOperand;
+			Expression thirdOperand;
+			Expression trueOperand;
+			Expression falseOperand;
 			QualifiedIdentifier qualifiedIdentifier;
 			AstNodeList astNodeList2;
 			QualifiedIdentifier qualifiedIdentifier2;
@@ -164,8 +162,8 @@ namespace App.DotNetParsing
 													}
 													else
 													{
-														// Tokens 22 and 28 start a query only when the token
-														// after next is neither 205 nor 200. In that case
+														// Aggregate and From start a query only when the token
+														// after next is neither ',' nor ')'. In that case
 														// the later branches get a chance at them.
 														if (TokenIs(LookAheadToken, 22, 28) && !TokenIs(GetLookAheadToken(2), 205, 200))
 														{
@@ -231,8 +229,8 @@ namespace App.DotNetParsing
 																			// The name node is built first so that any generic
 																			// arguments that follow can be appended to it.
 																			result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(TokenText, Token.TextRange);
-																			// Both tokens must be ahead. A 199 not followed by
-																			// 138 is left to the postfix loop below.
+																			// Both tokens must be ahead. A '(' not followed by
+																			// Of is left to the postfix loop below.
 																			if (IsTokenPairAhead(199, 138))
 																			{
 																				if (!Match(199))
@@ -263,7 +261,7 @@ namespace App.DotNetParsing
 																				}
 																			}
 																			
-																			// Token 5 is not consumed here. The wrapper has no
+																			// A line terminator is not consumed here. The wrapper has no
 																			// parsed arguments, so it takes its range from the
 																			// inner expression rather than from the current
 																			// token.
@@ -328,7 +326,7 @@ namespace App.DotNetParsing
 																						}
 																						
 																						// The operand is itself a primary expression with
-																						// invocation allowed. Then token 112 and a type name
+																						// invocation allowed. Then Is and a type name
 																						// must follow.
 																						if (!MatchPrimaryExpression(true, out result))
 																						{
@@ -361,27 +359,27 @@ namespace App.DotNetParsing
 																								return false;
 																							}
 																							
-																							// Modifier tokens and 216 tokens are concatenated
+																							// Identifier tokens and '-' tokens are concatenated
 																							// with no separator into one name, and the method
 																							// advances past each one without Match. If none are
 																							// present, the name text is empty.
-																							text = string.Empty;
-																							num = this.LookAheadToken.StartOffset;
+																							prefix = string.Empty;
+																							prefixStartOffset = this.LookAheadToken.StartOffset;
 																							while (IsIdentifierToken(LookAheadToken) || TokenIs(LookAheadToken, 216))
 																							{
-																								text += this.LookAheadTokenText;
+																								prefix += this.LookAheadTokenText;
 																								AdvanceToNext();
 																							}
 																							
-																							// This is taken before the closing 200 is matched,
+																							// This is taken before the closing ')' is matched,
 																							// so the inner name's range excludes it.
-																							num2 = this.Token.EndOffset;
+																							prefixEndOffset = this.Token.EndOffset;
 																							if (!Match(200))
 																							{
 																								return false;
 																							}
 																							
-																							result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.GetXmlNamespaceExpression(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(text, new QuaneniaSoftware.SyntaxEditor.TextRange(num, num2)), new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
+																							result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.GetXmlNamespaceExpression(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(prefix, new QuaneniaSoftware.SyntaxEditor.TextRange(prefixStartOffset, prefixEndOffset)), new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
 																						}
 																						else
 																						{
@@ -418,7 +416,7 @@ namespace App.DotNetParsing
 																									result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReferenceExpression(typeReference4);
 																									// The type reference starts at the type name. Moving
 																									// StartOffset back makes the node include the
-																									// leading 100 and 206 tokens.
+																									// leading Global and '.' tokens.
 																									result.StartOffset = startOffset;
 																								}
 																								else
@@ -454,7 +452,7 @@ namespace App.DotNetParsing
 																											}
 																											else
 																											{
-																												// Tokens 68 and 79 lead to the same cast node with
+																												// CType and DirectCast lead to the same cast node with
 																												// the operand first and the type second. The node
 																												// does not record which token was used.
 																												if (TokenIs(LookAheadToken, 68) || TokenIs(LookAheadToken, 79))
@@ -544,7 +542,7 @@ namespace App.DotNetParsing
 																													else
 																													{
 																														// In this form the target type comes first and the
-																														// operand is wrapped in 199 and 200.
+																														// operand is wrapped in '(' and ')'.
 																														if (IsInMultiMatchSet(29, LookAheadToken))
 																														{
 																															if (!this.MatchCastTarget(out typeReference))
@@ -571,15 +569,15 @@ namespace App.DotNetParsing
 																														}
 																														else
 																														{
-																															// After 104 and 199, two operands yield a
+																															// After If and '(', two operands yield a
 																															// null-coalescing binary expression and three yield
 																															// a conditional expression.
 																															if (IsIfOperatorAhead())
 																															{
-																																// This reset is needed because a null expression2
+																																// This reset is needed because a null thirdOperand
 																																// after the optional third operand is what selects
 																																// the two-operand form.
-																																expression2 = null;
+																																thirdOperand = null;
 																																if (!Match(104))
 																																{
 																																	return false;
@@ -600,7 +598,7 @@ namespace App.DotNetParsing
 																																	return false;
 																																}
 																																
-																																if (!this.MatchExpression(out expression))
+																																if (!this.MatchExpression(out secondOperand))
 																																{
 																																	return false;
 																																}
@@ -612,7 +610,7 @@ namespace App.DotNetParsing
 																																		return false;
 																																	}
 																																	
-																																	if (!this.MatchExpression(out expression2))
+																																	if (!this.MatchExpression(out thirdOperand))
 																																	{
 																																		return false;
 																																	}
@@ -623,18 +621,18 @@ namespace App.DotNetParsing
 																																	return false;
 																																}
 																																
-																																if (expression2 == null)
+																																if (thirdOperand == null)
 																																{
-																																	result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BinaryExpression(OperatorType.NullCoalescing, result, expression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
+																																	result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BinaryExpression(OperatorType.NullCoalescing, result, secondOperand, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
 																																}
 																																else
 																																{
-																																	result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ConditionalExpression(result, expression, expression2, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
+																																	result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ConditionalExpression(result, secondOperand, thirdOperand, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
 																																}
 																															}
 																															else
 																															{
-																																// Unlike the 104 form, this requires exactly three
+																																// Unlike the If form, this requires exactly three
 																																// operands.
 																																if (TokenIs(LookAheadToken, 105))
 																																{
@@ -658,7 +656,7 @@ namespace App.DotNetParsing
 																																		return false;
 																																	}
 																																	
-																																	if (!this.MatchExpression(out expression3))
+																																	if (!this.MatchExpression(out trueOperand))
 																																	{
 																																		return false;
 																																	}
@@ -668,7 +666,7 @@ namespace App.DotNetParsing
 																																		return false;
 																																	}
 																																	
-																																	if (!this.MatchExpression(out expression4))
+																																	if (!this.MatchExpression(out falseOperand))
 																																	{
 																																		return false;
 																																	}
@@ -678,7 +676,7 @@ namespace App.DotNetParsing
 																																		return false;
 																																	}
 																																	
-																																	result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ConditionalExpression(result, expression3, expression4, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
+																																	result = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ConditionalExpression(result, trueOperand, falseOperand, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
 																																}
 																																else
 																																{
@@ -760,7 +758,7 @@ namespace App.DotNetParsing
 					}
 					else
 					{
-						// Token 206 has already been consumed at this point. A following token
+						// The '.' has already been consumed at this point. A following token
 						// that is neither in set 1 nor accepted by IsKeywordAhead fails the
 						// whole parse.
 						if (!IsInMultiMatchSet(1, LookAheadToken) && !IsKeywordAhead())
@@ -789,7 +787,7 @@ namespace App.DotNetParsing
 								return false;
 							}
 							
-							// Set 31 guards the list. A 199 138 pair followed directly by 200 is
+							// Set 31 guards the list. A '(' Of pair followed directly by ')' is
 							// accepted with no arguments, which leaves astNodeList2 null.
 							if (IsInMultiMatchSet(31, LookAheadToken))
 							{
@@ -810,7 +808,7 @@ namespace App.DotNetParsing
 							result.GenericTypeArguments.AddRange(astNodeList2.ToArray());
 						}
 						
-						// As with a simple name, a following token 5 produces an argumentless
+						// As with a simple name, a following line terminator produces an argumentless
 						// invocation without consuming it. The range is copied from the member
 						// access.
 						if (TokenIs(LookAheadToken, 5))
@@ -829,7 +827,7 @@ namespace App.DotNetParsing
 							return false;
 						}
 						
-						// After 211, only 18 or 19 may follow. Anything else fails.
+						// After '.@', only an XML literal or XML name may follow. Anything else fails.
 						if (TokenIs(LookAheadToken, 18))
 						{
 							Match(18);
@@ -857,8 +855,8 @@ namespace App.DotNetParsing
 								return false;
 							}
 							
-							// After 212, only 18 is accepted, unlike the 211 form, which also
-							// takes 19.
+							// After '...', only an XML literal is accepted, unlike the '.@' form, which also
+							// takes an XML name.
 							if (!Match(18))
 							{
 								return false;
@@ -872,7 +870,7 @@ namespace App.DotNetParsing
 						{
 							if (TokenIs(LookAheadToken, 209))
 							{
-								// This returns before 209 is consumed, so the caller sees it next
+								// This returns before '!' is consumed, so the caller sees it next
 								// and result holds the chain built so far.
 								if (!allowInvocation)
 								{
@@ -892,14 +890,14 @@ namespace App.DotNetParsing
 							}
 							else
 							{
-								// Any other token from set 30 must be 199. Otherwise the parse
+								// Any other token from set 30 must be '('. Otherwise the parse
 								// fails.
 								if (!TokenIs(LookAheadToken, 199))
 								{
 									return false;
 								}
 								
-								// Same early stop as for 209: the 199 is left unconsumed for the
+								// Same early stop as for '!': the '(' is left unconsumed for the
 								// caller.
 								if (!allowInvocation)
 								{
