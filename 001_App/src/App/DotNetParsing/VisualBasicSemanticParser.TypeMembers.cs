@@ -947,7 +947,7 @@ namespace App.DotNetParsing
                 ParameterDeclaration arg = null;
                 ParameterDeclaration arg2 = null;
                 TypeReference returnType = new TypeReference(StringDecoder.ep(""), TextRange.Deleted);
-                OperatorType type5 = OperatorType.None;
+                OperatorType operatorType = OperatorType.None;
                 bool isAbstract = (modifiers & Modifiers.Abstract) == Modifiers.Abstract;
                 if (!Match(140))
                 {
@@ -964,7 +964,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Addition;
+                        operatorType = OperatorType.Addition;
                     }
                     else if (TokenIs(LookAheadToken, 216))
                     {
@@ -973,7 +973,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Subtraction;
+                        operatorType = OperatorType.Subtraction;
                     }
                     else if (TokenIs(LookAheadToken, 214))
                     {
@@ -982,7 +982,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Multiply;
+                        operatorType = OperatorType.Multiply;
                     }
                     else if (TokenIs(LookAheadToken, 217))
                     {
@@ -991,7 +991,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Division;
+                        operatorType = OperatorType.Division;
                     }
                     else if (TokenIs(LookAheadToken, 218))
                     {
@@ -1000,7 +1000,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.IntegerDivision;
+                        operatorType = OperatorType.IntegerDivision;
                     }
                     else if (TokenIs(LookAheadToken, 213))
                     {
@@ -1009,7 +1009,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.StringConcatenation;
+                        operatorType = OperatorType.StringConcatenation;
                     }
                     else if (TokenIs(LookAheadToken, 118))
                     {
@@ -1018,7 +1018,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Like;
+                        operatorType = OperatorType.Like;
                     }
                     else if (TokenIs(LookAheadToken, 123))
                     {
@@ -1027,7 +1027,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Modulus;
+                        operatorType = OperatorType.Modulus;
                     }
                     else if (TokenIs(LookAheadToken, 41))
                     {
@@ -1036,7 +1036,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.ConditionalAnd;
+                        operatorType = OperatorType.ConditionalAnd;
                     }
                     else if (TokenIs(LookAheadToken, 143))
                     {
@@ -1045,7 +1045,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.ConditionalOr;
+                        operatorType = OperatorType.ConditionalOr;
                     }
                     else if (TokenIs(LookAheadToken, 195))
                     {
@@ -1054,7 +1054,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.ExclusiveOr;
+                        operatorType = OperatorType.ExclusiveOr;
                     }
                     else if (TokenIs(LookAheadToken, 219))
                     {
@@ -1063,7 +1063,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Exponentiation;
+                        operatorType = OperatorType.Exponentiation;
                     }
                     else if (TokenIs(LookAheadToken, 226))
                     {
@@ -1072,7 +1072,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.LeftShift;
+                        operatorType = OperatorType.LeftShift;
                     }
                     else if (TokenIs(LookAheadToken, 227))
                     {
@@ -1081,7 +1081,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.RightShift;
+                        operatorType = OperatorType.RightShift;
                     }
                     else if (TokenIs(LookAheadToken, 221))
                     {
@@ -1090,7 +1090,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Equality;
+                        operatorType = OperatorType.Equality;
                     }
                     else if (TokenIs(LookAheadToken, 225))
                     {
@@ -1099,7 +1099,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Inequality;
+                        operatorType = OperatorType.Inequality;
                     }
                     else if (TokenIs(LookAheadToken, 222))
                     {
@@ -1108,7 +1108,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.GreaterThan;
+                        operatorType = OperatorType.GreaterThan;
                     }
                     else if (TokenIs(LookAheadToken, 220))
                     {
@@ -1117,7 +1117,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.LessThan;
+                        operatorType = OperatorType.LessThan;
                     }
                     else if (TokenIs(LookAheadToken, 224))
                     {
@@ -1126,7 +1126,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.GreaterThanOrEqual;
+                        operatorType = OperatorType.GreaterThanOrEqual;
                     }
                     else if (TokenIs(LookAheadToken, 223))
                     {
@@ -1135,7 +1135,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.LessThanOrEqual;
+                        operatorType = OperatorType.LessThanOrEqual;
                     }
                     else if (TokenIs(LookAheadToken, 133))
                     {
@@ -1144,7 +1144,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.Negation;
+                        operatorType = OperatorType.Negation;
                         isUnary = true;
                     }
                     else if (TokenIs(LookAheadToken, 115))
@@ -1154,7 +1154,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.True;
+                        operatorType = OperatorType.True;
                         isUnary = true;
                     }
                     else if (TokenIs(LookAheadToken, 113))
@@ -1164,7 +1164,7 @@ namespace App.DotNetParsing
                             return false;
                         }
 
-                        type5 = OperatorType.False;
+                        operatorType = OperatorType.False;
                         isUnary = true;
                     }
                     else
@@ -1207,7 +1207,7 @@ namespace App.DotNetParsing
                         return false;
                     }
 
-                    type5 = OperatorType.Explicit;
+                    operatorType = OperatorType.Explicit;
                     if (!Match(199))
                     {
                         return false;
@@ -1233,7 +1233,7 @@ namespace App.DotNetParsing
                     modifiers |= Modifiers.Public;
                 }
 
-                OperatorDeclaration operatorDeclaration = new OperatorDeclaration(modifiers, type5);
+                OperatorDeclaration operatorDeclaration = new OperatorDeclaration(modifiers, operatorType);
                 operatorDeclaration.Documentation = GetDocumentationComments();
                 operatorDeclaration.StartOffset = startOffset;
                 operatorDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
