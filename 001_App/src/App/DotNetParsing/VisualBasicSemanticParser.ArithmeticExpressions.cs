@@ -145,20 +145,17 @@ namespace App.DotNetParsing {
 				}
 				dataType = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), this.Token.TextRange);
 			} else if (this.TokenIs(this.LookAheadToken, 69)) {
-				var ruleReturnValue1 = (this.Match(69));
-				if (!(ruleReturnValue1)) {
+				if (!(this.Match(69))) {
 					return false;
 				}
 				dataType = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), this.Token.TextRange);
 			} else if (this.TokenIs(this.LookAheadToken, 70)) {
-				var ruleReturnValue1 = (this.Match(70));
-				if (!(ruleReturnValue1)) {
+				if (!(this.Match(70))) {
 					return false;
 				}
 				dataType = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), this.Token.TextRange);
 			} else if (this.TokenIs(this.LookAheadToken, 71)) {
-				var ruleReturnValue1 = (this.Match(71));
-				if (!(ruleReturnValue1)) {
+				if (!(this.Match(71))) {
 					return false;
 				}
 				dataType = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), this.Token.TextRange);
