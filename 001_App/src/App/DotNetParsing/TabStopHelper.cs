@@ -16,21 +16,21 @@ namespace App.DotNetParsing
 		/// <returns>True if token is a right tab trigger</returns>
 		private static bool IsRightTab(int id)
 		{
-			if(id <= 85)
+			if(id <= VBTokenID.End)
 			{
 				switch(id)
 				{
-					case 49:
-					case 50:
-					case 83:
-					case 84:
-					case 85:
+					case VBTokenID.Case:
+					case VBTokenID.Catch:
+					case VBTokenID.Else:
+					case VBTokenID.ElseIf:
+					case VBTokenID.End:
 						return true;
 					default:
 						return false;
 				}
 			}
-			return id == 93 || id == 120 || id == 132;
+			return id == VBTokenID.Finally || id == VBTokenID.Loop || id == VBTokenID.Next;
 		}
 
 		/// <summary>
@@ -42,36 +42,36 @@ namespace App.DotNetParsing
 		{
 			switch(id)
 			{
-				case 38:
-				case 49:
-				case 50:
-				case 59:
-				case 80:
-				case 83:
-				case 84:
-				case 87:
-				case 90:
-				case 93:
-				case 94:
-				case 96:
-				case 97:
-				case 104:
-				case 111:
-				case 124:
-				case 129:
-				case 140:
-				case 151:
-				case 154:
-				case 158:
-				case 162:
-				case 163:
-				case 172:
-				case 173:
-				case 174:
-				case 179:
-				case 186:
-				case 190:
-				case 192:
+				case VBTokenID.AddHandler:
+				case VBTokenID.Case:
+				case VBTokenID.Catch:
+				case VBTokenID.Class:
+				case VBTokenID.Do:
+				case VBTokenID.Else:
+				case VBTokenID.ElseIf:
+				case VBTokenID.Enum:
+				case VBTokenID.Event:
+				case VBTokenID.Finally:
+				case VBTokenID.For:
+				case VBTokenID.Function:
+				case VBTokenID.Get:
+				case VBTokenID.If:
+				case VBTokenID.Interface:
+				case VBTokenID.Module:
+				case VBTokenID.Namespace:
+				case VBTokenID.Operator:
+				case VBTokenID.Property:
+				case VBTokenID.RaiseEvent:
+				case VBTokenID.RemoveHandler:
+				case VBTokenID.Select:
+				case VBTokenID.Set:
+				case VBTokenID.Structure:
+				case VBTokenID.Sub:
+				case VBTokenID.SyncLock:
+				case VBTokenID.Try:
+				case VBTokenID.Using:
+				case VBTokenID.While:
+				case VBTokenID.With:
 					return true;
 				default:
 					return false;
@@ -91,14 +91,14 @@ namespace App.DotNetParsing
 
 			int i = document.Lines.IndexOf(offset);
 			TextRange tr = new TextRange(document.Lines[i].StartOffset, offset);
-			bool s = document.IsTextRangeReadOnly(tr);
+			bool isReadOnly = document.IsTextRangeReadOnly(tr);
 
-			if(s)
+			if(isReadOnly)
 				return;
 
-			string str = document.GetSubstring(tr).Trim();
+			string lineText = document.GetSubstring(tr).Trim();
 
-			if(str.Length == 0 || str == pattern)
+			if(lineText.Length == 0 || lineText == pattern)
 			{
 				int nextStop = CalculateTabStopLevel(document, offset - pattern.Length);
 
@@ -132,9 +132,9 @@ namespace App.DotNetParsing
 			int lastToken = stream.Offset;
 			while(stream.Offset > 0)
 			{
-				if(!stream.GoToPreviousTokenWithID(new int[] { 5, 207 }))
+				if(!stream.GoToPreviousTokenWithID(new int[] { VBTokenID.LineTerminator, VBTokenID.Colon }))
 					stream.Offset = 0;
-				else if(stream.PeekTokenReverse().ID == 198)
+				else if(stream.PeekTokenReverse().ID == VBTokenID.LineContinuation)
 					continue; // the line is continued: its command starts on a line before
 
 				int previousStop = stream.Offset;
@@ -176,7 +176,7 @@ namespace App.DotNetParsing
 			{
 				int currID = stream.Token.ID;
 
-				if(currID == 4 || currID == 198 || currID == 5)
+				if(currID == VBTokenID.Whitespace || currID == VBTokenID.LineContinuation || currID == VBTokenID.LineTerminator)
 				{
 					stream.ReadToken();
 					continue;
