@@ -3,7 +3,7 @@ using QuaneniaSoftware.SyntaxEditor.Addons.CSharp;
 namespace App.Parsing
 {
 	/// <summary>
-	/// Hosts the C# token names that CSharpSemanticParser.7.cs reaches through its TokenType alias. The alias is bound
+	/// Hosts the C# token names that CSharpSemanticParser.Namespaces.cs reaches through its TokenType alias. The alias is bound
 	/// from the parser's enclosing namespaces, where this class is found before the DotNetLanguage enumeration; the
 	/// parser files that import the Ast namespace inside their namespace still get the enumeration.
 	/// </summary>
