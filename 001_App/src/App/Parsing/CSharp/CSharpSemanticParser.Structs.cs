@@ -2,6 +2,7 @@ namespace App.Parsing.CSharp
 {
     using QuaneniaSoftware.SyntaxEditor;
     using QuaneniaSoftware.SyntaxEditor.Addons.DotNet;
+    using QuaneniaSoftware.SyntaxEditor.Addons.CSharp;
     using Ast = QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
     using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
 
@@ -21,7 +22,7 @@ namespace App.Parsing.CSharp
 			bool hasErrorBeenReported;
 
 			// 'struct'
-			if (!Match(TokenID.Struct))
+			if (!Match(CSharpTokenID.Struct))
 				return false;
 
 			// identifier
@@ -41,7 +42,7 @@ namespace App.Parsing.CSharp
 
 			// ( type-parameter-list )?
 			AstNodeList typeParameters = null;
-			if (TokenIs(LookAheadToken, TokenID.LeftAngleBracket))
+			if (TokenIs(LookAheadToken, CSharpTokenID.LessThan))
 			{
 				if (!MatchTypeParameterList(out typeParameters))
 					return false;
@@ -52,9 +53,9 @@ namespace App.Parsing.CSharp
 				__lainCurrentNode.GenericTypeArguments.AddRange(typeParameters.ToArray());
 
 			// ( ':' class-type ( ',' class-type )* )?
-			if (TokenIs(LookAheadToken, TokenID.Colon))
+			if (TokenIs(LookAheadToken, CSharpTokenID.Colon))
 			{
-				Match(TokenID.Colon);
+				Match(CSharpTokenID.Colon);
 
 				if (MatchClassType(false, out baseType))
 				{
@@ -63,13 +64,13 @@ namespace App.Parsing.CSharp
 				}
 				else
 				{
-					AdvanceToNext(TokenID.LeftBrace);
+					AdvanceToNext(CSharpTokenID.OpenCurlyBrace);
 				}
 
-				while (TokenIs(LookAheadToken, TokenID.Comma))
+				while (TokenIs(LookAheadToken, CSharpTokenID.Comma))
 				{
-					if (!Match(TokenID.Comma))
-						AdvanceToNext(TokenID.LeftBrace);
+					if (!Match(CSharpTokenID.Comma))
+						AdvanceToNext(CSharpTokenID.OpenCurlyBrace);
 
 					if (MatchClassType(false, out baseType))
 					{
@@ -78,7 +79,7 @@ namespace App.Parsing.CSharp
 					}
 					else
 					{
-						AdvanceToNext(TokenID.LeftBrace);
+						AdvanceToNext(CSharpTokenID.OpenCurlyBrace);
 					}
 				}
 			}
@@ -96,7 +97,7 @@ namespace App.Parsing.CSharp
 			int tokenIndexBeforeBlock = tokenIndex;
 
 			// '{'
-			if (!Match(TokenID.LeftBrace))
+			if (!Match(CSharpTokenID.OpenCurlyBrace))
 				return false;
 
 			PushScope(__lainCurrentNode);
@@ -108,10 +109,10 @@ namespace App.Parsing.CSharp
 			while (!this.IsAtEnd)
 			{
 				// Stop at the closing brace of this block
-				if (TokenIs(LookAheadToken, TokenID.RightBrace) && (tokenIndex == tokenIndexBeforeBlock + 1))
+				if (TokenIs(LookAheadToken, CSharpTokenID.CloseCurlyBrace) && (tokenIndex == tokenIndexBeforeBlock + 1))
 					break;
 
-				if (!(TokenIs(LookAheadToken, TokenID.LeftBracket) || IsInMultiMatchSet(22, LookAheadToken) || IsInMultiMatchSet(24, LookAheadToken)))
+				if (!(TokenIs(LookAheadToken, CSharpTokenID.OpenSquareBrace) || IsInMultiMatchSet(22, LookAheadToken) || IsInMultiMatchSet(24, LookAheadToken)))
 				{
 					// Report once per contiguous area of garbage
 					if (!hasErrorBeenReported)
@@ -130,7 +131,7 @@ namespace App.Parsing.CSharp
 				modifiers = Ast.Modifiers.None;
 
 				// Aggregated attribute sections
-				while (TokenIs(LookAheadToken, TokenID.LeftBracket))
+				while (TokenIs(LookAheadToken, CSharpTokenID.OpenSquareBrace))
 				{
 					if (!MatchAttributeSection(out attributeSection))
 						continue; // May have sections o' nothin'
@@ -147,7 +148,7 @@ namespace App.Parsing.CSharp
 				}
 				
 				// Block item type
-				if (TokenIs(this.LookAheadToken, TokenID.Fixed))
+				if (TokenIs(this.LookAheadToken, CSharpTokenID.Fixed))
 				{
 					// Fixed-size buffer declaration
 					if (MatchFixedSizeBufferDeclaration(startOffset, attributeSections, modifiers))
@@ -167,7 +168,7 @@ namespace App.Parsing.CSharp
 				}
 
 				// Skip invalid input
-				if (!TokenIs(LookAheadToken, TokenID.RightBrace))
+				if (!TokenIs(LookAheadToken, CSharpTokenID.CloseCurlyBrace))
 					AdvanceToNext();
 			}
 
@@ -175,7 +176,7 @@ namespace App.Parsing.CSharp
 			GetDocumentationComments();
 
 			// '}'
-			Match(TokenID.RightBrace);
+			Match(CSharpTokenID.CloseCurlyBrace);
 			
 			// Continue initializing AST node members
 			__lainCurrentNode.BlockEndOffset = this.Token.EndOffset;
@@ -183,8 +184,8 @@ namespace App.Parsing.CSharp
 			PopScope();
 		
 			// ';'?
-			if (TokenIs(LookAheadToken, TokenID.Semicolon))
-				Match(TokenID.Semicolon);			
+			if (TokenIs(LookAheadToken, CSharpTokenID.SemiColon))
+				Match(CSharpTokenID.SemiColon);			
 			__lainCurrentNode.EndOffset = this.Token.EndOffset;
 
 			// Attach any recent block comments
