@@ -273,14 +273,14 @@ namespace App.Parsing.CSharp
 				((TryStatement)stmnt).CatchClauses.AddRange(catchClauseList.ToArray());
 			} else if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Lock)) { // LockStatement lock '(' Expression ')' EmbeddedStatement
 				Expression expr;
-				Statement stmnt1;
+				Statement body;
 				int startOffset = this.LookAheadToken.StartOffset;
 				if (!this.Match(DotNetTokenType.Lock)) return false;
 				if (!this.Match(DotNetTokenType.LParen)) return false;
 				if (!MatchExpression(out expr)) return false;
 				if (!this.Match(DotNetTokenType.RParen)) return false;
-				MatchStatement(out stmnt1);
-				stmnt = new LockStatement(expr, stmnt1, new TextRange(startOffset, this.Token.EndOffset));
+				MatchStatement(out body);
+				stmnt = new LockStatement(expr, body, new TextRange(startOffset, this.Token.EndOffset));
 			} else if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Using)) { // UsingStatement: using '(' Resource-Acquisition ')' EmbeddedStatement
 				Statement tObjInit = null, objInitStmnt;
 				Expression expr = null;
@@ -349,9 +349,9 @@ namespace App.Parsing.CSharp
 					((FixedStatement)stmnt).Declarators.Add(vd);
 				}
 				if (!this.Match(DotNetTokenType.RParen)) return false;
-				Statement embeddedStatement1;
-				MatchStatement(out embeddedStatement1);
-				((FixedStatement)stmnt).Statement = embeddedStatement1;
+				Statement body;
+				MatchStatement(out body);
+				((FixedStatement)stmnt).Statement = body;
 				stmnt.EndOffset = this.Token.EndOffset;
 			} else {
 				return false;

@@ -15,19 +15,19 @@ namespace App.Parsing.CSharp
 				return false;
 			if (this.TokenIs(this.LookAheadToken, 21) || this.IsInMultiMatchSet(32, this.LookAheadToken) || this.IsGenericCastAhead() || this.IsCastStart() || this.IsKeywordThenIdentifier())
 			{
-				Expression expression1;
-				if (!this.MatchVariableInitializer(out expression1))
+				Expression initializer;
+				if (!this.MatchVariableInitializer(out initializer))
 					return false;
-				((ObjectCollectionInitializerExpression)expression).Initializers.Add((IAstNode)expression1);
+				((ObjectCollectionInitializerExpression)expression).Initializers.Add(initializer);
 				while (this.TokenIs(this.LookAheadToken, 129))
 				{
 					if (!this.Match(129))
 						return false;
 					if (this.TokenIs(this.LookAheadToken, 123))
 						break;
-					if (!this.MatchVariableInitializer(out expression1))
+					if (!this.MatchVariableInitializer(out initializer))
 						return false;
-					((ObjectCollectionInitializerExpression)expression).Initializers.Add((IAstNode)expression1);
+					((ObjectCollectionInitializerExpression)expression).Initializers.Add(initializer);
 				}
 			}
 			if (!this.Match(123))
@@ -49,11 +49,11 @@ namespace App.Parsing.CSharp
 			interfaceDeclaration.Documentation = this.GetDocumentationComments();
 			interfaceDeclaration.StartOffset = startOffset;
 			interfaceDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
-			AstNodeList astNodeList = null;
-			if (this.TokenIs(this.LookAheadToken, 144) && !this.MatchTypeParameterList(out astNodeList))
+			AstNodeList typeParameters = null;
+			if (this.TokenIs(this.LookAheadToken, 144) && !this.MatchTypeParameterList(out typeParameters))
 				return false;
-			if (astNodeList != null)
-				interfaceDeclaration.GenericTypeArguments.AddRange(astNodeList.ToArray());
+			if (typeParameters != null)
+				interfaceDeclaration.GenericTypeArguments.AddRange(typeParameters.ToArray());
 			if (this.TokenIs(this.LookAheadToken, 130))
 			{
 				this.Match(130);
@@ -72,30 +72,30 @@ namespace App.Parsing.CSharp
 						interfaceDeclaration.BaseTypes.Add((IAstNode)baseTypeReference);
 				}
 			}
-			if (this.IsInMultiMatchSet(17, this.LookAheadToken) && !this.MatchTypeParameterConstraintsClauses(astNodeList))
+			if (this.IsInMultiMatchSet(17, this.LookAheadToken) && !this.MatchTypeParameterConstraintsClauses(typeParameters))
 				return false;
 			this.AddToCurrentScope(interfaceDeclaration);
 			interfaceDeclaration.BlockStartOffset = this.LookAheadToken.StartOffset;
-			int num1 = this.tokenIndex;
+			int blockStartIndex = this.tokenIndex;
 			if (!this.Match(122))
 				return false;
 			this.PushScope(interfaceDeclaration);
-			bool flag = false;
+			bool errorReported = false;
 			while (!this.IsAtEnd)
 			{
-				if (this.TokenIs(this.LookAheadToken, 123) && this.tokenIndex == num1 + 1)
+				if (this.TokenIs(this.LookAheadToken, 123) && this.tokenIndex == blockStartIndex + 1)
 					break;
 				if (this.IsInMultiMatchSet(33, this.LookAheadToken))
 				{
-					flag = false;
+					errorReported = false;
 					this.MatchInterfaceMemberDeclaration(interfaceDeclaration);
 				}
 				else
 				{
-					if (!flag)
+					if (!errorReported)
 					{
 						this.ReportSyntaxError(StringDecoder.ep("MG_syn_MemberExpected_1"));
-						flag = true;
+						errorReported = true;
 					}
 					this.AdvanceToNext();
 				}
@@ -113,14 +113,14 @@ namespace App.Parsing.CSharp
 
 		protected virtual bool MatchInterfaceMemberDeclaration(TypeDeclaration typeDeclaration)
 		{
-			AstNodeList astNodeList1 = new AstNodeList((IAstNode)null);
+			AstNodeList attributeSections = new AstNodeList((IAstNode)null);
 			Modifiers modifiers = Modifiers.None;
 			while (this.TokenIs(this.LookAheadToken, 124))
 			{
 				AttributeSection attributeSection;
 				if (!this.MatchAttributeSection(out attributeSection))
 					return false;
-				astNodeList1.Add((IAstNode)attributeSection);
+				attributeSections.Add(attributeSection);
 			}
 			int startOffset = this.LookAheadToken.StartOffset;
 			if (this.TokenIs(this.LookAheadToken, 79) && this.Match(79))
@@ -130,9 +130,9 @@ namespace App.Parsing.CSharp
 			{
 				if (!this.MatchReturnType(out returnType))
 					return false;
-				AstNodeList astNodeList2 = new AstNodeList((IAstNode)null);
+				AstNodeList typeArguments = new AstNodeList((IAstNode)null);
 				if (typeDeclaration.GenericTypeArguments != null && typeDeclaration.GenericTypeArguments.Count > 0)
-					astNodeList2.AddRange(typeDeclaration.GenericTypeArguments.ToArray());
+					typeArguments.AddRange(typeDeclaration.GenericTypeArguments.ToArray());
 				if (this.TokenIs(this.LookAheadToken, 104))
 				{
 					if (!this.Match(104))
@@ -140,7 +140,7 @@ namespace App.Parsing.CSharp
 					if (!this.Match(124))
 						return false;
 					AstNodeList parameters = new AstNodeList((IAstNode)null);
-					if (!this.MatchFormalParameterList(astNodeList2, out parameters))
+					if (!this.MatchFormalParameterList(typeArguments, out parameters))
 						return false;
 					if (!this.Match(125))
 						return false;
@@ -156,7 +156,7 @@ namespace App.Parsing.CSharp
 					if (!this.Match(123))
 						return false;
 					indexerDeclaration.EndOffset = this.Token.EndOffset;
-					indexerDeclaration.AttributeSections.AddRange(astNodeList1.ToArray());
+					indexerDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
 					indexerDeclaration.ReturnType = returnType;
 					indexerDeclaration.Parameters.AddRange(parameters.ToArray());
 					indexerDeclaration.GetAccessor = indexerGetAccessor;
@@ -177,7 +177,7 @@ namespace App.Parsing.CSharp
 						if (!this.Match(126))
 							return false;
 						AstNodeList parameters = null;
-						if (this.IsInMultiMatchSet(26, this.LookAheadToken) && !this.MatchFormalParameterList(astNodeList2, out parameters))
+						if (this.IsInMultiMatchSet(26, this.LookAheadToken) && !this.MatchFormalParameterList(typeArguments, out parameters))
 							return false;
 						if (!this.Match(127))
 							return false;
@@ -188,11 +188,11 @@ namespace App.Parsing.CSharp
 						methodDeclaration.StartOffset = startOffset;
 						this.Match(132);
 						methodDeclaration.EndOffset = this.Token.EndOffset;
-						methodDeclaration.AttributeSections.AddRange(astNodeList1.ToArray());
+						methodDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
 						if (returnType != null)
 						{
 							methodDeclaration.ReturnType = returnType;
-							this.MarkGenericParameters(astNodeList2, returnType, true);
+							this.MarkGenericParameters(typeArguments, returnType, true);
 						}
 						if (typeParameters != null)
 							methodDeclaration.GenericTypeArguments.AddRange(typeParameters.ToArray());
@@ -215,7 +215,7 @@ namespace App.Parsing.CSharp
 					if (!this.Match(123))
 						return false;
 					propertyDeclaration.EndOffset = this.Token.EndOffset;
-					propertyDeclaration.AttributeSections.AddRange(astNodeList1.ToArray());
+					propertyDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
 					propertyDeclaration.ReturnType = returnType;
 					propertyDeclaration.GetAccessor = getAccessor;
 					propertyDeclaration.SetAccessor = setAccessor;
@@ -237,7 +237,7 @@ namespace App.Parsing.CSharp
 				InterfaceEventDeclaration eventDeclaration = new InterfaceEventDeclaration(modifiers, eventIdentifier);
 				eventDeclaration.Documentation = this.GetDocumentationComments();
 				eventDeclaration.StartOffset = startOffset;
-				eventDeclaration.AttributeSections.AddRange(astNodeList1.ToArray());
+				eventDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
 				eventDeclaration.EventType = returnType;
 				this.AddToCurrentScope(eventDeclaration);
 				if (!this.Match(132))
@@ -253,12 +253,12 @@ namespace App.Parsing.CSharp
 			getAccessor = null;
 			setAccessor = null;
 			AttributeSection attributeSection;
-			AstNodeList astNodeList1 = new AstNodeList((IAstNode)null);
+			AstNodeList attributeSections = new AstNodeList((IAstNode)null);
 			while (this.TokenIs(this.LookAheadToken, 124))
 			{
 				if (!this.MatchAttributeSection(out attributeSection))
 					return false;
-				astNodeList1.Add((IAstNode)attributeSection);
+				attributeSections.Add(attributeSection);
 			}
 			int startOffset = this.LookAheadToken.StartOffset;
 			if (this.TokenIs(this.LookAheadToken, 67) || this.TokenIs(this.LookAheadToken, 96))
@@ -272,15 +272,15 @@ namespace App.Parsing.CSharp
 					getAccessor = new InterfaceAccessor(InterfaceAccessorType.Get);
 					getAccessor.StartOffset = startOffset;
 					getAccessor.EndOffset = this.Token.EndOffset;
-					getAccessor.AttributeSections.AddRange(astNodeList1.ToArray());
-					astNodeList1 = new AstNodeList((IAstNode)null);
+					getAccessor.AttributeSections.AddRange(attributeSections.ToArray());
+					attributeSections = new AstNodeList((IAstNode)null);
 					startOffset = this.LookAheadToken.StartOffset;
-					astNodeList1 = new AstNodeList((IAstNode)null);
+					attributeSections = new AstNodeList((IAstNode)null);
 					while (this.TokenIs(this.LookAheadToken, 124))
 					{
 						if (!this.MatchAttributeSection(out attributeSection))
 							return false;
-						astNodeList1.Add((IAstNode)attributeSection);
+						attributeSections.Add(attributeSection);
 					}
 					if (this.TokenIs(this.LookAheadToken, 96))
 					{
@@ -291,8 +291,8 @@ namespace App.Parsing.CSharp
 						setAccessor = new InterfaceAccessor(InterfaceAccessorType.Set);
 						setAccessor.StartOffset = startOffset;
 						setAccessor.EndOffset = this.Token.EndOffset;
-						setAccessor.AttributeSections.AddRange(astNodeList1.ToArray());
-						astNodeList1 = new AstNodeList((IAstNode)null);
+						setAccessor.AttributeSections.AddRange(attributeSections.ToArray());
+						attributeSections = new AstNodeList((IAstNode)null);
 					}
 				}
 				else if (this.TokenIs(this.LookAheadToken, 96))
@@ -304,15 +304,15 @@ namespace App.Parsing.CSharp
 					setAccessor = new InterfaceAccessor(InterfaceAccessorType.Set);
 					setAccessor.StartOffset = startOffset;
 					setAccessor.EndOffset = this.Token.EndOffset;
-					setAccessor.AttributeSections.AddRange(astNodeList1.ToArray());
-					astNodeList1 = new AstNodeList((IAstNode)null);
+					setAccessor.AttributeSections.AddRange(attributeSections.ToArray());
+					attributeSections = new AstNodeList((IAstNode)null);
 					startOffset = this.LookAheadToken.StartOffset;
-					astNodeList1 = new AstNodeList((IAstNode)null);
+					attributeSections = new AstNodeList((IAstNode)null);
 					while (this.TokenIs(this.LookAheadToken, 124))
 					{
 						if (!this.MatchAttributeSection(out attributeSection))
 							return false;
-						astNodeList1.Add((IAstNode)attributeSection);
+						attributeSections.Add(attributeSection);
 					}
 					if (this.TokenIs(this.LookAheadToken, 67))
 					{
@@ -323,8 +323,8 @@ namespace App.Parsing.CSharp
 						getAccessor = new InterfaceAccessor(InterfaceAccessorType.Get);
 						getAccessor.StartOffset = startOffset;
 						getAccessor.EndOffset = this.Token.EndOffset;
-						getAccessor.AttributeSections.AddRange(astNodeList1.ToArray());
-						astNodeList1 = new AstNodeList((IAstNode)null);
+						getAccessor.AttributeSections.AddRange(attributeSections.ToArray());
+						attributeSections = new AstNodeList((IAstNode)null);
 					}
 				}
 				else

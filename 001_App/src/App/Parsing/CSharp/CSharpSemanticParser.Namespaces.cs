@@ -334,7 +334,7 @@ namespace App.Parsing.CSharp {
 					this.MatchSimpleIdentifier();
 					// The alias text must be read right after its identifier and before "=" is
 					// consumed. Otherwise TokenText would hold the operator.
-					String @namespace = this.TokenText;	
+					String alias = this.TokenText;	
 					this.Match((int)TokenType.AssignOper);
 
 					TypeReference typeName;
@@ -350,7 +350,7 @@ namespace App.Parsing.CSharp {
 					// The aliased target is stored as a namespace name, taken from the type name's
 					// text and range.
 					node.NamespaceName = new QualifiedIdentifier(typeName.Name, typeName.TextRange);
-					node.Alias = @namespace;
+					node.Alias = alias;
 					
 					parentNode.Directives.Add(node);
 					

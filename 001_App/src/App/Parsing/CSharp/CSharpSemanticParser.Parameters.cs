@@ -5,28 +5,28 @@ namespace App.Parsing.CSharp {
 
     internal partial class CSharpSemanticParser : RecursiveDescentSemanticParser {
         /// <summary>
-        /// Splits a possibly qualified member name into the owning type (tgb), the member name
-        /// (qi_nspacealias) and any generic parameters of the member (pc_annot). Outputs not set by
-        /// the path taken stay null, and pc_annot is null when no generic arguments were read.
+        /// Splits a possibly qualified member name into the owning type (memberType), the member name
+        /// (memberName) and any generic parameters of the member (typeParameters). Outputs not set by
+        /// the path taken stay null, and typeParameters is null when no generic arguments were read.
         /// </summary>
-        protected virtual bool MatchMemberName(out TypeReference tgb, out QualifiedIdentifier qi_nspacealias, out AstNodeList pc_annot) {
-            tgb = null;
-            qi_nspacealias = null;
-            pc_annot = null;
-            // A lone token 104 is the member name with no type; tgb then stays null for the
+        protected virtual bool MatchMemberName(out TypeReference memberType, out QualifiedIdentifier memberName, out AstNodeList typeParameters) {
+            memberType = null;
+            memberName = null;
+            typeParameters = null;
+            // A lone 'this' is the member name with no type; memberType then stays null for the
             // caller.
             if (this.TokenIs(this.LookAheadToken, 104)) {
                 if (!this.Match(104)) {
                     return false;
                 }
-                qi_nspacealias = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
+                memberName = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
             } else {
                 // Anything outside match set 3 cannot start a type name, so fail before trying
                 // MatchTypeName.
                 if (!this.IsInMultiMatchSet(3, this.LookAheadToken)) {
                     return false;
                 }
-                if (!this.MatchTypeName(true, out tgb)) {
+                if (!this.MatchTypeName(true, out memberType)) {
                     return false;
                 }
                 // When a type operator follows the type name, the member name is an identifier
@@ -35,7 +35,7 @@ namespace App.Parsing.CSharp {
                     if (!this.Match(128)) {
                         return false;
                     }
-                    if (!this.MatchIdentifier(out qi_nspacealias)) {
+                    if (!this.MatchIdentifier(out memberName)) {
                         return false;
                     }
                 } else {
@@ -48,37 +48,37 @@ namespace App.Parsing.CSharp {
                         if (!this.Match(104)) {
                             return false;
                         }
-                        qi_nspacealias = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
+                        memberName = new QualifiedIdentifier(this.TokenText, this.Token.TextRange);
                     } else {
                         // The type name may carry the member name after its last "/"; split there
                         // so the type keeps the part before it and the member name gets the part
                         // after. Example: for a name "A/B" ending at offset 20, the name becomes
                         // "B" over 19..20, and the type becomes "A" ending at 18, the extra 1
                         // dropping the "/" itself.
-                        int i_pos = tgb.Name.LastIndexOf("/");
-                        if (i_pos != -1) {
-                            string tok_tok = tgb.Name.Substring(i_pos + 1);
-                            qi_nspacealias = new QualifiedIdentifier(tok_tok, new QuaneniaSoftware.SyntaxEditor.TextRange((tgb.EndOffset - tok_tok.Length), tgb.EndOffset));
+                        int slashIndex = memberType.Name.LastIndexOf("/");
+                        if (slashIndex != -1) {
+                            string name = memberType.Name.Substring(slashIndex + 1);
+                            memberName = new QualifiedIdentifier(name, new QuaneniaSoftware.SyntaxEditor.TextRange((memberType.EndOffset - name.Length), memberType.EndOffset));
                             // EndOffset is cut before Name is shortened, and both use
-                            // tok_tok.Length, so the two must stay in step if either changes.
-                            tgb.EndOffset -= (tok_tok.Length + 1);
-                            tgb.Name = tgb.Name.Substring(0, i_pos);
+                            // name.Length, so the two must stay in step if either changes.
+                            memberType.EndOffset -= (name.Length + 1);
+                            memberType.Name = memberType.Name.Substring(0, slashIndex);
                         } else {
                             // With no "/" the whole parsed type name is the member name, so the
                             // type reference is cleared below and the caller gets a null type.
-                            qi_nspacealias = new QualifiedIdentifier(tgb.Name, tgb.TextRange);
+                            memberName = new QualifiedIdentifier(memberType.Name, memberType.TextRange);
                             // Generic arguments read as part of the type name belong to the
-                            // member, such as a generic method name, so they are moved to pc_annot
+                            // member, such as a generic method name, so they are moved to typeParameters
                             // and flagged as generic parameters rather than type arguments.
-                            IAstNodeList gens = tgb.GenericTypeArguments;
+                            IAstNodeList gens = memberType.GenericTypeArguments;
                             if (gens != null) {
-                                pc_annot = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
-                                pc_annot.AddRange(tgb.GenericTypeArguments.ToArray());
-                                foreach (TypeReference gen in pc_annot) {
+                                typeParameters = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
+                                typeParameters.AddRange(memberType.GenericTypeArguments.ToArray());
+                                foreach (TypeReference gen in typeParameters) {
                                     gen.IsGenericParameter = true;
                                 }
                             }
-                            tgb = null;
+                            memberType = null;
                         }
                     }
                 }
@@ -88,28 +88,28 @@ namespace App.Parsing.CSharp {
 
         /// <summary>
         /// Parses fixed parameters first and at most one parameter array, which must come last.
-        /// Attribute sections read before each parameter go to that parameter only, so al_attrs is
+        /// Attribute sections read before each parameter go to that parameter only, so attributeSections is
         /// replaced with a fresh list after each use, never cleared, since the parameter keeps the
-        /// list's contents. pd_param_list is created before any parsing, so callers get an empty
+        /// list's contents. parameters is created before any parsing, so callers get an empty
         /// list, not null, even on failure.
         /// </summary>
-        protected virtual bool MatchFormalParameterList(IAstNodeList tr, out AstNodeList pd_param_list) {
-            AttributeSection as_att;
-            AstNodeList al_attrs = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
-            pd_param_list = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
+        protected virtual bool MatchFormalParameterList(IAstNodeList typeParameters, out AstNodeList parameters) {
+            AttributeSection attributeSection;
+            AstNodeList attributeSections = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
+            parameters = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
             while (this.TokenIs(this.LookAheadToken, 124)) {
-                if (!this.MatchAttributeSection(out as_att)) {
+                if (!this.MatchAttributeSection(out attributeSection)) {
                     return false;
                 }
-                al_attrs.Add(as_att);
+                attributeSections.Add(attributeSection);
             }
             if (this.IsInMultiMatchSet(25, this.LookAheadToken)) {
-                ParameterDeclaration pd_param;
-                if (!this.MatchFixedParameter(tr, al_attrs, out pd_param)) {
+                ParameterDeclaration parameter;
+                if (!this.MatchFixedParameter(typeParameters, attributeSections, out parameter)) {
                     return false;
                 }
-                pd_param_list.Add(pd_param);
-                al_attrs = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
+                parameters.Add(parameter);
+                attributeSections = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
                 // A comma is taken as a separator for another fixed parameter only when it does
                 // not start the trailing parameter array; that case is left to the check below.
                 while (this.TokenIs(this.LookAheadToken, 129) && !this.IsKeywordAndToken()) {
@@ -117,16 +117,16 @@ namespace App.Parsing.CSharp {
                         return false;
                     }
                     while (this.TokenIs(this.LookAheadToken, 124)) {
-                        if (!this.MatchAttributeSection(out as_att)) {
+                        if (!this.MatchAttributeSection(out attributeSection)) {
                             return false;
                         }
-                        al_attrs.Add(as_att);
+                        attributeSections.Add(attributeSection);
                     }
-                    if (!this.MatchFixedParameter(tr, al_attrs, out pd_param)) {
+                    if (!this.MatchFixedParameter(typeParameters, attributeSections, out parameter)) {
                         return false;
                     }
-                    pd_param_list.Add(pd_param);
-                    al_attrs = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
+                    parameters.Add(parameter);
+                    attributeSections = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
                 }
                 // A comma still waiting here leads into the parameter array, which ends the list.
                 if (this.TokenIs(this.LookAheadToken, 129)) {
@@ -134,25 +134,25 @@ namespace App.Parsing.CSharp {
                         return false;
                     }
                     while (this.TokenIs(this.LookAheadToken, 124)) {
-                        if (!this.MatchAttributeSection(out as_att)) {
+                        if (!this.MatchAttributeSection(out attributeSection)) {
                             return false;
                         }
-                        al_attrs.Add(as_att);
+                        attributeSections.Add(attributeSection);
                     }
-                    if (!this.MatchParameterArray(tr, al_attrs, out pd_param)) {
+                    if (!this.MatchParameterArray(typeParameters, attributeSections, out parameter)) {
                         return false;
                     }
-                    pd_param_list.Add(pd_param);
+                    parameters.Add(parameter);
                 }
             } else {
                 // With no fixed parameter, the only other valid start is the parameter array token
                 // 85; attributes already read go to it.
                 if (this.TokenIs(this.LookAheadToken, 85)) {
-                    ParameterDeclaration pd_arraypara;
-                    if (!this.MatchParameterArray(tr, al_attrs, out pd_arraypara)) {
+                    ParameterDeclaration parameterArray;
+                    if (!this.MatchParameterArray(typeParameters, attributeSections, out parameterArray)) {
                         return false;
                     }
-                    pd_param_list.Add(pd_arraypara);
+                    parameters.Add(parameterArray);
                 } else {
                     // An empty list or any other token fails here, so callers must check for an
                     // empty parameter list before calling.
@@ -167,52 +167,52 @@ namespace App.Parsing.CSharp {
         /// from the first token, modifier included, to the last token matched, so a default value
         /// falls inside that range.
         /// </summary>
-        protected virtual bool MatchFixedParameter(IAstNodeList tr, AstNodeList pi_param_list, out ParameterDeclaration pd_param) {
-            pd_param = null;
-            ParameterModifiers mo_mod_pres = ParameterModifiers.None;
-            int i_start = this.LookAheadToken.StartOffset;
+        protected virtual bool MatchFixedParameter(IAstNodeList typeParameters, AstNodeList attributeSections, out ParameterDeclaration parameter) {
+            parameter = null;
+            ParameterModifiers modifier = ParameterModifiers.None;
+            int startOffset = this.LookAheadToken.StartOffset;
             if (this.TokenIs(this.LookAheadToken, 91)) {
                 if (!this.Match(91)) {
                     return false;
                 }
-                mo_mod_pres = ParameterModifiers.Ref;
+                modifier = ParameterModifiers.Ref;
             } else {
                 if (this.TokenIs(this.LookAheadToken, 83)) {
                     if (!this.Match(83)) {
                         return false;
                     }
-                    mo_mod_pres = ParameterModifiers.Out;
+                    modifier = ParameterModifiers.Out;
                 }
             }
-            TypeReference mo_paratype;
-            if (!this.MatchType(out mo_paratype)) {
+            TypeReference parameterType;
+            if (!this.MatchType(out parameterType)) {
                 return false;
             }
-            // Type names that match generic parameters in tr are flagged as such, so a method's
+            // Type names that match generic parameters in typeParameters are flagged as such, so a method's
             // own type parameters are not resolved as real types.
-            this.MarkGenericParameters(tr, mo_paratype, true);
+            this.MarkGenericParameters(typeParameters, parameterType, true);
             if (!this.MatchSimpleIdentifier()) {
                 return false;
             }
             // The name is captured now, before a default value moves the current token on.
-            string s_name = this.TokenText;
+            string name = this.TokenText;
             if (this.TokenIs(this.LookAheadToken, 143)) {
                 // The default value is parsed only to consume it; no expression is stored on the
                 // declaration.
                 this.Match(143);
-                Expression ex_ex;
-                if (!this.MatchExpression(out ex_ex)) {
+                Expression defaultValue;
+                if (!this.MatchExpression(out defaultValue)) {
                     return false;
                 }
             }
-            pd_param = new ParameterDeclaration(mo_mod_pres, s_name);
-            pd_param.StartOffset = i_start;
-            pd_param.EndOffset = this.Token.EndOffset;
+            parameter = new ParameterDeclaration(modifier, name);
+            parameter.StartOffset = startOffset;
+            parameter.EndOffset = this.Token.EndOffset;
             // A null attribute list is allowed and simply adds no attributes.
-            if (pi_param_list != null) {
-                pd_param.AttributeSections.AddRange(pi_param_list.ToArray());
+            if (attributeSections != null) {
+                parameter.AttributeSections.AddRange(attributeSections.ToArray());
             }
-            pd_param.ParameterType = mo_paratype;
+            parameter.ParameterType = parameterType;
             return true;
         }
 
@@ -220,25 +220,25 @@ namespace App.Parsing.CSharp {
         /// Parses a params parameter. Unlike MatchFixedParameter, the attribute list here must not
         /// be null. The range starts at token 85 itself.
         /// </summary>
-        protected virtual bool MatchParameterArray(IAstNodeList tr, AstNodeList pd_param_list, out ParameterDeclaration pd_ret) {
-            pd_ret = null;
-            TypeReference mo_paratype;
-            int i_start = this.LookAheadToken.StartOffset;
+        protected virtual bool MatchParameterArray(IAstNodeList typeParameters, AstNodeList attributeSections, out ParameterDeclaration parameter) {
+            parameter = null;
+            TypeReference parameterType;
+            int startOffset = this.LookAheadToken.StartOffset;
             if (!this.Match(85)) {
                 return false;
             }
-            if (!this.MatchType(out mo_paratype)) {
+            if (!this.MatchType(out parameterType)) {
                 return false;
             }
-            this.MarkGenericParameters(tr, mo_paratype, true);
+            this.MarkGenericParameters(typeParameters, parameterType, true);
             if (!this.MatchSimpleIdentifier()) {
                 return false;
             }
-            pd_ret = new ParameterDeclaration(ParameterModifiers.ParameterArray, this.TokenText);
-            pd_ret.StartOffset = i_start;
-            pd_ret.EndOffset = this.Token.EndOffset;
-            pd_ret.AttributeSections.AddRange(pd_param_list.ToArray());
-            pd_ret.ParameterType = mo_paratype;
+            parameter = new ParameterDeclaration(ParameterModifiers.ParameterArray, this.TokenText);
+            parameter.StartOffset = startOffset;
+            parameter.EndOffset = this.Token.EndOffset;
+            parameter.AttributeSections.AddRange(attributeSections.ToArray());
+            parameter.ParameterType = parameterType;
             return true;
         }
         
@@ -256,8 +256,7 @@ namespace App.Parsing.CSharp {
                 op_optype = OperatorType.Addition;
             } else {
                 if (this.TokenIs(this.LookAheadToken, 134)) {
-                    int op_tok = 134;
-                    if (!this.Match(op_tok)) {
+                    if (!this.Match(134)) {
                         return false;
                     }
                     op_optype = OperatorType.Subtraction;
@@ -305,8 +304,7 @@ namespace App.Parsing.CSharp {
                                                 op_optype = OperatorType.Negation;
                                             } else {
                                                 if (this.TokenIs(this.LookAheadToken, 142)) {
-                                                    int op_tok = 142;
-                                                    if (!this.Match(op_tok)) {
+                                                    if (!this.Match(142)) {
                                                         return false;
                                                     }
                                                     op_optype = OperatorType.OnesComplement;
@@ -337,8 +335,7 @@ namespace App.Parsing.CSharp {
                                                                 op_optype = OperatorType.LessThan;
                                                             } else {
                                                                 if (this.TokenIs(this.LookAheadToken, 145)) {
-                                                                    int op_tok = 145;
-                                                                    if (!this.Match(op_tok)) {
+                                                                    if (!this.Match(145)) {
                                                                         return false;
                                                                     }
                                                                     op_optype = OperatorType.GreaterThan;
@@ -359,22 +356,19 @@ namespace App.Parsing.CSharp {
                                                                             op_optype = OperatorType.PreDecrement;
                                                                         } else {
                                                                             if (this.TokenIs(this.LookAheadToken, 152)) {
-                                                                                int op_tok = 152;
-                                                                                if (!this.Match(op_tok)) {
+                                                                                if (!this.Match(152)) {
                                                                                     return false;
                                                                                 }
                                                                                 op_optype = OperatorType.Equality;
                                                                             } else {
                                                                                 if (this.TokenIs(this.LookAheadToken, 153)) {
-                                                                                    int op_tok = 153;
-                                                                                    if (!this.Match(op_tok)) {
+                                                                                    if (!this.Match(153)) {
                                                                                         return false;
                                                                                     }
                                                                                     op_optype = OperatorType.Inequality;
                                                                                 } else {
                                                                                     if (this.TokenIs(this.LookAheadToken, 154)) {
-                                                                                        int op_tok = 154;
-                                                                                        if (!this.Match(op_tok)) {
+                                                                                        if (!this.Match(154)) {
                                                                                             return false;
                                                                                         }
                                                                                         op_optype = OperatorType.LessThanOrEqual;
@@ -392,8 +386,7 @@ namespace App.Parsing.CSharp {
                                                                                                 op_optype = OperatorType.True;
                                                                                             } else {
                                                                                                 if (this.TokenIs(this.LookAheadToken, 61)) {
-                                                                                                    int op_tok = 61;
-                                                                                                    if (!this.Match(op_tok)) {
+                                                                                                    if (!this.Match(61)) {
                                                                                                         return false;
                                                                                                     }
                                                                                                     op_optype = OperatorType.False;

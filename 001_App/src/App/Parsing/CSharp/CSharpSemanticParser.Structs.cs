@@ -30,15 +30,15 @@ namespace App.Parsing.CSharp
 				return false;
 
 			modifiers |= (Ast.AstNode.go(modifiers) ? 0 : Ast.Modifiers.Private);
-			Ast.StructureDeclaration __lainCurrentNode = new Ast.StructureDeclaration(modifiers, name);
+			Ast.StructureDeclaration structureDeclaration = new Ast.StructureDeclaration(modifiers, name);
 
 			// Documentation comments always go on the next AST node	
-			__lainCurrentNode.Documentation = GetDocumentationComments();
+			structureDeclaration.Documentation = GetDocumentationComments();
 
-			__lainCurrentNode.StartOffset = startOffset;
+			structureDeclaration.StartOffset = startOffset;
 
 			// Initialize AST node members
-			__lainCurrentNode.AttributeSections.AddRange(attributeSections.ToArray());
+			structureDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
 
 			// ( type-parameter-list )?
 			AstNodeList typeParameters = null;
@@ -50,7 +50,7 @@ namespace App.Parsing.CSharp
 
 			// Continue initializing AST node members
 			if (typeParameters != null)
-				__lainCurrentNode.GenericTypeArguments.AddRange(typeParameters.ToArray());
+				structureDeclaration.GenericTypeArguments.AddRange(typeParameters.ToArray());
 
 			// ( ':' class-type ( ',' class-type )* )?
 			if (TokenIs(LookAheadToken, CSharpTokenID.Colon))
@@ -60,7 +60,7 @@ namespace App.Parsing.CSharp
 				if (MatchClassType(false, out baseType))
 				{
 					// Continue initializing AST node members
-					__lainCurrentNode.BaseTypes.Add(baseType);
+					structureDeclaration.BaseTypes.Add(baseType);
 				}
 				else
 				{
@@ -75,7 +75,7 @@ namespace App.Parsing.CSharp
 					if (MatchClassType(false, out baseType))
 					{
 						// Continue initializing AST node members
-						__lainCurrentNode.BaseTypes.Add(baseType);
+						structureDeclaration.BaseTypes.Add(baseType);
 					}
 					else
 					{
@@ -91,21 +91,21 @@ namespace App.Parsing.CSharp
 					return false;
 			}
 
-			AddToCurrentScope(__lainCurrentNode);
+			AddToCurrentScope(structureDeclaration);
 
-			__lainCurrentNode.BlockStartOffset = this.LookAheadToken.StartOffset;
+			structureDeclaration.BlockStartOffset = this.LookAheadToken.StartOffset;
 			int tokenIndexBeforeBlock = tokenIndex;
 
 			// '{'
 			if (!Match(CSharpTokenID.OpenCurlyBrace))
 				return false;
 
-			PushScope(__lainCurrentNode);
+			PushScope(structureDeclaration);
 			hasErrorBeenReported = false;
 	
 			// ( struct-member-declaration | attributes | modifiers | type | ';' )*
 			Ast.AttributeSection attributeSection;
-			Ast.Modifiers modifiers2;
+			Ast.Modifiers memberModifier;
 			while (!this.IsAtEnd)
 			{
 				// Stop at the closing brace of this block
@@ -143,8 +143,8 @@ namespace App.Parsing.CSharp
 				// Modifiers
 				while (IsInMultiMatchSet(21, LookAheadToken))
 				{
-					if (MatchModifier(out modifiers2))
-						modifiers |= modifiers2;
+					if (MatchModifier(out memberModifier))
+						modifiers |= memberModifier;
 				}
 				
 				// Block item type
@@ -157,7 +157,7 @@ namespace App.Parsing.CSharp
 				else if (IsInMultiMatchSet(24, LookAheadToken))
 				{
 					// Struct member declaration
-					if (MatchStructMemberDeclaration(__lainCurrentNode, startOffset, attributeSections, modifiers))
+					if (MatchStructMemberDeclaration(structureDeclaration, startOffset, attributeSections, modifiers))
 						continue;
 				}
 				else
@@ -179,17 +179,17 @@ namespace App.Parsing.CSharp
 			Match(CSharpTokenID.CloseCurlyBrace);
 			
 			// Continue initializing AST node members
-			__lainCurrentNode.BlockEndOffset = this.Token.EndOffset;
+			structureDeclaration.BlockEndOffset = this.Token.EndOffset;
 
 			PopScope();
 		
 			// ';'?
 			if (TokenIs(LookAheadToken, CSharpTokenID.SemiColon))
 				Match(CSharpTokenID.SemiColon);			
-			__lainCurrentNode.EndOffset = this.Token.EndOffset;
+			structureDeclaration.EndOffset = this.Token.EndOffset;
 
 			// Attach any recent block comments
-			AttachComments(__lainCurrentNode.Comments, false);
+			AttachComments(structureDeclaration.Comments, false);
             
 			return true;
 		}
