@@ -2,101 +2,87 @@ namespace App.Parsing.CSharp
 {
 	internal partial class CSharpSemanticParser : QuaneniaSoftware.SyntaxEditor.ParserGenerator.RecursiveDescentSemanticParser
 	{
-		protected virtual bool MatchMemberInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @as)
+		protected virtual bool MatchMemberInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression)
 		{
-			@as = null;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName by;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @do;
-			int @if = base.LookAheadToken.StartOffset;
-			bool @is = MatchSimpleIdentifier();
-			if (@is)
+			expression = null;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName name;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression initializer;
+			int startOffset = base.LookAheadToken.StartOffset;
+			if (MatchSimpleIdentifier())
 			{
-				by = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(base.TokenText, base.Token.TextRange);
-				bool on = base.Match(143);
-				if (on)
+				name = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(base.TokenText, base.Token.TextRange);
+				if (base.Match(143))
 				{
-					bool @in = true;
-					bool @or = base.TokenIs(base.LookAheadToken, 21);
-					if (@or || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+					bool matched = true;
+					if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
 					{
-						@in = MatchExpression(out @do);
+						matched = MatchExpression(out initializer);
 					}
 					else if (base.TokenIs(base.LookAheadToken, 122))
 					{
-						@in = MatchObjectOrCollectionInitializer(out @do);
+						matched = MatchObjectOrCollectionInitializer(out initializer);
 					}
 					else
 					{
 						return false;
 					}
-					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aak = @do;
-					if (aak != null)
+					if (initializer != null)
 					{
-						@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression(default(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType), by, @do, new QuaneniaSoftware.SyntaxEditor.TextRange(@if, base.Token.EndOffset));
+						expression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression(default(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType), name, initializer, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset));
 					}
-					return @in;
+					return matched;
 				}
 				return false;
 			}
 			return false;
 		}
 
-		protected virtual bool MatchElementInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @as)
+		protected virtual bool MatchElementInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression)
 		{
-			@as = null;
-			bool @if = base.TokenIs(base.LookAheadToken, 21);
-			if (@if || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+			expression = null;
+			if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
 			{
-				bool @is = MatchNonAssignmentExpression(out @as);
-				if (!@is)
+				if (!MatchNonAssignmentExpression(out expression))
 				{
 					return false;
 				}
 			}
 			else if (base.TokenIs(base.LookAheadToken, 122))
 			{
-				@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression();
-				@as.StartOffset = base.LookAheadToken.StartOffset;
-				bool on = base.Match(122);
-				if (!on)
+				expression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression();
+				expression.StartOffset = base.LookAheadToken.StartOffset;
+				if (!base.Match(122))
 				{
 					return false;
 				}
-				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression by;
-				bool @do = MatchExpression(out by);
-				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aai = by;
-				if (aai != null)
+				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression element;
+				bool matched = MatchExpression(out element);
+				if (element != null)
 				{
-					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aat = @as;
-					((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)aat).Initializers.Add(by);
+					((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)expression).Initializers.Add(element);
 				}
-				bool aaj = @do;
-				if (!aaj)
+				if (!matched)
 				{
 					return false;
 				}
 				while (base.TokenIs(base.LookAheadToken, 129))
 				{
-					bool aak = base.Match(129);
-					if (!aak)
+					if (!base.Match(129))
 					{
 						return false;
 					}
-					@do = MatchExpression(out by);
-					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aal = by;
-					if (aal != null)
+					matched = MatchExpression(out element);
+					if (element != null)
 					{
-						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression aau = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)(object)@as;
-						aau.Initializers.Add(by);
+						((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)expression).Initializers.Add(element);
 					}
-					bool aam = @do;
-					if (!aam)
+					if (!matched)
 					{
 						return false;
 					}
 				}
 				base.Match(123);
-				@as.EndOffset = base.Token.EndOffset;
+				expression.EndOffset = base.Token.EndOffset;
 			}
 			else
 			{
@@ -105,107 +91,97 @@ namespace App.Parsing.CSharp
 			return true;
 		}
 
-		protected virtual bool MatchAnonymousObjectCreationExpression(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @as)
+		protected virtual bool MatchAnonymousObjectCreationExpression(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression)
 		{
-			@as = null;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression by;
-			int @do = base.LookAheadToken.StartOffset;
-			QuaneniaSoftware.SyntaxEditor.TextRange @if = base.LookAheadToken.TextRange;
-			bool @is = base.Match(79);
-			if (!@is)
+			expression = null;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression initializer;
+			int startOffset = base.LookAheadToken.StartOffset;
+			QuaneniaSoftware.SyntaxEditor.TextRange newKeywordRange = base.LookAheadToken.TextRange;
+			if (!base.Match(79))
 			{
 				return false;
 			}
-			bool @in = MatchAnonymousObjectInitializer(out by);
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression aai = by;
-			bool on = @in;
-			if (on || aai != null)
+			bool matched = MatchAnonymousObjectInitializer(out initializer);
+			if (matched || initializer != null)
 			{
-				@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), @if), new QuaneniaSoftware.SyntaxEditor.TextRange(@do, base.Token.EndOffset));
-				((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)(object)@as).Initializer = by;
-				return @in;
+				expression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression(new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), newKeywordRange), new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset));
+				((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)expression).Initializer = initializer;
+				return matched;
 			}
 			return false;
 		}
 
-		protected virtual bool MatchAnonymousObjectInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression @as)
+		protected virtual bool MatchAnonymousObjectInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression initializer)
 		{
-			@as = null;
-			QuaneniaSoftware.SyntaxEditor.AstNodeList by = new QuaneniaSoftware.SyntaxEditor.AstNodeList((QuaneniaSoftware.SyntaxEditor.IAstNode)null);
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @do;
-			int @if = base.LookAheadToken.StartOffset;
-			bool @is = base.Match(122);
-			if (@is)
+			initializer = null;
+			QuaneniaSoftware.SyntaxEditor.AstNodeList declarators = new QuaneniaSoftware.SyntaxEditor.AstNodeList((QuaneniaSoftware.SyntaxEditor.IAstNode)null);
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression declarator;
+			int startOffset = base.LookAheadToken.StartOffset;
+			if (base.Match(122))
 			{
-				bool @in = true;
-				bool on = base.TokenIs(base.LookAheadToken, 21);
-				if (on || base.IsInMultiMatchSet(14, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+				bool matched = true;
+				if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(14, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
 				{
-					@in = MatchMemberDeclarator(out @do);
-					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aai = @do;
-					if (aai != null)
+					matched = MatchMemberDeclarator(out declarator);
+					if (declarator != null)
 					{
-						by.Add(@do);
+						declarators.Add(declarator);
 					}
-					while (@in && base.TokenIs(base.LookAheadToken, 129) && !base.TokenIs(base.GetLookAheadToken(2), 123))
+					while (matched && base.TokenIs(base.LookAheadToken, 129) && !base.TokenIs(base.GetLookAheadToken(2), 123))
 					{
 						base.Match(129);
-						@in = MatchMemberDeclarator(out @do);
-						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aaj = @do;
-						if (aaj != null)
+						matched = MatchMemberDeclarator(out declarator);
+						if (declarator != null)
 						{
-							QuaneniaSoftware.SyntaxEditor.AstNodeList aay = by;
-							aay.Add(@do);
+							declarators.Add(declarator);
 						}
 					}
-					if (@in && base.TokenIs(base.LookAheadToken, 129))
+					if (matched && base.TokenIs(base.LookAheadToken, 129))
 					{
 						base.Match(129);
 					}
 				}
-				if (@in)
+				if (matched)
 				{
 					base.Match(123);
 				}
-				@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression(new QuaneniaSoftware.SyntaxEditor.TextRange(@if, base.Token.EndOffset));
-				@as.Initializers.AddRange(by.ToArray());
-				return @in;
+				initializer = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression(new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, base.Token.EndOffset));
+				initializer.Initializers.AddRange(declarators.ToArray());
+				return matched;
 			}
 			return false;
 		}
 
-		protected virtual bool MatchMemberDeclarator(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @as)
+		protected virtual bool MatchMemberDeclarator(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression declarator)
 		{
-			@as = null;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression by;
-			bool @do = MatchExpression(out by);
-			if (@do)
+			declarator = null;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression;
+			if (MatchExpression(out expression))
 			{
-				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName @if = by as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName;
-				if (@if != null)
+				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName simpleName = expression as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName;
+				if (simpleName != null)
 				{
-					@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression(default(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType), (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName)by, by, by.TextRange);
+					declarator = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression(default(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType), simpleName, expression, expression.TextRange);
 				}
 				else
 				{
-					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.MemberAccess @in = by as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.MemberAccess;
-					if (@in != null)
+					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.MemberAccess memberAccess = expression as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.MemberAccess;
+					if (memberAccess != null)
 					{
-						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression aak = by;
-						@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression(default(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType), new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.MemberAccess)aak).MemberName.Text, ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.MemberAccess)by).MemberName.TextRange), by, by.TextRange);
+						declarator = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression(default(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.OperatorType), new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName(memberAccess.MemberName.Text, memberAccess.MemberName.TextRange), expression, expression.TextRange);
 					}
 					else
 					{
-						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression @is = by as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression;
-						if (@is != null)
+						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression assignment = expression as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression;
+						if (assignment != null)
 						{
-							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName on = ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AssignmentExpression)by).LeftExpression as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName;
-							if (on == null)
+							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName target = assignment.LeftExpression as QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.SimpleName;
+							if (target == null)
 							{
 								this.ReportSyntaxError(base.Token.TextRange, StringDecoder.ep(""));
 								return false;
 							}
-							@as = by;
+							declarator = expression;
 						}
 						else
 						{
@@ -216,61 +192,55 @@ namespace App.Parsing.CSharp
 				}
 				return true;
 			}
-			@as = by;
+			declarator = expression;
 			return false;
 		}
 
-		protected virtual bool MatchImplicitlyTypedArrayCreationExpression(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @as)
+		protected virtual bool MatchImplicitlyTypedArrayCreationExpression(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression)
 		{
-			@as = null;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression by;
-			int @do = base.LookAheadToken.StartOffset;
-			bool aai = base.Match(79);
-			if (aai)
+			expression = null;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression initializer;
+			int startOffset = base.LookAheadToken.StartOffset;
+			if (base.Match(79))
 			{
-				bool aaj = base.Match(124);
-				if (aaj)
+				if (base.Match(124))
 				{
 					while (base.TokenIs(base.LookAheadToken, 129))
 					{
-						bool aal = base.Match(129);
-						if (!aal)
+						if (!base.Match(129))
 						{
 							return false;
 						}
 					}
-					bool aam = base.Match(125);
-					if (aam)
+					if (base.Match(125))
 					{
-						bool aan = MatchArrayInitializer(out by);
-						if (aan)
+						if (MatchArrayInitializer(out initializer))
 						{
-							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference @if = null;
-							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference @in = null;
-							foreach (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression on in ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)by).Initializers)
+							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference elementType = null;
+							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference itemType = null;
+							foreach (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression item in ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)initializer).Initializers)
 							{
-								@in = GetTypeReferenceOrReport(on, true);
-								if (@if == null)
+								itemType = GetTypeReferenceOrReport(item, true);
+								if (elementType == null)
 								{
-									@if = @in;
+									elementType = itemType;
 								}
-								else if (@in != null && @if.Name == StringDecoder.ep("") && @in.Name == StringDecoder.ep(""))
+								else if (itemType != null && elementType.Name == StringDecoder.ep("") && itemType.Name == StringDecoder.ep(""))
 								{
-									@if = @in;
+									elementType = itemType;
 								}
 							}
-							QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference aao = @if;
-							if (aao == null)
+							if (elementType == null)
 							{
 								this.ReportSyntaxError(base.Token.TextRange, StringDecoder.ep(""));
 								return false;
 							}
-							@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression(@if);
-							((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)(object)@as).IsArray = true;
-							((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)(object)@as).IsImplicitlyTyped = true;
-							@as.StartOffset = @do;
-							@as.EndOffset = base.Token.EndOffset;
-							((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)(object)@as).Initializer = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)by;
+							expression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression(elementType);
+							((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)expression).IsArray = true;
+							((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)expression).IsImplicitlyTyped = true;
+							expression.StartOffset = startOffset;
+							expression.EndOffset = base.Token.EndOffset;
+							((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCreationExpression)expression).Initializer = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ObjectCollectionInitializerExpression)initializer;
 							return true;
 						}
 					}
@@ -279,82 +249,72 @@ namespace App.Parsing.CSharp
 			return false;
 		}
 
-		protected virtual bool MatchQueryExpression(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @as)
+		protected virtual bool MatchQueryExpression(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression)
 		{
-			@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QueryExpression();
-			@as.StartOffset = base.LookAheadToken.StartOffset;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode by;
-			bool @do = MatchFromClause(out by);
-			if (!@do)
+			expression = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QueryExpression();
+			expression.StartOffset = base.LookAheadToken.StartOffset;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode fromClause;
+			if (!MatchFromClause(out fromClause))
 			{
 				return false;
 			}
-			((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QueryExpression)(object)@as).QueryOperators.Add(by);
-			bool @if = MatchQueryBody(((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QueryExpression)(object)@as).QueryOperators);
-			if (!@if)
+			((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QueryExpression)expression).QueryOperators.Add(fromClause);
+			if (!MatchQueryBody(((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QueryExpression)expression).QueryOperators))
 			{
 				return false;
 			}
-			@as.EndOffset = base.Token.EndOffset;
+			expression.EndOffset = base.Token.EndOffset;
 			return true;
 		}
 
-		protected virtual bool MatchCollectionRangeVariableDeclaration(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.CollectionRangeVariableDeclaration @as)
+		protected virtual bool MatchCollectionRangeVariableDeclaration(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.CollectionRangeVariableDeclaration declaration)
 		{
-			@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.CollectionRangeVariableDeclaration();
-			@as.StartOffset = base.LookAheadToken.StartOffset;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference by = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), new QuaneniaSoftware.SyntaxEditor.TextRange(base.LookAheadToken.StartOffset));
-			bool @in = IsTypeThenToken(71);
-			if (!@in && base.IsInMultiMatchSet(29, base.LookAheadToken))
+			declaration = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.CollectionRangeVariableDeclaration();
+			declaration.StartOffset = base.LookAheadToken.StartOffset;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference type = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(StringDecoder.ep(""), new QuaneniaSoftware.SyntaxEditor.TextRange(base.LookAheadToken.StartOffset));
+			bool isUntyped = IsTypeThenToken(71);
+			if (!isUntyped && base.IsInMultiMatchSet(29, base.LookAheadToken))
 			{
-				bool on;
-				CSharpSemanticParser aal = this;
-				on = aal.MatchType(out by);
-				if (!on)
+				if (!MatchType(out type))
 				{
 					return false;
 				}
 			}
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier @do;
-			bool @or = MatchIdentifier(out @do);
-			if (!@or)
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier name;
+			if (!MatchIdentifier(out name))
 			{
 				return false;
 			}
-			@as.VariableDeclarator = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.VariableDeclarator(by, @do, false, true);
-			bool aai = base.Match(71);
-			if (!aai)
+			declaration.VariableDeclarator = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.VariableDeclarator(type, name, false, true);
+			if (!base.Match(71))
 			{
 				return false;
 			}
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression @if;
-			bool aaj = MatchExpression(out @if);
-			if (!aaj)
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression source;
+			if (!MatchExpression(out source))
 			{
 				return false;
 			}
-			@as.Source = @if;
-			@as.EndOffset = base.Token.EndOffset;
+			declaration.Source = source;
+			declaration.EndOffset = base.Token.EndOffset;
 			return true;
 		}
 
-		protected virtual bool MatchFromClause(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode @as)
+		protected virtual bool MatchFromClause(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode node)
 		{
-			@as = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.FromQueryOperator();
-			@as.StartOffset = base.LookAheadToken.StartOffset;
-			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.CollectionRangeVariableDeclaration by = null;
-			bool @do = base.Match(25);
-			if (!@do)
+			node = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.FromQueryOperator();
+			node.StartOffset = base.LookAheadToken.StartOffset;
+			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.CollectionRangeVariableDeclaration declaration = null;
+			if (!base.Match(25))
 			{
 				return false;
 			}
-			bool @if = MatchCollectionRangeVariableDeclaration(out by);
-			if (!@if)
+			if (!MatchCollectionRangeVariableDeclaration(out declaration))
 			{
 				return false;
 			}
-			((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.FromQueryOperator)(object)@as).CollectionRangeVariableDeclarations.Add(by);
-			@as.EndOffset = base.Token.EndOffset;
+			((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.FromQueryOperator)node).CollectionRangeVariableDeclarations.Add(declaration);
+			node.EndOffset = base.Token.EndOffset;
 			return true;
 		}
 	}
