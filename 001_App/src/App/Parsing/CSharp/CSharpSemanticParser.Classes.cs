@@ -265,9 +265,9 @@ namespace App.Parsing.CSharp
 								break;
 							}
 
-							if (base.TokenIs(this.LookAheadToken, 21) || base.IsInMultiMatchSet(15, base.LookAheadToken) || this.IsGenericCastAhead() || this.IsCastStart() || this.IsKeywordThenIdentifier()) {
+							if (base.TokenIs(this.LookAheadToken, 21) || base.IsInMultiMatchSet(15, base.LookAheadToken) || this.IsLambdaExpressionStart() || this.IsQueryExpressionStart() || this.IsDefaultValueExpressionStart()) {
 								syntaxError = false;
-								while (base.TokenIs(this.LookAheadToken, 21) || base.IsInMultiMatchSet(16, base.LookAheadToken) || this.IsGenericCastAhead() || this.IsCastStart() || this.IsKeywordThenIdentifier()) {
+								while (base.TokenIs(this.LookAheadToken, 21) || base.IsInMultiMatchSet(16, base.LookAheadToken) || this.IsLambdaExpressionStart() || this.IsQueryExpressionStart() || this.IsDefaultValueExpressionStart()) {
 									// Statement
 									if (this.MatchStatement(out statement)) {
 										declaration.Statements.Add(statement);
@@ -379,13 +379,13 @@ namespace App.Parsing.CSharp
 			else if (base.IsInMultiMatchSet(0, base.LookAheadToken)) {
 				if (!this.MatchExpression(out replacement)) return false;
 			}
-			else if (this.IsGenericCastAhead()) {
+			else if (this.IsLambdaExpressionStart()) {
 				if (!this.MatchExpression(out replacement)) return false;
 			}
-			else if (this.IsCastStart()) {
+			else if (this.IsQueryExpressionStart()) {
 				if (!this.MatchExpression(out replacement)) return false;
 			}
-			else if (this.IsKeywordThenIdentifier()) {
+			else if (this.IsDefaultValueExpressionStart()) {
 				if (!this.MatchExpression(out replacement)) return false;
 			}
 			else if (base.TokenIs(this.LookAheadToken, 122)) {

@@ -36,7 +36,7 @@ namespace App.Parsing.CSharp
 				if (!MatchBlock(out block)) return false;
 				stmnt = new UncheckedStatement(block, new TextRange(startOffset, this.Token.EndOffset));
 			} else if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Identifier) || this.TokenIs(this.LookAheadToken, DotNetTokenType.Await) || this.IsInMultiMatchSet(0, this.LookAheadToken) || 
-									IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) { // ExpressionStatement
+									IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) { // ExpressionStatement
 				if (!MatchStatementExpression(out stmnt)) return false;
 				if (!this.Match(DotNetTokenType.SemiColon)) return false;
 				stmnt.EndOffset = this.Token.EndOffset;
@@ -71,9 +71,9 @@ namespace App.Parsing.CSharp
 					if (this.TokenIs(this.LookAheadToken, DotNetTokenType.RCurly) && this.tokenIndex == openIndex + 1)
 						break;
 					if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Identifier) || this.IsInMultiMatchSet(12, this.LookAheadToken) || 
-							IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+							IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 						failedMatch = false;
-						while (this.IsInMultiMatchSet(13, this.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+						while (this.IsInMultiMatchSet(13, this.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 							SwitchSection section;
 							if (MatchSwitchSection(out section))
 								sections.Add(section);
@@ -126,12 +126,12 @@ namespace App.Parsing.CSharp
 				if (!this.Match(DotNetTokenType.LParen)) return false;
 				Statement localVarDecl;
 				Expression expr;
-				if (IsCastTargetAhead()) {
+				if (IsLocalVariableDeclarationAhead()) {
 					if (!MatchLocalVariableDeclaration(out localVarDecl)) return false;
 					((ForStatement)stmnt).Initializers.Add(localVarDecl);
 				}
 				if (((ForStatement)stmnt).Initializers.Count == 0 && 
-						(this.IsInMultiMatchSet(14, this.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())) {
+						(this.IsInMultiMatchSet(14, this.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart())) {
 					if (!MatchExpression(out expr)) return false;
 					((ForStatement)stmnt).Initializers.Add(expr);
 					while (this.TokenIs(this.LookAheadToken, DotNetTokenType.Comma)) {
@@ -144,14 +144,14 @@ namespace App.Parsing.CSharp
 
 				if (!this.Match(DotNetTokenType.SemiColon)) return false;
 
-				if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+				if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 					if (!MatchExpression(out expr)) return false;
 					((ForStatement)stmnt).Condition = expr;
 				}
 
 				if (!this.Match(DotNetTokenType.SemiColon)) return false;
 
-				if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+				if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 					if (!MatchExpression(out expr)) return false;
 					((ForStatement)stmnt).Iterators.Add(expr);
 
@@ -234,7 +234,7 @@ namespace App.Parsing.CSharp
 				if (!this.Match(DotNetTokenType.Return)) return false;
 				bool matchedExpr = true;
 				if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Identifier) || this.IsInMultiMatchSet(14, this.LookAheadToken) || 
-						IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+						IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 					if (!MatchExpression(out expr)) {
 						matchedExpr = false;
 						if (expr == null) return false;
@@ -247,7 +247,7 @@ namespace App.Parsing.CSharp
 				Expression expr = null;
 				int startOffset = this.LookAheadToken.StartOffset;
 				if (!this.Match(DotNetTokenType.Throw)) return false;
-				if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+				if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 					if (!MatchExpression(out expr)) return false;
 				}
 				if (!this.Match(DotNetTokenType.SemiColon)) return false;
@@ -287,7 +287,7 @@ namespace App.Parsing.CSharp
 				int startOffset = this.LookAheadToken.StartOffset;
 				if (!this.Match(DotNetTokenType.Using)) return false;
 				if (!this.Match(DotNetTokenType.LParen)) return false;
-				if (IsCastTargetAhead()) {
+				if (IsLocalVariableDeclarationAhead()) {
 					if (!MatchLocalVariableDeclaration(out tObjInit)) return false;
 				}
 				if (tObjInit == null) {
@@ -307,7 +307,7 @@ namespace App.Parsing.CSharp
 				if (!this.Match(DotNetTokenType.Yield)) return false;
 				if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Return)) {
 					if (!this.Match(DotNetTokenType.Return)) return false;
-					if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+					if (this.IsInMultiMatchSet(14, this.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 						if (!MatchExpression(out expr)) return false;
 					}
 				} else if (this.TokenIs(this.LookAheadToken, DotNetTokenType.Break)) {

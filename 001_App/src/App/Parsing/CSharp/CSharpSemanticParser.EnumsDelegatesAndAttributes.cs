@@ -201,7 +201,7 @@ namespace App.Parsing.CSharp {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection section = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection();
 				section.StartOffset = Token.StartOffset;
 				string target = null;
-				if (this.IsTypeSuffixAhead()) { // if 2
+				if (this.IsAttributeTargetAhead()) { // if 2
 					AdvanceToNext();
 					target = TokenText;
 					if (Match(130)) { // if 4
@@ -239,7 +239,7 @@ namespace App.Parsing.CSharp {
             if (this.Match(124))
             {
                 // if 1
-                if (this.IsTypeSuffixAhead())
+                if (this.IsAttributeTargetAhead())
                 {
                     // if 2
                     this.AdvanceToNext();
@@ -273,7 +273,7 @@ namespace App.Parsing.CSharp {
             if (this.MatchAttribute(section))
             {
                 // if 1
-                while (this.IsKeywordFollowedByIdentifier())
+                while (this.IsCommaThenIdentifier())
                 {
                     if (this.Match(129))
                     {
@@ -315,7 +315,7 @@ namespace App.Parsing.CSharp {
 
 		protected virtual bool MatchAttributeArguments(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute) {
 			if (Match(126)) { // if 1
-				if (IsInMultiMatchSet(14, LookAheadToken) || this.IsGenericCastAhead() || this.IsCastStart() || this.IsKeywordThenIdentifier()) { // if 2
+				if (IsInMultiMatchSet(14, LookAheadToken) || this.IsLambdaExpressionStart() || this.IsQueryExpressionStart() || this.IsDefaultValueExpressionStart()) { // if 2
 					if (!MatchAttributeArgument(attribute))
 						return false;
 					while (TokenIs(LookAheadToken, 129)) {

@@ -192,7 +192,7 @@ namespace App.Parsing.CSharp {
 				type = OperatorType.LeftShift;
 				return true;
 			}
-			else if (this.IsSpecificKeywordPair()) {
+			else if (this.IsRightShiftAssignmentAhead()) {
 				if (!this.Match(145))
 					return false;
 
@@ -219,14 +219,14 @@ namespace App.Parsing.CSharp {
 			expression = null;
 			// These lookahead checks pick the branch before anything is consumed; on a miss
 			// nothing is matched and the output stays null.
-			if (this.IsGenericCastAhead())
+			if (this.IsLambdaExpressionStart())
 				return this.MatchLambdaExpression(out expression);
 
-			if (this.IsCastStart())
+			if (this.IsQueryExpressionStart())
 				return this.MatchQueryExpression(out expression);
 
 			if (this.IsInMultiMatchSet(0, this.LookAheadToken) ||
-				this.IsKeywordThenIdentifier() ||
+				this.IsDefaultValueExpressionStart() ||
 				this.TokenIs(this.LookAheadToken, 21)) {
 				if (!this.MatchConditionalExpression(out expression))
 					return false;
@@ -259,7 +259,7 @@ namespace App.Parsing.CSharp {
 				!(expression is TryCastExpression)) {
 				// The check of set 10 or the pair must cover every token MatchAssignmentOperator
 				// accepts, otherwise an operator it knows would be left unconsumed.
-				if (this.IsInMultiMatchSet(10, this.LookAheadToken) || this.IsSpecificKeywordPair()) {
+				if (this.IsInMultiMatchSet(10, this.LookAheadToken) || this.IsRightShiftAssignmentAhead()) {
 					OperatorType type;
 					if (!this.MatchAssignmentOperator(out type))
 						return false;
@@ -305,7 +305,7 @@ namespace App.Parsing.CSharp {
 					if (!this.MatchLabeledStatement(out statement))
 						return false;
 				}
-				else if (this.IsCastTargetAhead() && !this.TokenIs(this.LookAheadToken, 25) && !this.TokenIs(this.LookAheadToken, 21)) {
+				else if (this.IsLocalVariableDeclarationAhead() && !this.TokenIs(this.LookAheadToken, 25) && !this.TokenIs(this.LookAheadToken, 21)) {
 					if (!this.MatchLocalVariableDeclaration(out statement)) {
 						// A partial declaration still gets its end offset set so its range covers
 						// what was read before failing.
@@ -319,9 +319,9 @@ namespace App.Parsing.CSharp {
 				}
 				else if (this.TokenIs(this.LookAheadToken, 21) ||
 					this.IsInMultiMatchSet(11, this.LookAheadToken) ||
-					this.IsGenericCastAhead() ||
-					this.IsCastStart() ||
-					this.IsKeywordThenIdentifier()) {
+					this.IsLambdaExpressionStart() ||
+					this.IsQueryExpressionStart() ||
+					this.IsDefaultValueExpressionStart()) {
 					if (!this.MatchEmbeddedStatement(out statement))
 						return false;
 				}

@@ -14,7 +14,7 @@ namespace App.Parsing.CSharp
 				if (base.Match(143))
 				{
 					bool matched = true;
-					if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+					if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart())
 					{
 						matched = MatchExpression(out initializer);
 					}
@@ -40,7 +40,7 @@ namespace App.Parsing.CSharp
 		protected virtual bool MatchElementInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression)
 		{
 			expression = null;
-			if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+			if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(0, base.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart())
 			{
 				if (!MatchNonAssignmentExpression(out expression))
 				{
@@ -120,7 +120,7 @@ namespace App.Parsing.CSharp
 			if (base.Match(122))
 			{
 				bool matched = true;
-				if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(14, base.LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+				if (base.TokenIs(base.LookAheadToken, 21) || base.IsInMultiMatchSet(14, base.LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart())
 				{
 					matched = MatchMemberDeclarator(out declarator);
 					if (declarator != null)

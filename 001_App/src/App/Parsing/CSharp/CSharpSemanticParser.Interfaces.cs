@@ -13,7 +13,7 @@ namespace App.Parsing.CSharp
 			expression.StartOffset = this.LookAheadToken.StartOffset;
 			if (!this.Match(122))
 				return false;
-			if (this.TokenIs(this.LookAheadToken, 21) || this.IsInMultiMatchSet(32, this.LookAheadToken) || this.IsGenericCastAhead() || this.IsCastStart() || this.IsKeywordThenIdentifier())
+			if (this.TokenIs(this.LookAheadToken, 21) || this.IsInMultiMatchSet(32, this.LookAheadToken) || this.IsLambdaExpressionStart() || this.IsQueryExpressionStart() || this.IsDefaultValueExpressionStart())
 			{
 				Expression initializer;
 				if (!this.MatchVariableInitializer(out initializer))

@@ -264,10 +264,10 @@ protected virtual bool MatchLambdaExpression(out Expression expression)
 		if (!TokenIs(LookAheadToken, 126)) return false;
 		if (!Match(126)) return false;
 
-		if (IsInMultiMatchSet(35, LookAheadToken) || IsQualifiedNameStart())
+		if (IsInMultiMatchSet(35, LookAheadToken) || IsImplicitlyTypedLambdaParameterStart())
 		{
 			// Try implicit
-			if (IsQualifiedNameStart())
+			if (IsImplicitlyTypedLambdaParameterStart())
 			{
 				if (!this.MatchImplicitlyTypedLambdaParameterList(out parameters)) return false;
 			}
@@ -292,7 +292,7 @@ protected virtual bool MatchLambdaExpression(out Expression expression)
 	Statement body = null;
 	// LambdaExpressionBody
 	
-	if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(0, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier())
+	if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(0, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart())
 	{
 	MatchStatementExpression(out body);
 	}
@@ -428,7 +428,7 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	if (!Match(122)) return false;
 
 	bool isCollection = true;
-	if (IsArrayOrNullableStart())
+	if (IsObjectInitializerStart())
 	{
 	if (IsInMultiMatchSet(17, LookAheadToken))
 	{

@@ -133,7 +133,7 @@ namespace App.Parsing.CSharp {
             nameBuilder.Append(this.TokenText);
 
 			// Continue matching identifiers until one is not found
-			while (this.IsTypeOperatorStart()) {
+			while (this.IsDotThenIdentifier()) {
 				
 				// Expect a "." next since there is another identifier
 				if (!this.Match((int)TokenType.Dot))

@@ -77,7 +77,7 @@ namespace App.Parsing.CSharp {
 					if (!Match(DotNetTokenType.Await)) return false;
 					if (!MatchUnaryExpression(out result)) return false;
 				}			// Primary expression
-				else if (this.IsInMultiMatchSet(9, LookAheadToken) || IsKeywordThenIdentifier()) {
+				else if (this.IsInMultiMatchSet(9, LookAheadToken) || IsDefaultValueExpressionStart()) {
 					if (!MatchPrimaryExpression(out result)) return false;
 				}
 				else {
@@ -175,7 +175,7 @@ namespace App.Parsing.CSharp {
 					if (!Match(DotNetTokenType.LeftShift)) break;
 					op = OperatorType.LeftShift;
 				}			// Right shift
-				else if (IsRepeatedKeyword()) {
+				else if (IsRightShiftAhead()) {
 					if (!Match(DotNetTokenType.GreaterThan)) return false;
 					if (!Match(DotNetTokenType.GreaterThan)) return false;
 					op = OperatorType.RightShift;
@@ -188,7 +188,7 @@ namespace App.Parsing.CSharp {
 			// Mirrors the loop tests: a shift operator still ahead means it was not consumed, so
 			// the rule fails.
 			if (TokenIs(LookAheadToken, DotNetTokenType.LeftShift)
-				|| IsRepeatedKeyword()) return false; // Rule is not greedy enough
+				|| IsRightShiftAhead()) return false; // Rule is not greedy enough
 
 			return true;
 		}
@@ -211,7 +211,7 @@ namespace App.Parsing.CSharp {
 					if (!Match(DotNetTokenType.GreaterThanOrEqual)) break;
 					op = OperatorType.GreaterThanOrEqual;
 				}			// Not a right shift
-				else if (TokenIs(LookAheadToken, DotNetTokenType.GreaterThan) && !IsSpecificKeywordPair()) {
+				else if (TokenIs(LookAheadToken, DotNetTokenType.GreaterThan) && !IsRightShiftAssignmentAhead()) {
 					if (!Match(DotNetTokenType.GreaterThan)) break;
 					op = OperatorType.GreaterThan;
 				}			// Type Check
@@ -242,7 +242,7 @@ namespace App.Parsing.CSharp {
 			// Any relational token left unconsumed means the loop ended by a failed Match, so the
 			// rule fails. That includes a ">" that is not part of a shift.
 			if (TokenIs(LookAheadToken, DotNetTokenType.LessThan, DotNetTokenType.LessThanOrEqual, DotNetTokenType.GreaterThanOrEqual, DotNetTokenType.Is, DotNetTokenType.As)
-				|| TokenIs(LookAheadToken, DotNetTokenType.GreaterThan) && !IsSpecificKeywordPair()) return false; // Rule is not greedy enough
+				|| TokenIs(LookAheadToken, DotNetTokenType.GreaterThan) && !IsRightShiftAssignmentAhead()) return false; // Rule is not greedy enough
 
 			return true;
 		}

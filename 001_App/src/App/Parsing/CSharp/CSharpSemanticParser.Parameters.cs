@@ -31,7 +31,7 @@ namespace App.Parsing.CSharp {
                 }
                 // When a type operator follows the type name, the member name is an identifier
                 // after token 128, not part of the type.
-                if (this.IsTypeOperatorStart()) {
+                if (this.IsDotThenIdentifier()) {
                     if (!this.Match(128)) {
                         return false;
                     }
@@ -112,7 +112,7 @@ namespace App.Parsing.CSharp {
                 attributeSections = new QuaneniaSoftware.SyntaxEditor.AstNodeList(null);
                 // A comma is taken as a separator for another fixed parameter only when it does
                 // not start the trailing parameter array; that case is left to the check below.
-                while (this.TokenIs(this.LookAheadToken, 129) && !this.IsKeywordAndToken()) {
+                while (this.TokenIs(this.LookAheadToken, 129) && !this.IsCommaThenParams()) {
                     if (!this.Match(129)) {
                         return false;
                     }
@@ -319,7 +319,7 @@ namespace App.Parsing.CSharp {
                                                         // tokens, so this check must come before the single
                                                         // 145 case below; reversed, the first token would be
                                                         // taken alone as GreaterThan.
-                                                        if (this.IsRepeatedKeyword()) {
+                                                        if (this.IsRightShiftAhead()) {
                                                             if (!this.Match(145)) {
                                                                 return false;
                                                             }

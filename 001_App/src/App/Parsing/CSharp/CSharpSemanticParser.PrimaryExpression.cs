@@ -374,9 +374,9 @@ namespace App.Parsing.CSharp
                     }
                     if ((TokenIs(LookAheadToken, 21)
                         || IsInMultiMatchSet(7, LookAheadToken)
-                        || IsGenericCastAhead()
-                        || IsCastStart()
-                        || IsKeywordThenIdentifier()))
+                        || IsLambdaExpressionStart()
+                        || IsQueryExpressionStart()
+                        || IsDefaultValueExpressionStart()))
                     {
                         if ((!MatchArgumentList(out argumentList)))
                         {
@@ -424,7 +424,7 @@ namespace App.Parsing.CSharp
                     Expression dimensionExpression;
                     int[] arrayRanks;
                     Expression arrayInitializer = null;
-                    if (IsDeclarationStart())
+                    if (IsRankSpecifierStart())
                     {
                         if ((!MatchRankSpecifier(out arrayRanks)))
                         {
@@ -578,7 +578,7 @@ namespace App.Parsing.CSharp
                 }
                 expr = new UncheckedExpression(expr, new TextRange(startOffset, Token.EndOffset));
             }
-            else if (IsKeywordThenIdentifier())
+            else if (IsDefaultValueExpressionStart())
             {
                 if ((!Match(52)))
                 {
@@ -688,9 +688,9 @@ namespace App.Parsing.CSharp
                     bool realMatch = true;
                     if ((TokenIs(LookAheadToken, 21)
                         || IsInMultiMatchSet(7, LookAheadToken)
-                        || IsGenericCastAhead()
-                        || IsCastStart()
-                        || IsKeywordThenIdentifier()))
+                        || IsLambdaExpressionStart()
+                        || IsQueryExpressionStart()
+                        || IsDefaultValueExpressionStart()))
                     {
                         if ((!MatchArgumentList(out argumentList)))
                         {

@@ -35,9 +35,9 @@ namespace App.Parsing.CSharp {
                 }
                 if (!base.TokenIs(base.LookAheadToken, 21)
                     && !base.IsInMultiMatchSet(15, base.LookAheadToken)
-                    && !this.IsGenericCastAhead()
-                    && !this.IsCastStart()
-                    && !this.IsKeywordThenIdentifier()) {
+                    && !this.IsLambdaExpressionStart()
+                    && !this.IsQueryExpressionStart()
+                    && !this.IsDefaultValueExpressionStart()) {
                     if (!_skipError) {
                         this.ReportSyntaxError(StringDecoder.ep(""));
                         _skipError = true;
@@ -48,9 +48,9 @@ namespace App.Parsing.CSharp {
                 _skipError = false;
                 while (base.TokenIs(base.LookAheadToken, 21)
                     || base.IsInMultiMatchSet(16, base.LookAheadToken)
-                    || this.IsGenericCastAhead()
-                    || this.IsCastStart()
-                    || this.IsKeywordThenIdentifier()) {
+                    || this.IsLambdaExpressionStart()
+                    || this.IsQueryExpressionStart()
+                    || this.IsDefaultValueExpressionStart()) {
                     if (this.MatchStatement(out matchedStatement)) {
                         ((QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.BlockStatement)(statement)).Statements.Add(matchedStatement);
                     }
@@ -303,9 +303,9 @@ namespace App.Parsing.CSharp {
             }
             while (base.TokenIs(base.LookAheadToken, 21)
                 || base.IsInMultiMatchSet(16, base.LookAheadToken)
-                || this.IsGenericCastAhead()
-                || this.IsCastStart()
-                || this.IsKeywordThenIdentifier()) {
+                || this.IsLambdaExpressionStart()
+                || this.IsQueryExpressionStart()
+                || this.IsDefaultValueExpressionStart()) {
                 if (!this.MatchStatement(out statement)) {
                     return false;
                 }
@@ -386,7 +386,7 @@ namespace App.Parsing.CSharp {
                     while (!base.IsAtEnd) {
                         if ((base.TokenIs(base.LookAheadToken, 60))
                             || (base.TokenIs(base.LookAheadToken, 114))
-                            || this.IsNamedKeyword()
+                            || this.IsGlobalAttributeSectionStart()
                             || base.IsInMultiMatchSet(18, base.LookAheadToken)) {
                             break;
                         }
@@ -398,7 +398,7 @@ namespace App.Parsing.CSharp {
                 if (!this.MatchUsingDirective(compilationUnit)) {
                     while (!base.IsAtEnd) {
                         if ((base.TokenIs(base.LookAheadToken, 114))
-                            || this.IsNamedKeyword()
+                            || this.IsGlobalAttributeSectionStart()
                             || base.IsInMultiMatchSet(18, base.LookAheadToken)) {
                             break;
                         }
@@ -407,7 +407,7 @@ namespace App.Parsing.CSharp {
                 }
             }
             this.AttachComments(compilationUnit.Comments, false);
-            while (this.IsNamedKeyword()) {
+            while (this.IsGlobalAttributeSectionStart()) {
                 if (!this.MatchGlobalAttributeSection()) {
                     return false;
                 }

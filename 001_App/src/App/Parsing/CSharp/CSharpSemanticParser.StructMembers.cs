@@ -123,9 +123,9 @@ namespace App.Parsing.CSharp
 						while (!IsAtEnd) {
 							if (TokenIs(LookAheadToken, 123) && (tokenIndex == blockStartIndex + 1))
 								break;
-							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 								errorReported = false;
-								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 									if (MatchStatement(out statement))
 										methodDeclaration.Statements.Add(statement);
 									else {
@@ -225,9 +225,9 @@ namespace App.Parsing.CSharp
 						while (!IsAtEnd) {
 							if (TokenIs(LookAheadToken, 123) && (tokenIndex == blockStartIndex + 1))
 								break;
-							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 								errorReported = false;
-								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 									if (MatchStatement(out statement))
 										operatorDeclaration.Statements.Add(statement);
 									else if (!TokenIs(LookAheadToken, 123))
@@ -448,7 +448,7 @@ namespace App.Parsing.CSharp
 						AstNodeList initializerArguments = null;
 						if (!Match(126))
 							return false;
-						if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(7, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+						if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(7, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 							if (!MatchArgumentList(out initializerArguments))
 								return false;
 						}
@@ -472,9 +472,9 @@ namespace App.Parsing.CSharp
 						while (!IsAtEnd) {
 							if (TokenIs(LookAheadToken, 123) && (tokenIndex == blockStartIndex + 1))
 								break;
-							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 								errorReported = false;
-								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 									if (MatchStatement(out statement))
 										constructorDeclaration.Statements.Add(statement);
 									else if (!TokenIs(LookAheadToken, 123))
@@ -574,9 +574,9 @@ namespace App.Parsing.CSharp
 						while (!IsAtEnd) {
 							if (TokenIs(LookAheadToken, 123) && (tokenIndex == blockStartIndex + 1))
 								break;
-							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 								errorReported = false;
-								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 									if (MatchStatement(out statement))
 										operatorDeclaration.Statements.Add(statement);
 									else if (!TokenIs(LookAheadToken, 123))
@@ -609,7 +609,7 @@ namespace App.Parsing.CSharp
 					return false;
 
 				#region Field
-				if (IsTypeParameterStart()) {
+				if (IsVariableDeclaratorStart()) {
 					FieldDeclaration fieldDeclaration = new FieldDeclaration(modifiers);
 					fieldDeclaration.Documentation = GetDocumentationComments();
 					fieldDeclaration.StartOffset = nodeStartOffset;
@@ -831,9 +831,9 @@ namespace App.Parsing.CSharp
 						while (!IsAtEnd) {
 							if (TokenIs(LookAheadToken, 123) && (tokenIndex == blockStartIndex + 1))
 								break;
-							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+							if (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(15, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 								errorReported = false;
-								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsGenericCastAhead() || IsCastStart() || IsKeywordThenIdentifier()) {
+								while (TokenIs(LookAheadToken, 21) || IsInMultiMatchSet(16, LookAheadToken) || IsLambdaExpressionStart() || IsQueryExpressionStart() || IsDefaultValueExpressionStart()) {
 									if (MatchStatement(out statement))
 										methodDeclaration.Statements.Add(statement);
 									else if (!TokenIs(LookAheadToken, 123))

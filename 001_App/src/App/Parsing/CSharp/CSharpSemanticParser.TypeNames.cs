@@ -231,7 +231,7 @@ namespace App.Parsing.CSharp
 					return false;
 				if (IsInMultiMatchSet(0, PeekToken))
 					return true;
-				return IsKeywordThenIdentifier();
+				return IsDefaultValueExpressionStart();
 			}
 			finally
 			{
@@ -246,7 +246,7 @@ namespace App.Parsing.CSharp
 			return (name == "B") || (name == "C");
 		}
 		
-		private bool IsCastTargetAhead()
+		private bool IsLocalVariableDeclarationAhead()
 		{
 			StartPeek();
 			try
@@ -263,7 +263,7 @@ namespace App.Parsing.CSharp
 			}
 		}
 		
-		private bool IsTypeParameterStart()
+		private bool IsVariableDeclaratorStart()
 		{
 			if (!IsIdentifierLike(LookAheadToken))
 				return false;
@@ -406,7 +406,7 @@ namespace App.Parsing.CSharp
 						return false;
 				}
 
-				if (IsTypeOperatorStart())
+				if (IsDotThenIdentifier())
 				{
 					if (!Match(128))
 						return false;

@@ -271,7 +271,7 @@ if (IsTypeThenToken(130)) {
 }
 //---BACKTRACKING---
 do {
-	if (TokenIs(LookAheadToken, 21) || (IsInMultiMatchSet(0, LookAheadToken) || IsGenericCastAhead()) || (IsCastStart() || IsKeywordThenIdentifier())) {
+	if (TokenIs(LookAheadToken, 21) || (IsInMultiMatchSet(0, LookAheadToken) || IsLambdaExpressionStart()) || (IsQueryExpressionStart() || IsDefaultValueExpressionStart())) {
 		bool matched = MatchExpression(out argument);
 		if (argument != null) {
 			argument = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.ArgumentExpression(ParameterModifiers.None, argument, argument.TextRange);

@@ -280,7 +280,7 @@ namespace App.Parsing.CSharp
 			return new TypeReference(StringDecoder.ep(""), expression.TextRange);
 		}
 
-		private bool IsDeclarationStart()
+		private bool IsRankSpecifierStart()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 124))
 			{
@@ -298,7 +298,7 @@ namespace App.Parsing.CSharp
 			return tokenId == 125 || tokenId == 129;
 		}
 
-		private bool IsKeywordFollowedByIdentifier()
+		private bool IsCommaThenIdentifier()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 129))
 			{
@@ -323,7 +323,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(token, token.ID);
 		}
 
-		private bool IsKeywordThenIdentifier()
+		private bool IsDefaultValueExpressionStart()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 52))
 			{
@@ -333,7 +333,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(base.GetLookAheadToken(2), 126);
 		}
 
-		private bool IsNamedKeyword()
+		private bool IsGlobalAttributeSectionStart()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 124))
 			{
@@ -361,7 +361,7 @@ namespace App.Parsing.CSharp
 			return IsContextualKeyword(token);
 		}
 
-		private bool IsQualifiedNameStart()
+		private bool IsImplicitlyTypedLambdaParameterStart()
 		{
 			if (!IsIdentifierLike(base.LookAheadToken))
 			{
@@ -378,7 +378,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(token, 127);
 		}
 
-		private bool IsGenericCastAhead()
+		private bool IsLambdaExpressionStart()
 		{
 			if (base.TokenIs(base.LookAheadToken, 20))
 			{
@@ -484,12 +484,12 @@ namespace App.Parsing.CSharp
 			}
 		}
 
-		private bool IsPrimitiveTypeToken()
+		private bool IsKeyword()
 		{
-			return IsPrimitiveTypeToken(base.LookAheadToken);
+			return IsKeyword(base.LookAheadToken);
 		}
 
-		private bool IsPrimitiveTypeToken(IToken token)
+		private bool IsKeyword(IToken token)
 		{
 			if (token.ID <= 36)
 			{
@@ -504,9 +504,9 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(token, token.ID);
 		}
 
-		private bool IsTypeSuffixAhead()
+		private bool IsAttributeTargetAhead()
 		{
-			if (!IsIdentifierLike(base.LookAheadToken) && !IsPrimitiveTypeToken())
+			if (!IsIdentifierLike(base.LookAheadToken) && !IsKeyword())
 			{
 				return false;
 			}
@@ -514,7 +514,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(base.GetLookAheadToken(2), 130);
 		}
 
-		private bool IsArrayOrNullableStart()
+		private bool IsObjectInitializerStart()
 		{
 			if (base.TokenIs(base.LookAheadToken, 123))
 			{
@@ -529,7 +529,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(base.GetLookAheadToken(2), 143);
 		}
 
-		private bool IsKeywordAndToken()
+		private bool IsCommaThenParams()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 129))
 			{
@@ -539,7 +539,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(base.GetLookAheadToken(2), 85);
 		}
 
-		private bool IsCastStart()
+		private bool IsQueryExpressionStart()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 25))
 			{
@@ -559,7 +559,7 @@ namespace App.Parsing.CSharp
 			}
 		}
 
-		private bool IsTypeOperatorStart()
+		private bool IsDotThenIdentifier()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 128))
 			{
@@ -569,7 +569,7 @@ namespace App.Parsing.CSharp
 			return IsIdentifierLike(base.GetLookAheadToken(2));
 		}
 
-		private bool IsRepeatedKeyword()
+		private bool IsRightShiftAhead()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 145))
 			{
@@ -579,7 +579,7 @@ namespace App.Parsing.CSharp
 			return base.TokenIs(base.GetLookAheadToken(2), 145);
 		}
 
-		private bool IsSpecificKeywordPair()
+		private bool IsRightShiftAssignmentAhead()
 		{
 			if (!base.TokenIs(base.LookAheadToken, 145))
 			{
