@@ -7,13 +7,6 @@ namespace App.Parsing.CSharp {
 	internal partial class CSharpSemanticParser : QuaneniaSoftware.SyntaxEditor.ParserGenerator.RecursiveDescentSemanticParser {
 
 		/// <summary>
-		/// The operator type is cast from a raw value because no named member for the
-		/// null-coalescing operator is used here; it only tags the node built when token 166
-		/// follows an OR expression.
-		/// </summary>
-		private const OperatorType NullCoalescingOperator = (OperatorType)31;
-
-		/// <summary>
 		/// Returns whether the specified text at the given offset fits a conditional OR expression.
 		/// </summary>
 		/// <param name="expression">When this method returns, contains the parsed expression or <c>null</c> if the expression was not matched.</param>
@@ -70,7 +63,7 @@ namespace App.Parsing.CSharp {
 				// The partial right operand is still attached when matching fails, so the tree
 				// keeps what was parsed for editor features before the failure is reported.
 				if (rightExpression != null)
-					expression = new BinaryExpression(NullCoalescingOperator, expression, rightExpression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
+					expression = new BinaryExpression(OperatorType.NullCoalescing, expression, rightExpression, new QuaneniaSoftware.SyntaxEditor.TextRange(startOffset, this.Token.EndOffset));
 				if (!rightResult)
 					return false;
 			}

@@ -69,8 +69,7 @@ protected virtual bool MatchTypeParameterConstraint(TypeReference typeParameter)
 		if (!MatchType(out typeName1)) return false;
 		
 		{
-		TypeReference machineVariable1 = typeParameter;
-		if (machineVariable1 != null)
+		if (typeParameter != null)
 		{
 			typeParameter.GenericTypeParameterConstraints.Add(typeName1);
 		}}
@@ -82,8 +81,7 @@ protected virtual bool MatchTypeParameterConstraint(TypeReference typeParameter)
 		if (!Match(48)) return false;
 
 		{
-		TypeReference machineVariable2 = typeParameter;
-		if (machineVariable2 != null)
+		if (typeParameter != null)
 		{
 			typeParameter.HasGenericParameterReferenceTypeConstraint = true;
 		}}
@@ -95,8 +93,7 @@ protected virtual bool MatchTypeParameterConstraint(TypeReference typeParameter)
 		if (!Match(102)) return false;
 
 		{
-		TypeReference machineVariable3 = typeParameter;
-		if (machineVariable3 != null)
+		if (typeParameter != null)
 		{
 			typeParameter.GenericTypeParameterConstraints.Add(new TypeReference("", this.Token.TextRange));
 			typeParameter.HasGenericParameterNotNullableValueTypeConstraint = true;
@@ -109,8 +106,7 @@ protected virtual bool MatchTypeParameterConstraint(TypeReference typeParameter)
 		if (!Match(79)) return false;
 
 		{
-		TypeReference machineVariable4 = typeParameter;
-		if (machineVariable4 != null)
+		if (typeParameter != null)
 		{
 			typeParameter.HasGenericParameterDefaultConstructorConstraint = true;
 		}}
@@ -306,8 +302,7 @@ protected virtual bool MatchLambdaExpression(out Expression expression)
 	}
 
 	expression = new LambdaExpression(body, new TextRange(startOffset, this.Token.EndOffset));
-	AstNodeList nodes = parameters;
-	if (nodes != null)
+	if (parameters != null)
 	{
 	((LambdaExpression)expression).Parameters.AddRange(parameters.ToArray());
 	}
@@ -443,8 +438,7 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	// MemberInitializer
 	isCollection = MatchMemberInitializer(out member);
 	{
-	Expression instance1 = member;
-	if (instance1 != null)
+	if (member != null)
 	{
 	initializers.Add(member);
 	}}
@@ -463,8 +457,7 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	// ElementInitializer
 	isCollection = MatchElementInitializer(out member);
 	{
-	Expression instance2 = member;
-	if (instance2 != null)
+	if (member != null)
 	{
 	initializers.Add(member);
 	}}
@@ -478,8 +471,7 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	// ElementInitializer
 	isCollection = MatchElementInitializer(out member);
 	{
-	Expression instance3 = member;
-	if (instance3 != null)
+	if (member != null)
 	{
 		initializers.Add(member);
 	}}

@@ -2,7 +2,6 @@ using System;
 using QuaneniaSoftware.SyntaxEditor;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet;
 using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
-using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.RuleSet;
 using QuaneniaSoftware.SyntaxEditor.ParserGenerator;
 
 #pragma warning disable 162
