@@ -422,7 +422,7 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	int startOffset = LookAheadToken.StartOffset;
 	if (!Match(122)) return false;
 
-	bool isCollection = true;
+	bool matched = true;
 	if (IsObjectInitializerStart())
 	{
 	if (IsInMultiMatchSet(17, LookAheadToken))
@@ -436,14 +436,14 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	Match(129);
 
 	// MemberInitializer
-	isCollection = MatchMemberInitializer(out member);
+	matched = MatchMemberInitializer(out member);
 	{
 	if (member != null)
 	{
 	initializers.Add(member);
 	}}
 
-	if (!isCollection) break;
+	if (!matched) break;
 	}
 
 	if (TokenIs(LookAheadToken, 129))
@@ -455,28 +455,28 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 	else
 	{
 	// ElementInitializer
-	isCollection = MatchElementInitializer(out member);
+	matched = MatchElementInitializer(out member);
 	{
 	if (member != null)
 	{
 	initializers.Add(member);
 	}}
 
-	if (!isCollection) return false;
+	if (!matched) return false;
 
 	while (TokenIs(LookAheadToken, 129) && !TokenIs(GetLookAheadToken(2), 123))
 	{
 	Match(129);
 
 	// ElementInitializer
-	isCollection = MatchElementInitializer(out member);
+	matched = MatchElementInitializer(out member);
 	{
 	if (member != null)
 	{
 		initializers.Add(member);
 	}}
 
-	if (!isCollection) break;
+	if (!matched) break;
 	}
 
 	if (TokenIs(LookAheadToken, 129))
@@ -484,13 +484,13 @@ protected virtual bool MatchObjectOrCollectionInitializer(out Expression express
 		Match(129);
 	}}
 
-	if (isCollection)
+	if (matched)
 	{
 	Match(123);
 	}
 	expression = new ObjectCollectionInitializerExpression(new TextRange(startOffset, this.Token.EndOffset));
 	((ObjectCollectionInitializerExpression)expression).Initializers.AddRange(initializers.ToArray());
-	return isCollection;}
+	return matched;}
 
 #endregion
 	}

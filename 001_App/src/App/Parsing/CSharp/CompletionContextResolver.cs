@@ -148,8 +148,7 @@ namespace App.Parsing.CSharp
           return true;
         }
         int startOffset = node.StartOffset;
-        CompletionContextResolver cHash_190 = this;
-        int target = cHash_190.Context.TargetOffset;
+        int target = this.Context.TargetOffset;
         if (startOffset < target)
         {
           return true;
@@ -267,51 +266,51 @@ namespace App.Parsing.CSharp
       }
       StringBuilder builder = new StringBuilder();
       TextStream reader = this.Document.GetTextStream(this.Context.TargetOffset);
-      bool flag = false;
+      bool atCommentStart = false;
       while (!reader.IsAtDocumentStart)
       {
         switch (reader.PeekTokenReverse().ID)
         {
-          case 4:
-          case 5:
-          case 8:
-          case 9:
-          case 10:
+          case CSharpTokenID.Whitespace:
+          case CSharpTokenID.LineTerminator:
+          case CSharpTokenID.DocumentationCommentDelimiter:
+          case CSharpTokenID.DocumentationCommentText:
+          case CSharpTokenID.DocumentationCommentTag:
             break;
 
           default:
-            flag = true;
+            atCommentStart = true;
             break;
         }
-        if (flag)
+        if (atCommentStart)
         {
           break;
         }
         reader.ReadTokenReverse();
       }
-      bool flag2 = false;
+      bool atCommentEnd = false;
       while (!reader.IsAtDocumentEnd)
       {
         switch (reader.Token.ID)
         {
-          case 5:
+          case CSharpTokenID.LineTerminator:
             builder.Append("!");
             break;
 
-          case 9:
-          case 10:
+          case CSharpTokenID.DocumentationCommentText:
+          case CSharpTokenID.DocumentationCommentTag:
             builder.Append(reader.TokenText);
             break;
 
-          case 4:
-          case 8:
+          case CSharpTokenID.Whitespace:
+          case CSharpTokenID.DocumentationCommentDelimiter:
             break;
 
           default:
-            flag2 = true;
+            atCommentEnd = true;
             break;
         }
-        if (flag2)
+        if (atCommentEnd)
         {
           break;
         }
