@@ -110,7 +110,7 @@ namespace App
 		{
 			IDomType contextType = context.TypeDeclarationNode;
 			DotNetContextItem targetItem = context.TargetItem;
-			DomBindingFlags flags = DomBindingFlags.Public | DomBindingFlags.ExcludeIndexers | DomBindingFlags.ExcludeEditorBrowsableNever | context.IndexerParameterCountFlags(0);
+			DomBindingFlags flags = DomBindingFlags.Public | DomBindingFlags.ExcludeIndexers | DomBindingFlags.ExcludeEditorBrowsableNever | context.GetLookupBindingFlags(0);
 			switch (context.Type)
 			{
 				case DotNetContextType.None:

@@ -123,7 +123,7 @@ namespace App.DotNetParsing
                     }
                 }
 
-                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers))
+                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers))
                 {
                     modifiers |= Modifiers.Public;
                 }
@@ -188,7 +188,7 @@ namespace App.DotNetParsing
                     }
                 }
 
-                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers))
+                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers))
                 {
                     modifiers |= Modifiers.Public;
                 }
@@ -381,7 +381,7 @@ namespace App.DotNetParsing
             }
             else if (TokenIs(LookAheadToken, 173) || TokenIs(LookAheadToken, 96))
             {
-                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers))
+                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers))
                 {
                     modifiers |= Modifiers.Public;
                 }
@@ -674,7 +674,7 @@ namespace App.DotNetParsing
                     type3.AttributeSections.AddRange(returnAttributes.ToArray());
                 }
 
-                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers))
+                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers))
                 {
                     modifiers |= Modifiers.Public;
                 }
@@ -715,7 +715,7 @@ namespace App.DotNetParsing
                     return false;
                 }
 
-                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers))
+                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers))
                 {
                     modifiers |= Modifiers.Public;
                 }
@@ -1228,7 +1228,7 @@ namespace App.DotNetParsing
                     return false;
                 }
 
-                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers))
+                if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers))
                 {
                     modifiers |= Modifiers.Public;
                 }

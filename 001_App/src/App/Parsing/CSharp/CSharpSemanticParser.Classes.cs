@@ -36,7 +36,7 @@ namespace App.Parsing.CSharp
 			}
 			else if (base.TokenIs(this.LookAheadToken, 60)) {
 				if (base.Match(60)) {
-					modifier = (Modifiers)4096;
+					modifier = Modifiers.Extern;
 				}
 			}
 			else if (base.TokenIs(this.LookAheadToken, 79)) {
@@ -100,7 +100,7 @@ namespace App.Parsing.CSharp
 			QualifiedIdentifier identifier;
 			if (!MatchIdentifier(out identifier)) return false;
 
-			if (!AstNode.go(modifiers)) modifiers |= (Modifiers)2;
+			if (!AstNode.HasAccessModifier(modifiers)) modifiers |= Modifiers.Assembly;
 			ClassDeclaration declaration = new ClassDeclaration(modifiers, identifier);
 			declaration.Documentation = this.GetDocumentationComments();
 			declaration.StartOffset = startOffset;

@@ -13,10 +13,10 @@ namespace App.Parsing.CSharp {
 		/// </summary>
 		/// <returns><b>true</b> if a match was made for the non-terminal; <b>false</b> if no match was made for the non-terminal.</returns>
 		protected virtual bool MatchEnumDeclaration(int startOffset, AstNodeList attributeSections, QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers modifiers) {
-			if (Match(57)) { // if 1
+			if (Match(57)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier name;
-				if (MatchIdentifier(out name)) { // if 2
-					if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers)) { // if 3
+				if (MatchIdentifier(out name)) {
+					if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers)) {
 						modifiers = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers)((int)modifiers | (int)QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers.Assembly);
 					}
 					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.EnumerationDeclaration enumDeclaration = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.EnumerationDeclaration(modifiers, name);
@@ -25,38 +25,38 @@ namespace App.Parsing.CSharp {
 					enumDeclaration.AttributeSections.AddRange(attributeSections.ToArray());
 
 					// Perform second part of MatchOptionalBase
-					if (TokenIs(LookAheadToken, 130)) { // if 4
+					if (TokenIs(LookAheadToken, 130)) {
 						Match(130);
 						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference baseType;
-						if (MatchIntegralType(out baseType)) { // if 5
+						if (MatchIntegralType(out baseType)) {
 							enumDeclaration.BaseTypes.Add(baseType);
 						}
 						else AdvanceToNext(122);
-					} // end if 4
+					}
 
 					this.AddToCurrentScope(enumDeclaration);
 
 					// Perform second part of MatchOptionalEnumMemberList
 					enumDeclaration.BlockStartOffset = LookAheadToken.StartOffset;
 					int blockTokenIndex = tokenIndex;
-					if (Match(122)) { // if 4
+					if (Match(122)) {
 						this.PushScope(enumDeclaration);
 						bool errorReported = false;
 
-						while (!IsAtEnd) { // while 5
+						while (!IsAtEnd) {
 							if (TokenIs(LookAheadToken, 123) && tokenIndex == blockTokenIndex + 1)
 								break;
 
-							if (IsInMultiMatchSet(34, LookAheadToken)) { // if 6
+							if (IsInMultiMatchSet(34, LookAheadToken)) {
 								errorReported = false;
 								MatchEnumMemberDeclaration();
 								if (TokenIs(LookAheadToken, 129)) Match(129);
-							} // end if 6
+							}
 							else {
-								if (!errorReported) { // if 6
+								if (!errorReported) {
 									ReportSyntaxError(StringDecoder.ep(""));
 									errorReported = true;
-								} // end if 6
+								}
 								AdvanceToNext();
 							} // end else
 						} // end while
@@ -68,17 +68,17 @@ namespace App.Parsing.CSharp {
 
 						this.PopScope();
 
-						if (TokenIs(LookAheadToken, 132)) // if 6
+						if (TokenIs(LookAheadToken, 132))
 							Match(132);
-					} // end if 4
+					}
 					else return false;
 
 					enumDeclaration.EndOffset = Token.EndOffset;
 
 					this.AttachComments(enumDeclaration.Comments, false);
 					return true;
-				} // end if 2
-			} // end if 1
+				}
+			}
 			return false;
 		}
 
@@ -100,7 +100,7 @@ namespace App.Parsing.CSharp {
 			{ // begin group
 				int startOffset = LookAheadToken.StartOffset;
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier name;
-				if (MatchIdentifier(out name)) { // if 3
+				if (MatchIdentifier(out name)) {
 					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.EnumerationMemberDeclaration memberDeclaration = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.EnumerationMemberDeclaration(name);
 					memberDeclaration.Documentation = this.GetDocumentationComments();
 					memberDeclaration.StartOffset = startOffset;
@@ -108,20 +108,20 @@ namespace App.Parsing.CSharp {
 
 					// Perform first part of MatchOptionalEnumMemberValue
 					this.AddToCurrentScope(memberDeclaration);
-					if (TokenIs(LookAheadToken, 143)) { // if 4
+					if (TokenIs(LookAheadToken, 143)) {
 						if (!Match(143))
 							return false;
 						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression initializer;
-						if (MatchExpression(out initializer)) { // if 5
+						if (MatchExpression(out initializer)) {
 							memberDeclaration.Initializer = initializer;
 						}
 						else return false;
-					} // end if 4
+					}
 					// Ignore no match as this is an optional
 
 					memberDeclaration.EndOffset = Token.EndOffset;
 					return true;
-				} // end if 3 
+				}
 			} // end group 
 
 			return false;
@@ -134,11 +134,11 @@ namespace App.Parsing.CSharp {
 		protected virtual bool MatchDelegateDeclaration(int startOffset, AstNodeList attributeSections, QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers modifiers) {
 			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference returnType;
 			AstNodeList parameters = null;
-			if (Match(53)) { // if 1
-				if (MatchReturnType(out returnType)) { // if 2
+			if (Match(53)) {
+				if (MatchReturnType(out returnType)) {
 					QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.QualifiedIdentifier name;
-					if (MatchIdentifier(out name)) { // if 3
-						if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.go(modifiers)) { // if 4
+					if (MatchIdentifier(out name)) {
+						if (!QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AstNode.HasAccessModifier(modifiers)) {
 							modifiers = (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers)((int)modifiers | (int)QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Modifiers.Assembly);
 						}
 						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.DelegateDeclaration delegateDeclaration = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.DelegateDeclaration(modifiers, name);
@@ -149,7 +149,7 @@ namespace App.Parsing.CSharp {
 						AstNodeList typeParameters = null;
 
 						// Perform first part of MatchOptionalTypeParameterList
-						if (TokenIs(LookAheadToken, 144) && MatchTypeParameterList(out typeParameters)) { // if 4
+						if (TokenIs(LookAheadToken, 144) && MatchTypeParameterList(out typeParameters)) {
 							if(typeParameters != null)
 								delegateDeclaration.GenericTypeArguments.AddRange(typeParameters.ToArray());
 						}
@@ -158,37 +158,37 @@ namespace App.Parsing.CSharp {
 
 						this.MarkGenericParameters(typeParameters, returnType, true);
 
-						if (Match(126)) { // if 4
+						if (Match(126)) {
 							// Perform part two of MatchOptionalFormalParameterList
-							if (IsInMultiMatchSet(26, LookAheadToken) && MatchFormalParameterList(delegateDeclaration.GenericTypeArguments, out parameters)) { // if 5
+							if (IsInMultiMatchSet(26, LookAheadToken) && MatchFormalParameterList(delegateDeclaration.GenericTypeArguments, out parameters)) {
 								if(parameters != null) 
 									delegateDeclaration.Parameters.AddRange(parameters.ToArray());
-							} // end if 5
+							}
 							else if (IsInMultiMatchSet(26, LookAheadToken))
 								return false;
 							// Ignore no match as this is an optional
 
-							if (Match(127)) { // if 5
-								if (IsInMultiMatchSet(17, LookAheadToken) && !MatchTypeParameterConstraintsClauses(typeParameters)) // if 6
+							if (Match(127)) {
+								if (IsInMultiMatchSet(17, LookAheadToken) && !MatchTypeParameterConstraintsClauses(typeParameters))
 									return false;
 
 								this.AddToCurrentScope(delegateDeclaration);
 
-								delegateDeclaration.ht();
-								if (Match(132)) { // if 6
+								delegateDeclaration.CompleteNode();
+								if (Match(132)) {
 									delegateDeclaration.EndOffset = Token.EndOffset;
 
 									this.AttachComments(delegateDeclaration.Comments, false);
 									return true;
-								} // end if 6
+								}
 								else return false; // else error: No match for required SEMI in MatchDelegateDeclaration
-							} // end if 5
+							}
 							else return false; // else error: No match for required RPAREN in MatchDelegateDeclaration
-						} // end if 4
+						}
 						else return false; // else error: No match for required LPAREN in MatchDelegateDeclaration
-					} // end if 3
-				} // end if 2
-			} // end if 1 
+					}
+				}
+			}
 			return false;
 		}
 
@@ -197,16 +197,16 @@ namespace App.Parsing.CSharp {
 		/// </summary>
 		/// <returns><b>true</b> if a match was made for the non-terminal; <b>false</b> if no match was made for the non-terminal.</returns>
 		protected virtual bool MatchGlobalAttributeSection() {
-			if (Match(124)) { // if 1
+			if (Match(124)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection section = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection();
 				section.StartOffset = Token.StartOffset;
 				string target = null;
-				if (this.IsAttributeTargetAhead()) { // if 2
+				if (this.IsAttributeTargetAhead()) {
 					AdvanceToNext();
 					target = TokenText;
-					if (Match(130)) { // if 4
-						if (MatchAttributeList(section)) { // if 5
-							if (Match(125)) { // if 6
+					if (Match(130)) {
+						if (MatchAttributeList(section)) {
+							if (Match(125)) {
 								foreach (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute in section.Attributes)
 									attribute.Target = target;
 
@@ -215,9 +215,9 @@ namespace App.Parsing.CSharp {
 								if (TokenIs(LookAheadToken, 129))
 									Match(129);
 								return true;
-							} // end if 6
+							}
 						} //end if 5
-					} // end if 4
+					}
 				} //end if 2
 				else if (!IsAtEnd && !TokenIs(LookAheadToken, 125) && !this.IsIdentifierLike(LookAheadToken)) {
 					AdvanceToNext();
@@ -238,10 +238,10 @@ namespace App.Parsing.CSharp {
             string target = null;
             if (this.Match(124))
             {
-                // if 1
+               
                 if (this.IsAttributeTargetAhead())
                 {
-                    // if 2
+                   
                     this.AdvanceToNext();
                     target = this.TokenText;
                     if (!this.Match(130))
@@ -249,17 +249,17 @@ namespace App.Parsing.CSharp {
                 } //end if 2
                 if (this.MatchAttributeList(section))
                 {
-                    // if 5
+                   
                     if (this.Match(125))
                     {
-                        // if 6
+                       
                         foreach (QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute in section.Attributes)
                             attribute.Target = target;
                         section.EndOffset = this.Token.EndOffset;
                         if (this.TokenIs(this.LookAheadToken, 129))
                             this.Match(129);
                         return true;
-                    } // end if 6
+                    }
                 } //end if 5
             } //end if 1 
             return false;
@@ -272,18 +272,18 @@ namespace App.Parsing.CSharp {
 		protected virtual bool MatchAttributeList(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection section) {
             if (this.MatchAttribute(section))
             {
-                // if 1
+               
                 while (this.IsCommaThenIdentifier())
                 {
                     if (this.Match(129))
                     {
-                        // if 2
+                       
                         if (!this.MatchAttribute(section))
                             return false;
                     }
                     else
                         return false;
-                } // end while 1
+                }
                 if (this.TokenIs(this.LookAheadToken, 129))
                     this.Match(129);
                 return true;
@@ -298,12 +298,12 @@ namespace App.Parsing.CSharp {
 		protected virtual bool MatchAttribute(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeSection section) {
 			int startOffset = LookAheadToken.StartOffset;
 			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference typeReference;
-			if (MatchTypeName(false, out typeReference)) { // if 1
+			if (MatchTypeName(false, out typeReference)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute(typeReference);
 				attribute.StartOffset = startOffset;
-				if (TokenIs(LookAheadToken, 126) && !MatchAttributeArguments(attribute)) { // if 2
+				if (TokenIs(LookAheadToken, 126) && !MatchAttributeArguments(attribute)) {
 					return false;
-				} // end if 2
+				}
 				// Ignore no match as this is an optional
 
 				attribute.EndOffset = Token.EndOffset;
@@ -314,8 +314,8 @@ namespace App.Parsing.CSharp {
 		}
 
 		protected virtual bool MatchAttributeArguments(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute) {
-			if (Match(126)) { // if 1
-				if (IsInMultiMatchSet(14, LookAheadToken) || this.IsLambdaExpressionStart() || this.IsQueryExpressionStart() || this.IsDefaultValueExpressionStart()) { // if 2
+			if (Match(126)) {
+				if (IsInMultiMatchSet(14, LookAheadToken) || this.IsLambdaExpressionStart() || this.IsQueryExpressionStart() || this.IsDefaultValueExpressionStart()) {
 					if (!MatchAttributeArgument(attribute))
 						return false;
 					while (TokenIs(LookAheadToken, 129)) {
@@ -323,36 +323,36 @@ namespace App.Parsing.CSharp {
 							return false;
 						if (!MatchAttributeArgument(attribute))
 							return false;
-					} // end while 2
-				} // end if 2
-				if (Match(127)) // if 2
+					}
+				}
+				if (Match(127))
 					return true;
-			} // end if 1 
+			}
 			return false;
 		}
 
 		protected virtual bool MatchAttributeArgument(QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Attribute attribute) {
 			int startOffset = LookAheadToken.StartOffset;
 			string name = null;
-			if (IsInMultiMatchSet(17, LookAheadToken) && this.IsTypeThenToken(143)) { // if 3
+			if (IsInMultiMatchSet(17, LookAheadToken) && this.IsTypeThenToken(143)) {
 				name = LookAheadTokenText;
-				if (MatchSimpleIdentifier()) { // if 4
-					if (Match(143)) { // if 5
+				if (MatchSimpleIdentifier()) {
+					if (Match(143)) {
 						// Continue on
-					} // end if 5
+					}
 					else
 						return false;
-				} // end if 4
+				}
 				else
 					return false;
-			} // end if 3
+			}
 
 			QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression expression;
-			if (MatchExpression(out expression)) { // if 3
+			if (MatchExpression(out expression)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeArgument argument = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.AttributeArgument(name, expression, new TextRange(startOffset, Token.EndOffset));
 				attribute.Arguments.Add(argument);
 				return true;
-			} // end if 3
+			}
 			return false;
 		}
 
@@ -363,20 +363,20 @@ namespace App.Parsing.CSharp {
 		protected virtual bool MatchStackAllocInitializer(out QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression initializer) {
 			initializer = null;
 			int startOffset = LookAheadToken.StartOffset;
-			if (Match(99)) { // if 1
+			if (Match(99)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference elementType;
-				if (MatchNonArrayType(false, false, out elementType)) { // if 2
-					if (Match(124)) { // if 3
+				if (MatchNonArrayType(false, false, out elementType)) {
+					if (Match(124)) {
 						QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.Expression size;
-						if (MatchExpression(out size)) { // if 4
-							if (Match(125)) { // if 5
+						if (MatchExpression(out size)) {
+							if (Match(125)) {
 								initializer = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.StackAllocInitializer(elementType, size, new TextRange(startOffset, Token.EndOffset));
 								return true;
 							} //end if 5
 						} //end if 4
-					} // end if 3
-				} // end if 2
-			} // end if 1 
+					}
+				}
+			}
 			return false;
 		}
 
@@ -392,10 +392,10 @@ namespace App.Parsing.CSharp {
 
 			if(!MatchSimpleIdentifier())
 				return false;
-			if (TokenText != StringDecoder.ep("dŨɪͣѲ")) { // if 1
+			if (TokenText != StringDecoder.ep("dŨɪͣѲ")) {
 				this.ReportSyntaxError(StringDecoder.ep(""));
 				return false;
-			} // end if 1
+			}
 
 			if (!MatchSimpleIdentifier()) return false;
 
@@ -417,13 +417,13 @@ namespace App.Parsing.CSharp {
 		/// <returns><b>true</b> if a match was made for the non-terminal; <b>false</b> if no match was made for the non-terminal.</returns>
 		protected virtual bool MatchTypeParameterList(out AstNodeList typeParameters) {
 			typeParameters = new AstNodeList(null);
-			if (Match(144)) { // if 1
+			if (Match(144)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference typeParameter;
-				if (this.MatchVariance() && MatchTypeParameter(out typeParameter)) { // if 2
+				if (this.MatchVariance() && MatchTypeParameter(out typeParameter)) {
 					typeParameters.Add(typeParameter);
 					while (TokenIs(LookAheadToken, 129)) {
-						if (Match(129)) { // if 3
-							if (this.MatchVariance() && MatchTypeParameter(out typeParameter)) { // if 4
+						if (Match(129)) {
+							if (this.MatchVariance() && MatchTypeParameter(out typeParameter)) {
 								typeParameters.Add(typeParameter);
 							}
 							else
@@ -435,7 +435,7 @@ namespace App.Parsing.CSharp {
 					Match(145);
 					return true;
 				} //end if 2
-			} // end if 1 
+			}
 			return false;
 		}
 
@@ -458,7 +458,7 @@ namespace App.Parsing.CSharp {
 					return false;
 				attributeSections.Add(attributeSection);
 			}
-			if (MatchSimpleIdentifier()) { // if 3
+			if (MatchSimpleIdentifier()) {
 				typeParameter = new QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference(TokenText, Token.TextRange);
 				typeParameter.IsGenericParameter = true;
 				typeParameter.AttributeSections.AddRange(attributeSections.ToArray());
@@ -473,13 +473,13 @@ namespace App.Parsing.CSharp {
 		/// <returns><b>true</b> if a match was made for the non-terminal; <b>false</b> if no match was made for the non-terminal.</returns>
 		protected virtual bool MatchTypeArgumentList(out AstNodeList typeArguments) {
 			typeArguments = new AstNodeList(null);
-			if (Match(144)) { // if 1
+			if (Match(144)) {
 				QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast.TypeReference typeArgument;
-				if (MatchType(out typeArgument)) { // if 2
+				if (MatchType(out typeArgument)) {
 					typeArguments.Add(typeArgument);
 					while (TokenIs(LookAheadToken, 129)) {
-						if (Match(129)) { // if 3
-							if (MatchType(out typeArgument)) { // if 4
+						if (Match(129)) {
+							if (MatchType(out typeArgument)) {
 								typeArguments.Add(typeArgument);
 							}
 							else
@@ -493,7 +493,7 @@ namespace App.Parsing.CSharp {
 						Match(146);
 					return true;
 				} //end if 2
-			} // end if 1 
+			}
 			return false;
 		}
 	} // end class

@@ -43,7 +43,7 @@ namespace App.Parsing.CSharp
 			QualifiedIdentifier identifier;
 			if (!this.MatchIdentifier(out identifier))
 				return false;
-			if (!AstNode.go(modifiers))
+			if (!AstNode.HasAccessModifier(modifiers))
 				modifiers |= Modifiers.Assembly;
 			InterfaceDeclaration interfaceDeclaration = new InterfaceDeclaration(modifiers, identifier);
 			interfaceDeclaration.Documentation = this.GetDocumentationComments();

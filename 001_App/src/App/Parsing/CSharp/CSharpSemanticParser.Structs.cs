@@ -29,7 +29,7 @@ namespace App.Parsing.CSharp
 			if (!MatchIdentifier(out name))
 				return false;
 
-			modifiers |= (Ast.AstNode.go(modifiers) ? 0 : Ast.Modifiers.Private);
+			modifiers |= (Ast.AstNode.HasAccessModifier(modifiers) ? 0 : Ast.Modifiers.Private);
 			Ast.StructureDeclaration structureDeclaration = new Ast.StructureDeclaration(modifiers, name);
 
 			// Documentation comments always go on the next AST node	

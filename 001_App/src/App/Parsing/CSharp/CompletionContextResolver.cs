@@ -78,7 +78,7 @@ namespace App.Parsing.CSharp
     {
       this.Document = document;
       CompilationUnit CU = this.Context.CompilationUnit;
-      if ((CU == null) || this.Context.ob())
+      if ((CU == null) || this.Context.IsEmpty())
       {
         this.ClearContextType();
         return;
@@ -141,7 +141,7 @@ namespace App.Parsing.CSharp
       {
         AstNodeLocator locator = new AstNodeLocator();
         CompilationUnit compilationUnit = this.Context.CompilationUnit;
-        IAstNode node = locator.jm(compilationUnit, this.Context.TargetOffset);
+        IAstNode node = locator.FindNodeAtOrAfter(compilationUnit, this.Context.TargetOffset);
         AstNode node2 = node as AstNode;
         if (node2 == null)
         {

@@ -347,9 +347,9 @@ namespace App.Parsing.CSharp {
 
 			// Check the members of the declaring type
 			DomBindingFlags accessFlags = isAmbiguousType ? DomBindingFlags.Static : DomBindingFlags.Instance;
-			IDomMember member = ProjectResolver.GetBestMember(lastResolvedType, lastResolvedType, Items[index].Text, DomBindingFlags.ExcludeIndexers | DomBindingFlags.Static | accessFlags | this.Context.IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this.Context, index);
+			IDomMember member = ProjectResolver.GetBestMember(lastResolvedType, lastResolvedType, Items[index].Text, DomBindingFlags.ExcludeIndexers | DomBindingFlags.Static | accessFlags | this.Context.GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this.Context, index);
 			if ((member == null) && !isAmbiguousType)
-				member = ProjectResolver.FindExtensionMember(lastResolvedType, this.Context.ImportedNamespaces, lastResolvedType, Items[index].Text, DomBindingFlags.Instance | this.Context.IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes);
+				member = ProjectResolver.FindExtensionMember(lastResolvedType, this.Context.ImportedNamespaces, lastResolvedType, Items[index].Text, DomBindingFlags.Instance | this.Context.GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes);
 
 			if ((member != null) && ((this.Context.Type == DotNetContextType.NewObjectDeclaration) == (member.MemberType == DomMemberType.Constructor))) {
 				wasJustFullyResolved = true;
@@ -391,7 +391,7 @@ namespace App.Parsing.CSharp {
 			// Try again to find a static member in the containing types
 			IDomType declaringType = this.TypeDeclarationNode.DeclaringType as IDomType;
 			while (declaringType != null) {
-				member = ProjectResolver.GetBestMember(lastResolvedType, declaringType, Items[index].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | this.Context.IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this.Context, index);
+				member = ProjectResolver.GetBestMember(lastResolvedType, declaringType, Items[index].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | this.Context.GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this.Context, index);
 				if (member != null) {
 					wasJustFullyResolved = true;
 					Items[index].Type = DotNetContextItemType.Member;
@@ -489,11 +489,11 @@ namespace App.Parsing.CSharp {
 
 			// Attempt to find the member
 			DomBindingFlags accessFlags = isAmbiguousType ? DomBindingFlags.Static : DomBindingFlags.Instance;
-			IDomMember member = ProjectResolver.GetBestMember(this.TypeDeclarationNode, lastResolvedType, this.Items[this.index].Text, DomBindingFlags.ExcludeIndexers | accessFlags | Context.IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, Context, this.index);
+			IDomMember member = ProjectResolver.GetBestMember(this.TypeDeclarationNode, lastResolvedType, this.Items[this.index].Text, DomBindingFlags.ExcludeIndexers | accessFlags | Context.GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, Context, this.index);
 
 			// Attempt to resolve as an extension method
 			if ((member == null) && !isAmbiguousType)
-				member = ProjectResolver.FindExtensionMember(this.TypeDeclarationNode, this.Context.ImportedNamespaces, lastResolvedType, Items[index].Text, DomBindingFlags.Instance | Context.IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes);
+				member = ProjectResolver.FindExtensionMember(this.TypeDeclarationNode, this.Context.ImportedNamespaces, lastResolvedType, Items[index].Text, DomBindingFlags.Instance | Context.GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes);
 
 			if (member != null) {
 				if (this.Context.Type == DotNetContextType.NewObjectDeclaration)

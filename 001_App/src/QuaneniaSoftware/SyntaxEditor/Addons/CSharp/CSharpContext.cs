@@ -285,7 +285,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp {
 					argumentsText = textStream.Document.GetSubstring(innerTextRange);
 					break;
 				case CSharpTokenID.CloseSquareBrace:
-					DotNetContextItem.oo(ref indexerParameterCounts, CountArguments(textStream, innerTextRange));
+					DotNetContextItem.InsertIndexerParameterCount(ref indexerParameterCounts, CountArguments(textStream, innerTextRange));
 					break;
 				default:
 					genericTypeArguments = GetTypeArguments(textStream, innerTextRange);
@@ -416,7 +416,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.CSharp {
 					case CSharpTokenID.DocumentationCommentTag: {
 						bool isStartTag, isEndTag;
 						string tagName;
-						ny(textStream.TokenText, out isStartTag, out isEndTag, out tagName);
+						SplitDocumentationTag(textStream.TokenText, out isStartTag, out isEndTag, out tagName);
 						if (tagName.Trim().Length > 0) {
 							if ((isStartTag) && (!isEndTag)) {
 								if (closedTags.Count == 0) {

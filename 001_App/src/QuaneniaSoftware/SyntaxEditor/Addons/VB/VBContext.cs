@@ -106,7 +106,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					{
 						if (textStream.Offset + 1 < closeParenthesisOffset)
 							argumentsText = document.GetSubstring(new TextRange(textStream.Offset + 1, closeParenthesisOffset));
-						DotNetContextItem.oo(ref indexerParameterCounts, parameterCount);
+						DotNetContextItem.InsertIndexerParameterCount(ref indexerParameterCounts, parameterCount);
 					}
 					textStream.ReadTokenReverse();
 				}
@@ -289,7 +289,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 							{
 								if (textStream.Offset + 1 < closeParenthesisOffset)
 									argumentsText = document.GetSubstring(new TextRange(textStream.Offset + 1, closeParenthesisOffset));
-								DotNetContextItem.oo(ref indexerParameterCounts, parameterCount);
+								DotNetContextItem.InsertIndexerParameterCount(ref indexerParameterCounts, parameterCount);
 							}
 							continue;
 						}
@@ -403,7 +403,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					{
 						bool isStartTag, isEndTag;
 						string tagName;
-						ny(textStream.TokenText, out isStartTag, out isEndTag, out tagName);
+						SplitDocumentationTag(textStream.TokenText, out isStartTag, out isEndTag, out tagName);
 						if (tagName.Trim().Length > 0)
 						{
 							if (isStartTag)
@@ -527,7 +527,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 			ICollection standardModules = projectResolver.GetStandardModules(TypeDeclarationNode, namespaceName, DomBindingFlags.Default);
 			foreach (IDomType standardModule in standardModules)
 			{
-				IDomMember member = projectResolver.GetMember(TypeDeclarationNode, standardModule, Items[0].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | IndexerParameterCountFlags(0) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
+				IDomMember member = projectResolver.GetMember(TypeDeclarationNode, standardModule, Items[0].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | GetLookupBindingFlags(0) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
 				if (member != null)
 					return member;
 			}
@@ -612,7 +612,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 		{
 			CompilationUnit = compilationUnit;
 			ProjectResolver = projectResolver;
-			if ((compilationUnit == null) || (ob()))
+			if ((compilationUnit == null) || (IsEmpty()))
 			{
 				Type = DotNetContextType.None;
 				return;
@@ -622,7 +622,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 			if (Type == DotNetContextType.DocumentationCommentTag)
 			{
 				// Find the declaration that follows the documentation comment
-				IAstNode node = new AstNodeLocator().jm(compilationUnit, TargetOffset);
+				IAstNode node = new AstNodeLocator().FindNodeAtOrAfter(compilationUnit, TargetOffset);
 				if ((node is AstNode) && (node.StartOffset >= TargetOffset))
 				{
 					if ((((AstNode)node).NodeCategory != DotNetNodeCategory.TypeDeclaration) && (TargetOffset < node.ParentNode.StartOffset))
@@ -995,9 +995,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					}
 
 					IDomMember member = projectResolver.GetBestMember(TypeDeclarationNode, currentType, Items[index].Text,
-						DomBindingFlags.ExcludeIndexers | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this, index);
+						DomBindingFlags.ExcludeIndexers | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this, index);
 					if ((member == null) && (!isStaticAccess))
-						member = projectResolver.FindExtensionMember(TypeDeclarationNode, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes);
+						member = projectResolver.FindExtensionMember(TypeDeclarationNode, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes);
 
 					if (member != null)
 					{
@@ -1066,9 +1066,9 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					// Members of the containing type
 					currentType = TypeDeclarationNode;
 					IDomMember member = projectResolver.GetBestMember(currentType, currentType, Items[index].Text,
-						DomBindingFlags.ExcludeIndexers | DomBindingFlags.Static | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this, index);
+						DomBindingFlags.ExcludeIndexers | DomBindingFlags.Static | (isStaticAccess ? DomBindingFlags.Static : DomBindingFlags.Instance) | GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable, this, index);
 					if ((member == null) && (!isStaticAccess))
-						member = projectResolver.FindExtensionMember(currentType, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes);
+						member = projectResolver.FindExtensionMember(currentType, importedNamespaces, currentType, Items[index].Text, DomBindingFlags.Instance | GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes);
 
 					if ((member != null) && ((Type == DotNetContextType.NewObjectDeclaration) == (member.MemberType == DomMemberType.Constructor)))
 					{
@@ -1092,7 +1092,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.VB
 					IDomType declaringType = TypeDeclarationNode.DeclaringType as IDomType;
 					while (declaringType != null)
 					{
-						member = projectResolver.GetMember(currentType, declaringType, Items[index].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | IndexerParameterCountFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
+						member = projectResolver.GetMember(currentType, declaringType, Items[index].Text, DomBindingFlags.Static | DomBindingFlags.ExcludeIndexers | GetLookupBindingFlags(index) | DomBindingFlags.AllAccessTypes | DomBindingFlags.ExcludeEditorNeverBrowsable);
 						if (member != null)
 						{
 							isResolved = true;

@@ -153,15 +153,6 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		}
 
 		/// <summary>
-		/// Returns whether the modifiers hold an access modifier; the same as <see cref="HasAccessModifier"/>.
-		/// </summary>
-		/// <param name="modifiers">The modifiers.</param>
-		/// <returns><c>true</c> if an access modifier is present; otherwise, <c>false</c>.</returns>
-		public static bool go(Modifiers modifiers) {
-			return HasAccessModifier(modifiers);
-		}
-
-		/// <summary>
 		/// Gets whether the node has a start offset (nodes made up by the parser have none).
 		/// </summary>
 		public bool HasStartOffset {

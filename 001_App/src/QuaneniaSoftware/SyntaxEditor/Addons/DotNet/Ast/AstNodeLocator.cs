@@ -17,7 +17,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 		/// The first node that starts at or after the offset within the innermost node that contains it;
 		/// that innermost node if no child node follows the offset; or <c>null</c> if there is no compilation unit.
 		/// </returns>
-		public IAstNode jm(CompilationUnit compilationUnit, int offset) {
+		public IAstNode FindNodeAtOrAfter(CompilationUnit compilationUnit, int offset) {
 			if (compilationUnit == null)
 				return null;
 			IAstNode node = compilationUnit;

@@ -109,12 +109,5 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast {
 			get { return this.GetChildNode(ReturnTypeContextID) as TypeReference; }
 			set { this.ChildNodes.Replace(value, ReturnTypeContextID); }
 		}
-
-		/// <summary>
-		/// Completes the delegate after its signature has been parsed; the same as <see cref="CompleteNode"/>.
-		/// </summary>
-		public void ht() {
-			this.CompleteNode();
-		}
 	}
 }

@@ -156,7 +156,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context {
 		#region Methods
 
 		/// <summary>Gets whether there is nothing to resolve in the context.</summary>
-		internal bool ob() {
+		internal bool IsEmpty() {
 			return (type == DotNetContextType.None);
 		}
 
@@ -183,7 +183,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context {
 
 		/// <summary>Gets the binding flags that every member look-up of the item adds (case-insensitivity of the language and <see cref="AdditionalBindingFlags"/>).</summary>
 		/// <param name="index">The item index.</param>
-		public DomBindingFlags IndexerParameterCountFlags(int index) {
+		public DomBindingFlags GetLookupBindingFlags(int index) {
 			DomBindingFlags flags = additionalBindingFlags;
 			if (!this.IsLanguageCaseSensitive)
 				flags |= DomBindingFlags.IgnoreCase;
@@ -208,7 +208,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context {
 				if (arrayType != null)
 					return arrayType.ElementType;
 			}
-			IDomMember[] indexers = projectResolver.FindIndexers(typeDeclarationNode, type, DomBindingFlags.Instance | DomBindingFlags.AllAccessTypes | this.IndexerParameterCountFlags(index), parameterCount);
+			IDomMember[] indexers = projectResolver.FindIndexers(typeDeclarationNode, type, DomBindingFlags.Instance | DomBindingFlags.AllAccessTypes | this.GetLookupBindingFlags(index), parameterCount);
 			return ((indexers != null) && (indexers.Length > 0) ? indexers[0] : null);
 		}
 
@@ -308,7 +308,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context {
 		/// <param name="isStartTag">Whether the tag opens an element.</param>
 		/// <param name="isEndTag">Whether the tag closes an element.</param>
 		/// <param name="tagName">The element name.</param>
-		internal static void ny(string tagText, out bool isStartTag, out bool isEndTag, out string tagName) {
+		internal static void SplitDocumentationTag(string tagText, out bool isStartTag, out bool isEndTag, out string tagName) {
 			string text = (tagText ?? string.Empty).Trim();
 			if (text.StartsWith("<"))
 				text = text.Substring(1);

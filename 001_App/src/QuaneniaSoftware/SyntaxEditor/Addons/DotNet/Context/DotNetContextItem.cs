@@ -46,7 +46,7 @@ namespace QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Context {
 		/// </summary>
 		/// <param name="counts">The counts (created when <c>null</c>).</param>
 		/// <param name="count">The count to add.</param>
-		internal static void oo(ref int[] counts, int count) {
+		internal static void InsertIndexerParameterCount(ref int[] counts, int count) {
 			if (counts == null) {
 				counts = new int[] { count };
 				return;
